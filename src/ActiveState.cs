@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ActiveState : MonoBehaviour {
+	public void OnEnable() {
+		bool active = true;
+		// Keeps the object active whenever this component is enabled.
+		if(gameObject.activeSelf != active) gameObject.SetActive(true);
+	}
+	
+	public void OnDisable() {
+		if(gameObject.activeSelf) gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Currency used for a purchase. NONE means it is not bought.
+/// </summary>
+public enum BuyType  
+{
+	NONE,
+	GOLD,
+	STAR
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What a doubling item multiplies.
+/// </summary>
+public enum DoubleItemType 
+{
+	NONE,
+	SCORE,
+	COIN
+}

@@ -1,0 +1,27 @@
+/// <summary>
+/// Effect that using an item triggers. NONE means none.
+/// </summary>
+public enum ItemSkillType 
+{
+	NONE,
+	START_BURST_MODE,
+	RELAY_PLAY,
+	HELMET,
+	DOUBLE_EXP,
+	DOUBLE_GOLD,
+	DOUBLE_SCORE,
+	MAGNET,
+	SUPER_MAGNET,
+	SCORE_X2,
+	GOLD_X2,
+	WING,
+	SHIELD,
+	RANDOM_BOX,
+	SKIP_THEME,
+	COUPON_OFFLINE,
+	COUPON_GAME,
+	LUCKY_KEY,
+	BUY_GOLDGLOVE,
+	RANDOM_MOTO,
+	POWERDASH_BOOSTER
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// What a post message delivers.
+/// </summary>
+public enum PostItemType 
+{
+	GOLD,
+	STAR,
+	TIRE,
+	ITEM
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Component with no members.
+/// </summary>
+[Serializable]
+public class ScoreData : MonoBehaviour
+{
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+[System.Serializable]
+public class UIUnitStrech : MonoBehaviour
+{
+	
+	/// <summary>
+	/// 기준 넓이
+	/// </summary>
+	public float baseWidth;
+	
+	/// <summary>
+	/// 기준 높이
+	/// </summary>
+	public float baseHeight;
+	
+	public GridStrechStyle style = GridStrechStyle.Filled;
+	
+	private UIRoot uiRoot;
+	
+	private float ratioWidth = 1;
+	private float ratioHeight = 1;
+	
+	/// <summary>
+	/// 초기화를 한번만 진행 하는 부분. 요기서 사이즈를 조절한다
+	/// </summary>
+	public virtual void Start ()
+	{
+		uiRoot = NGUITools.FindInParents<UIRoot> (gameObject);
+		
+		float pixelSize = UIRoot.GetPixelSizeAdjustment (this.gameObject);
+		float activeHeight = uiRoot.activeHeight;
+		float activeWidth = pixelSize * Screen.width;
+		
+		if (baseWidth != 0 && baseHeight != 0) {
+			if (this.style == GridStrechStyle.Filled) {
+				ratioWidth = activeWidth / baseWidth;
+				ratioHeight = activeHeight / baseHeight;
+			} else {
+				
+				float tempWidthRatio = activeWidth / baseWidth;
+				float tempHeightRatio = activeHeight / baseHeight;
+				
+				if (tempWidthRatio <= tempHeightRatio) {
+					ratioWidth = tempWidthRatio;
+					ratioHeight = tempWidthRatio;
+				} else {
+					ratioWidth = tempHeightRatio;
+					ratioHeight = tempHeightRatio;
+				}
+			}
+		}
+		
+		this.transform.localScale = new Vector3 (transform.localScale.x * ratioWidth, transform.localScale.y * ratioHeight, transform.localScale.z);
+		
+	}
+	
+}

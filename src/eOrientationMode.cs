@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a path follower faces the nodes or the path tangent.
+/// </summary>
+public enum eOrientationMode 
+{
+	NODE,
+	TANGENT
+}
