@@ -253,7 +253,7 @@ public class BurstPowerControl : MonoBehaviour
 	{
 		SetSafeZoneObject();
 		burstProgressBar.SetProgressValue((int)burstPowerPointScore);
-		burstProgressBar.SetProgressPauseState(pause: false);
+		burstProgressBar.SetProgressPauseState(isPause: false);
 		DisplayBurstTimeMessage();
 		ChangeBurstPowerMode();
 		SetPowerDashState(isDash: false);
@@ -298,7 +298,7 @@ public class BurstPowerControl : MonoBehaviour
 		// the rider before the state is back to normal.
 		PlayerController.isSafeZone = true;
 		StartMoveEnemyObject();
-		((BurstThemeController)gameManager.GetComponent(typeof(BurstThemeController))).SetActiveTheme(value: false);
+		((BurstThemeController)gameManager.GetComponent(typeof(BurstThemeController))).SetActiveTheme(isActive: false);
 	}
 
 	public virtual void CountDownBurst()
@@ -391,7 +391,7 @@ public class BurstPowerControl : MonoBehaviour
 
 	public virtual void SetPowerDashState(bool isDash)
 	{
-		ci ci = (ci)gameObject.GetComponent(typeof(ci));
+		PowerDashControl ci = (PowerDashControl)gameObject.GetComponent(typeof(PowerDashControl));
 		if (ci != null)
 		{
 			ci.canPowerDash = isDash;
@@ -414,7 +414,7 @@ public class BurstPowerControl : MonoBehaviour
 		}
 		if (!burstProgressBar.GetStartValue())
 		{
-			burstProgressBar.Init(reverseValue: true, plusKey: false, burstPowerInitPointScore, burstPowerMaxPoint);
+			burstProgressBar.Init(_start: true, _end: false, burstPowerInitPointScore, burstPowerMaxPoint);
 			burstProgressBar.isIncrease = true;
 			burstProgressBar.isActive = true;
 		}
@@ -436,7 +436,7 @@ public class BurstPowerControl : MonoBehaviour
 		}
 		if (!burstProgressBar.GetStartValue())
 		{
-			burstProgressBar.Init(reverseValue: true, plusKey: false, burstPowerInitPointScore, burstPowerMaxPoint);
+			burstProgressBar.Init(_start: true, _end: false, burstPowerInitPointScore, burstPowerMaxPoint);
 			burstProgressBar.isIncrease = true;
 			burstProgressBar.isActive = true;
 			burstProgressBar.SetEffectValue((int)burstPowerPointScore);
@@ -579,7 +579,7 @@ public class BurstPowerControl : MonoBehaviour
 				if (enemyMoveController != null && enemyMoveController.GetMoveState() == flag)
 				{
 					burstMoveInfo.moveState = true;
-					enemyMoveController.SetMoveState(canMove: false);
+					enemyMoveController.SetMoveState(moveState: false);
 				}
 			}
 			if (!RuntimeServices.EqualityOperator(enemyObjects, null))

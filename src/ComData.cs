@@ -159,7 +159,7 @@ public class ComData : MonoBehaviour {
 		return retCharInfo;
 	}
 
-	public override void Main ()
+	public virtual void Main ()
 	{
 	}
 }

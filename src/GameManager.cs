@@ -758,23 +758,23 @@ public class GameManager : MonoBehaviour
 
         switch (random)
         {    
-            case (int)LuckyKeySkill.MAGNET:
+            case (int)LuckyKeySkill.Magnet:
                 gamePlayer.SendMessage("MagnetPowerUp", itemTime, SendMessageOptions.DontRequireReceiver);
             break;
 
-            case (int)LuckyKeySkill.DOUBLE_SCORE:
+            case (int)LuckyKeySkill.ScoreX2:
                 gamePlayer.SendMessage("DoubleScorePowerUp", itemTime, SendMessageOptions.DontRequireReceiver);
             break;
             
-            case (int)LuckyKeySkill.DOUBLE_COIN:
+            case (int)LuckyKeySkill.GoldX2:
                 gamePlayer.SendMessage("DoubleCoinPowerUp", itemTime, SendMessageOptions.DontRequireReceiver);
             break;
             
-            case (int)LuckyKeySkill.JUMP:
+            case (int)LuckyKeySkill.Wing:
                 gamePlayer.SendMessage("JumpPowerUp", itemTime, SendMessageOptions.DontRequireReceiver);
             break;
             
-            case (int)LuckyKeySkill.SHIELD:
+            case (int)LuckyKeySkill.Shield:
                 gamePlayer.SendMessage("ShieldPowerUp", itemTime, SendMessageOptions.DontRequireReceiver);
             break;
 

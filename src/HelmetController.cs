@@ -181,7 +181,7 @@ public class HelmetController : MonoBehaviour {
 		}
 		
 		// Power dash and shield take priority, so the helmet is kept while either is active.
-		if (ci.isPowerDashMode == false && PlayerController.isShieldMode == false) {
+		if (PowerDashControl.isPowerDashMode == false && PlayerController.isShieldMode == false) {
 			// Play hit fx
 			FXPlay(fxHelmetCollision, new Vector3(0, 1.5f, 0));
 			// Hit, destroy block

@@ -189,7 +189,7 @@ public class PlayerController : MonoBehaviour
                         // In power dash a front hit is not a kill. Otherwise the helmet roll runs
                         // once per run (isHelmetEffectEnd), and a successful roll destroys the
                         // obstacle.
-                        if (ci.isPowerDashMode == true) isBumpKill = false;
+                        if (PowerDashControl.isPowerDashMode == true) isBumpKill = false;
                         else 
                         {
                             isBumpKill = true;
@@ -220,9 +220,9 @@ public class PlayerController : MonoBehaviour
 					
                     // BLOCK_KILL can be broken through by power dash or burst, while BH_KILL
                     // always kills outside the shield.
-                    if (other.CompareTag("BLOCK_KILL") == true) if (ci.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) isBumpKill = false;
+                    if (other.CompareTag("BLOCK_KILL") == true) if (PowerDashControl.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) isBumpKill = false;
 
-                    if (ci.isPowerDashMode == false)
+                    if (PowerDashControl.isPowerDashMode == false)
                     {
                         if (isHelmetEffectEnd == false) SetHelmetEffectBonus();
                         // 헬멧이펙트
@@ -233,7 +233,7 @@ public class PlayerController : MonoBehaviour
                         }
                     }
                     AudioPlayEffect(SOUND_EFFECT.FRONT_COL, playerTransform.position);
-                    if (ci.isPowerDashMode == false && HelmetController.isHelmetMode == false) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
+                    if (PowerDashControl.isPowerDashMode == false && HelmetController.isHelmetMode == false) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
                 }
             }
             if (other.CompareTag("BLOCK_LEFT") == true || other.CompareTag("BH_LEFT") == true || other.CompareTag("BS_LEFT") == true) 
@@ -252,12 +252,12 @@ public class PlayerController : MonoBehaviour
 
                     // A plain side block is passed without a bump during burst, or during power
                     // dash only when canPowerDashSidePass is on.
-                    if (other.CompareTag("BLOCK_LEFT") == true) if (ci.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) if (ci.isPowerDashMode == false || canPowerDashSidePass == TERM) isBumpLeft = false;
+                    if (other.CompareTag("BLOCK_LEFT") == true) if (PowerDashControl.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) if (PowerDashControl.isPowerDashMode == false || canPowerDashSidePass == TERM) isBumpLeft = false;
 
                     MoveController.PlayAnimation(ANI_STATE.COLLIDER);
                     AudioPlayEffect(SOUND_EFFECT.SIDE_COL, playerTransform.position);
-                    if (ci.isPowerDashMode == false && BurstPowerControl.canBurstPower == false && isShieldMode == false) AudioPlayEffect(SOUND_EFFECT.SIREN, playerTransform.position);
-                    if (ci.isPowerDashMode == false && BurstPowerControl.canBurstPower == false) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
+                    if (PowerDashControl.isPowerDashMode == false && BurstPowerControl.canBurstPower == false && isShieldMode == false) AudioPlayEffect(SOUND_EFFECT.SIREN, playerTransform.position);
+                    if (PowerDashControl.isPowerDashMode == false && BurstPowerControl.canBurstPower == false) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
                 }
             }
             
@@ -273,12 +273,12 @@ public class PlayerController : MonoBehaviour
                     
                     if (parent.CompareTag("CAR") == true) SendMessageToMission("MissionCollideCar");
 
-                    if (other.CompareTag("BLOCK_RIGHT") == true) if (ci.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) if (ci.isPowerDashMode == false || canPowerDashSidePass == TERM) isBumpRight = false;
+                    if (other.CompareTag("BLOCK_RIGHT") == true) if (PowerDashControl.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) if (PowerDashControl.isPowerDashMode == false || canPowerDashSidePass == TERM) isBumpRight = false;
 
                     MoveController.PlayAnimation(ANI_STATE.COLLIDER);
                     AudioPlayEffect(SOUND_EFFECT.SIDE_COL, playerTransform.position);
-                    if (ci.isPowerDashMode == false && BurstPowerControl.canBurstPower == false && isShieldMode == false) AudioPlayEffect(SOUND_EFFECT.SIREN, playerTransform.position);
-                    if (ci.isPowerDashMode == false && BurstPowerControl.canBurstPower == false) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
+                    if (PowerDashControl.isPowerDashMode == false && BurstPowerControl.canBurstPower == false && isShieldMode == false) AudioPlayEffect(SOUND_EFFECT.SIREN, playerTransform.position);
+                    if (PowerDashControl.isPowerDashMode == false && BurstPowerControl.canBurstPower == false) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
                 }
             }
         }
@@ -429,7 +429,7 @@ public class PlayerController : MonoBehaviour
                 }
                 else
                 {
-                    if (ci.isPowerDashMode == false && BurstPowerControl.canBurstPower == false)
+                    if (PowerDashControl.isPowerDashMode == false && BurstPowerControl.canBurstPower == false)
                     {
                         isDangerous = true;
                         speedDangerValue = dangerSpeedUpCount;
@@ -687,7 +687,7 @@ public class PlayerController : MonoBehaviour
         {
             speedBoosterValue = speedUpCount;
             isSpeedUpMode = true;
-            if (ci.isPowerDashMode == false)SetCameraMode(true);
+            if (PowerDashControl.isPowerDashMode == false)SetCameraMode(true);
             AudioController.soundMoto = SOUND_MOTO.SPEEDUP;
             Invoke("SpeedUpFieldDone", powerupTime);
         }
@@ -810,7 +810,7 @@ public class PlayerController : MonoBehaviour
             isSpeedUpMode = false;
         }
         DestroySpeedUpFX();
-        if (ci.isPowerDashMode == false && BurstPowerControl.canBurstPower == false) SetCameraMode(false);
+        if (PowerDashControl.isPowerDashMode == false && BurstPowerControl.canBurstPower == false) SetCameraMode(false);
 	}
 	
 	public virtual void BurstPowerUpDone()
@@ -950,15 +950,15 @@ public class PlayerController : MonoBehaviour
         } 
         else
         {
-            if (isSpeedUpMode == true && ci.isPowerDashMode == false)
+            if (isSpeedUpMode == true && PowerDashControl.isPowerDashMode == false)
             {
                 modeSpeedTotal += speedBoosterValue;
             }
-            else if (ci.isPowerDashMode == true && isSpeedUpMode == false)
+            else if (PowerDashControl.isPowerDashMode == true && isSpeedUpMode == false)
             {
                 modeSpeedTotal += speedDashValue;
             }
-            else if (ci.isPowerDashMode == true && isSpeedUpMode == true)
+            else if (PowerDashControl.isPowerDashMode == true && isSpeedUpMode == true)
             {
                 modeSpeedTotal += speedDashValue;
             }

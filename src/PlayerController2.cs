@@ -243,8 +243,8 @@ public class PlayerController2 : MonoBehaviour
 			
 			
 			// Any steer or jump input ends a readied power dash.
-			if(ci.isReadyPowerDash) {
-				ci.isEndPowerDash = true;
+			if(PowerDashControl.isReadyPowerDash) {
+				PowerDashControl.isEndPowerDash = true;
 			}
 		}
 		else if (isBtnHorizontal && dirHorizontal < 0 && isMovingLeft == false) {
@@ -267,8 +267,8 @@ public class PlayerController2 : MonoBehaviour
 			AudioPlayEffect (SOUND_EFFECT.MOVE, transform.position);
 			
 			
-			if(ci.isReadyPowerDash) {
-				ci.isEndPowerDash = true;
+			if(PowerDashControl.isReadyPowerDash) {
+				PowerDashControl.isEndPowerDash = true;
 			}
 		}
 		
@@ -280,8 +280,8 @@ public class PlayerController2 : MonoBehaviour
 		if (Input.GetButtonDown ("Jump") && !jump && !isJumping) {
 			jump = true;
 			
-			if(ci.isReadyPowerDash) {
-				ci.isEndPowerDash = true;
+			if(PowerDashControl.isReadyPowerDash) {
+				PowerDashControl.isEndPowerDash = true;
 			}
 		}
 		
@@ -345,8 +345,8 @@ public class PlayerController2 : MonoBehaviour
 							AudioPlayEffect (SOUND_EFFECT.MOVE, transform.position);
 							
 							
-							if(ci.isReadyPowerDash) {
-								ci.isEndPowerDash = true;
+							if(PowerDashControl.isReadyPowerDash) {
+								PowerDashControl.isEndPowerDash = true;
 							}
 						}
 						else if(touchStart.x < newPos.x && isMovingRight == false)
@@ -368,8 +368,8 @@ public class PlayerController2 : MonoBehaviour
 							
 							
 							
-							if(ci.isReadyPowerDash) {
-								ci.isEndPowerDash = true;
+							if(PowerDashControl.isReadyPowerDash) {
+								PowerDashControl.isEndPowerDash = true;
 							}
 						}
 					}
@@ -605,7 +605,7 @@ public class PlayerController2 : MonoBehaviour
 						
 						// During power dash the hit is cancelled. Otherwise the moto's crash-avoid
 						// skill may grant helmet protection before Dead is evaluated.
-						if(ci.isPowerDashMode)
+						if(PowerDashControl.isPowerDashMode)
 							isBumpKill = false;
 						else
 							SetUndeadBonus();
@@ -647,18 +647,18 @@ public class PlayerController2 : MonoBehaviour
 					// Burst and power dash plough through BLOCK_KILL but not BH_KILL. BH_KILL is
 					// only survived through the undead, burst and moving-lane checks in Bump.
 					if(other.tag == "BLOCK_KILL") {
-						if(ci.isPowerDashMode || BurstPowerControl.canBurstPower) {
+						if(PowerDashControl.isPowerDashMode || BurstPowerControl.canBurstPower) {
 							isBumpKill = false;
 						}
 					}
 					
-					if(!ci.isPowerDashMode)
+					if(!PowerDashControl.isPowerDashMode)
 						SetUndeadBonus();
 					
 					
 					AudioPlayEffect(SOUND_EFFECT.FRONT_COL, transform.position);
 					
-					if(!ci.isPowerDashMode) {
+					if(!PowerDashControl.isPowerDashMode) {
 						if(isUndeadMode)
 							FXPlayCollision(m_FXHelmetCollision, new Vector3(0, 1.5f, 0));
 						else
@@ -701,12 +701,12 @@ public class PlayerController2 : MonoBehaviour
 						SendMessageToMission("MissionCollideCar");
 					
 					if(other.tag == "BLOCK_LEFT") {
-						if(ci.isPowerDashMode || BurstPowerControl.canBurstPower) {
+						if(PowerDashControl.isPowerDashMode || BurstPowerControl.canBurstPower) {
 							isBumpLeft = false;
 							
 							// Power dash still bounces off side blocks unless
 							// m_CanPowerDashSidePass is set. Burst always passes.
-							if(ci.isPowerDashMode) {
+							if(PowerDashControl.isPowerDashMode) {
 								if(!m_CanPowerDashSidePass)
 									isBumpLeft = true;
 							}
@@ -716,13 +716,13 @@ public class PlayerController2 : MonoBehaviour
 					
 					AudioPlayEffect(SOUND_EFFECT.SIDE_COL, transform.position);
 					
-					if(!ci.isPowerDashMode && !BurstPowerControl.canBurstPower) AudioPlayEffect(SOUND_EFFECT.SIREN, transform.position);
+					if(!PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower) AudioPlayEffect(SOUND_EFFECT.SIREN, transform.position);
 					
 					
-					if(!ci.isPowerDashMode) {
+					if(!PowerDashControl.isPowerDashMode) {
 						if(isUndeadMode)
 							FXPlayCollision(m_FXHelmetCollision, new Vector3(0, 1.5f, 0));
-						else if(!ci.isPowerDashMode && !BurstPowerControl.canBurstPower)
+						else if(!PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower)
 							FXPlayCollision(m_FXCollision, new Vector3(0, 1.5f, 0));
 					}
 					
@@ -748,10 +748,10 @@ public class PlayerController2 : MonoBehaviour
 						SendMessageToMission("MissionCollideCar");
 					
 					if(other.tag == "BLOCK_RIGHT") {
-						if(ci.isPowerDashMode || BurstPowerControl.canBurstPower) {
+						if(PowerDashControl.isPowerDashMode || BurstPowerControl.canBurstPower) {
 							isBumpRight = false;
 							
-							if(ci.isPowerDashMode) {
+							if(PowerDashControl.isPowerDashMode) {
 								if(!m_CanPowerDashSidePass)
 									isBumpRight = true;
 							}
@@ -761,13 +761,13 @@ public class PlayerController2 : MonoBehaviour
 					
 					AudioPlayEffect(SOUND_EFFECT.SIDE_COL, transform.position);
 					
-					if(!ci.isPowerDashMode && !BurstPowerControl.canBurstPower) AudioPlayEffect(SOUND_EFFECT.SIREN, transform.position);
+					if(!PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower) AudioPlayEffect(SOUND_EFFECT.SIREN, transform.position);
 					
 					
-					if(!ci.isPowerDashMode) {
+					if(!PowerDashControl.isPowerDashMode) {
 						if(isUndeadMode)
 							FXPlayCollision(m_FXHelmetCollision, new Vector3(0, 1.5f, 0));
-						else if(!ci.isPowerDashMode && !BurstPowerControl.canBurstPower)
+						else if(!PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower)
 							FXPlayCollision(m_FXCollision, new Vector3(0, 1.5f, 0));
 					}
 					
@@ -1040,7 +1040,7 @@ public class PlayerController2 : MonoBehaviour
 				}
 				else
 				{
-					if(!ci.isPowerDashMode && !BurstPowerControl.canBurstPower)
+					if(!PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower)
 					{
 						isDangerous = true;
 						speedDangerValue = dangerSpeedUpCount;
@@ -1334,7 +1334,7 @@ public class PlayerController2 : MonoBehaviour
 			isSpeedUpMode = true;
 			
 			
-			if(!ci.isPowerDashMode) SetCameraMode(true);
+			if(!PowerDashControl.isPowerDashMode) SetCameraMode(true);
 			
 			AudioPlayMoto(SOUND_MOTO.SPEEDUP);
 			
@@ -1433,7 +1433,7 @@ public class PlayerController2 : MonoBehaviour
 		var calcTime = itemSkillValue - (itemSkillValue * timerSkillValue);
 		
 		GameManager.guiProgress.DeleteItemProgress((int)TIMER_TYPE.HELMET, true);
-		GameManager.guiProgress.ReuseItemProgress((int)TIMER_TYPE.REUSE, calcTime);
+		GameManager.guiProgress.ReuseItemProgress((int)TIMER_TYPE.HELMET_REUSE, calcTime);
 		
 		
 		const bool FALSE = false;
@@ -1450,7 +1450,7 @@ public class PlayerController2 : MonoBehaviour
 		
 		var helmetCount = GetItemSkillCount(ItemSkillType.HELMET);
 		
-		GameManager.guiProgress.DeleteItemProgress((int)TIMER_TYPE.REUSE, false);
+		GameManager.guiProgress.DeleteItemProgress((int)TIMER_TYPE.HELMET_REUSE, false);
 		
 		if(helmetCount > 0)
 			GameManager.guiProgress.DisplayItemProgress((int)TIMER_TYPE.HELMET, helmetCount);
@@ -1465,7 +1465,7 @@ public class PlayerController2 : MonoBehaviour
 		}
 		
 		DestroySpeedUpFX();
-		if(!ci.isPowerDashMode && !BurstPowerControl.canBurstPower) SetCameraMode(false);
+		if(!PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower) SetCameraMode(false);
 	}
 	
 	// 적용된 상태를 원상태로 돌리는 함수들.
@@ -1584,11 +1584,11 @@ public class PlayerController2 : MonoBehaviour
 			currentSpeed += speedBurstValue;
 		else
 		{
-			if(isSpeedUpMode && !ci.isPowerDashMode)
+			if(isSpeedUpMode && !PowerDashControl.isPowerDashMode)
 				currentSpeed += speedBoosterValue;
-			else if(ci.isPowerDashMode && !isSpeedUpMode)
+			else if(PowerDashControl.isPowerDashMode && !isSpeedUpMode)
 				currentSpeed += speedDashValue;
-			else if(ci.isPowerDashMode && isSpeedUpMode)
+			else if(PowerDashControl.isPowerDashMode && isSpeedUpMode)
 				currentSpeed += speedDashValue;
 			
 			if(isDangerous)

@@ -189,9 +189,9 @@ public class TutorialPlayer : MonoBehaviour
 			this.PlayAnimation(ANI_STATE.MOVE_RIGHT);
 			this.AudioPlayEffect(SOUND_EFFECT.MOVE, this.transform.position);
 			// Any lane change cancels a charged power dash before it is released.
-			if (CharController.isReadyPowerDash)
+			if (PowerDashControl.isReadyPowerDash)
 			{
-				CharController.isEndPowerDash = true;
+				PowerDashControl.isEndPowerDash = true;
 			}
 			
 			// Resumes the run paused by the zone trigger, then tells the GameManager the step is
@@ -209,9 +209,9 @@ public class TutorialPlayer : MonoBehaviour
 			this.isPrevLeftMoving = true;
 			this.PlayAnimation(ANI_STATE.MOVE_LEFT);
 			this.AudioPlayEffect(SOUND_EFFECT.MOVE, this.transform.position);
-			if (CharController.isReadyPowerDash)
+			if (PowerDashControl.isReadyPowerDash)
 			{
-				CharController.isEndPowerDash = true;
+				PowerDashControl.isEndPowerDash = true;
 			}
 			
 			if (canStopAction) {
@@ -239,24 +239,24 @@ public class TutorialPlayer : MonoBehaviour
 		{
 			// Holding Fire1 charges the dash; after SLIDING_POWERUP_TIME seconds (1 by default)
 			// the dash is ready and fires on release.
-			if (!CharController.isPowerDashMode && !CharController.isEndPowerDash)
+			if (!PowerDashControl.isPowerDashMode && !PowerDashControl.isEndPowerDash)
 			{
 				this.timeSliding += Time.deltaTime;
 				if (this.timeSliding >= this.SLIDING_POWERUP_TIME)
 				{
-					CharController.isReadyPowerDash = true;
+					PowerDashControl.isReadyPowerDash = true;
 				}
 				else
 				{
-					CharController.isReadyPowerDash = false;
+					PowerDashControl.isReadyPowerDash = false;
 				}
 			}
 		}
 		else if (Input.GetButtonUp("Fire1") && TutorialManager.tutorialState == TUTORIAL_STATE.DASH)
 		{
 			this.timeSliding = 0;
-			CharController.isReadyPowerDash = false;
-			CharController.isEndPowerDash = false;
+			PowerDashControl.isReadyPowerDash = false;
+			PowerDashControl.isEndPowerDash = false;
 			// isTouching is always true here, so this tests that the power dash actually started.
 			if (this.IsPowerDashStart() == isTouching)
 			{
@@ -334,9 +334,9 @@ public class TutorialPlayer : MonoBehaviour
 				        {
 							this.jump = true;
 							this.isMoving = true;
-							if (CharController.isReadyPowerDash)
+							if (PowerDashControl.isReadyPowerDash)
 							{
-								CharController.isEndPowerDash = true;
+								PowerDashControl.isEndPowerDash = true;
 							}
 
 							if (canStopAction) {
@@ -358,9 +358,9 @@ public class TutorialPlayer : MonoBehaviour
 							this.isPrevLeftMoving = true;
 							PlayAnimation(ANI_STATE.MOVE_LEFT);
 							this.AudioPlayEffect(SOUND_EFFECT.MOVE, this.transform.position);
-							if (CharController.isReadyPowerDash)
+							if (PowerDashControl.isReadyPowerDash)
 							{
-								CharController.isEndPowerDash = true;
+								PowerDashControl.isEndPowerDash = true;
 							}
 
 							if (canStopAction) {
@@ -377,9 +377,9 @@ public class TutorialPlayer : MonoBehaviour
 							this.PlayAnimation(ANI_STATE.MOVE_RIGHT);
 							this.isPrevLeftMoving = false;
 							this.AudioPlayEffect(SOUND_EFFECT.MOVE, this.transform.position);
-							if (CharController.isReadyPowerDash)
+							if (PowerDashControl.isReadyPowerDash)
 							{
-								CharController.isEndPowerDash = true;
+								PowerDashControl.isEndPowerDash = true;
 							}
 
 							if (canStopAction) {
@@ -398,8 +398,8 @@ public class TutorialPlayer : MonoBehaviour
 					// whether a dash starts, so a finished touch never leaves the dash armed.
 					this.jump = false;
 					this.nowSlidingKey = false;
-					CharController.isReadyPowerDash = false;
-					CharController.isEndPowerDash = false;
+					PowerDashControl.isReadyPowerDash = false;
+					PowerDashControl.isEndPowerDash = false;
 					if (this.IsPowerDashStart() == isTouching)
 					{
 
@@ -439,16 +439,16 @@ public class TutorialPlayer : MonoBehaviour
 			// with Time.deltaTime.
 			if (this.nowSlidingKey == isTouching && TutorialManager.tutorialState == TUTORIAL_STATE.DASH)
 			{
-				if (!CharController.isPowerDashMode)
+				if (!PowerDashControl.isPowerDashMode)
 				{
 					this.timeSliding += Time.deltaTime;
 					if (this.timeSliding >= this.SLIDING_POWERUP_TIME)
 					{
-						CharController.isReadyPowerDash = true;
+						PowerDashControl.isReadyPowerDash = true;
 					}
 					else
 					{
-						CharController.isReadyPowerDash = false;
+						PowerDashControl.isReadyPowerDash = false;
 					}
 				}
 			}
@@ -595,7 +595,7 @@ public class TutorialPlayer : MonoBehaviour
 		{
 			if (!this.isSliding)
 			{
-				if (!CharController.isPowerDashMode)
+				if (!PowerDashControl.isPowerDashMode)
 				{
 					this.isBumpKill = true;
 				}
@@ -617,12 +617,12 @@ public class TutorialPlayer : MonoBehaviour
 		}
 		else if (tag == "BLOCK_KILL")
 		{
-			if (!CharController.isPowerDashMode && !BurstPowerControl.canBurstPower)
+			if (!PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower)
 			{
 				this.isBumpKill = true;
 			}
 			this.AudioPlayEffect(SOUND_EFFECT.FRONT_COL, this.transform.position);
-			if (!CharController.isPowerDashMode && !HelmetController.isHelmetMode)
+			if (!PowerDashControl.isPowerDashMode && !HelmetController.isHelmetMode)
 			{
 				this.FXPlayCollision(this.fxCollision, new Vector3(0f, 1.5f, 0f));
 			}
@@ -634,19 +634,19 @@ public class TutorialPlayer : MonoBehaviour
 		else if (tag == "BLOCK_LEFT")
 		{
 			// With ||, the side bump happens unless power dash and burst are both active.
-			if (!CharController.isPowerDashMode || !BurstPowerControl.canBurstPower)
+			if (!PowerDashControl.isPowerDashMode || !BurstPowerControl.canBurstPower)
 			{
 				this.isBumpLeft = true;
 			}
 			PlayAnimation(ANI_STATE.COLLIDER);
 			this.AudioPlayEffect(SOUND_EFFECT.SIDE_COL, this.transform.position);
-			if (!CharController.isPowerDashMode)
+			if (!PowerDashControl.isPowerDashMode)
 			{
 				if (HelmetController.isHelmetMode == flag)
 				{
 					this.FXPlayCollision(this.fxHelmetCollision, new Vector3(0f, 1.5f, 0f));
 				}
-				else if (!CharController.isPowerDashMode)
+				else if (!PowerDashControl.isPowerDashMode)
 				{
 					if (!BurstPowerControl.canBurstPower)
 					{
@@ -657,7 +657,7 @@ public class TutorialPlayer : MonoBehaviour
 		}
 		else if (tag == "BLOCK_RIGHT")
 		{
-			if (!CharController.isPowerDashMode || !BurstPowerControl.canBurstPower)
+			if (!PowerDashControl.isPowerDashMode || !BurstPowerControl.canBurstPower)
 			{
 				this.isBumpRight = true;
 			}
@@ -665,7 +665,7 @@ public class TutorialPlayer : MonoBehaviour
 				
 			this.PlayAnimation(ANI_STATE.COLLIDER);
 			this.AudioPlayEffect(SOUND_EFFECT.SIDE_COL, this.transform.position);
-			if (!CharController.isPowerDashMode)
+			if (!PowerDashControl.isPowerDashMode)
 			{
 				// This side reads this component's helmet flag, while BLOCK_LEFT reads
 				// HelmetController's.
@@ -673,7 +673,7 @@ public class TutorialPlayer : MonoBehaviour
 				{
 					this.FXPlayCollision(this.fxHelmetCollision, new Vector3(0f, 1.5f, 0f));
 				}
-				else if (!CharController.isPowerDashMode)
+				else if (!PowerDashControl.isPowerDashMode)
 				{
 					if (!BurstPowerControl.canBurstPower)
 					{
@@ -779,7 +779,7 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual bool IsPowerDashStart()
     {
-		CharController component = (CharController) this.gameObject.GetComponent(typeof (CharController));
+		PowerDashControl component = (PowerDashControl) this.gameObject.GetComponent(typeof (PowerDashControl));
 		return component && component.IsPowerDashStart();
     }
 
@@ -996,7 +996,7 @@ public class TutorialPlayer : MonoBehaviour
 		// the same amount.
 		if (!this.isSpeedUpMode)
 		{
-			if (!BurstPowerControl.canBurstPower && !CharController.isPowerDashMode)
+			if (!BurstPowerControl.canBurstPower && !PowerDashControl.isPowerDashMode)
 			{
 				this.currentSpeed += speedUpCount;
 				this.speedBoosterValue = speedUpCount;
@@ -1017,12 +1017,12 @@ public class TutorialPlayer : MonoBehaviour
     public virtual void SpeedUpFieldDone()
     {
 		this.isSpeedUpMode = false;
-		if (!BurstPowerControl.canBurstPower && !CharController.isPowerDashMode)
+		if (!BurstPowerControl.canBurstPower && !PowerDashControl.isPowerDashMode)
 		{
 			this.currentSpeed -= this.speedBoosterValue;
 		}
 		this.DestroySpeedUpFX();
-		if (!CharController.isPowerDashMode)
+		if (!PowerDashControl.isPowerDashMode)
 		{
 			this.SetCameraMode(false);
 		}

@@ -211,24 +211,24 @@ public class TutorialPlayer_1 : MonoBehaviour {
 			// Sliding passes under a BLOCK_PASS obstacle with no effect at all. A power dash only
 			// avoids the kill, and the hit sound still plays.
 			if (!MoveController.isSliding) {
-				if (!ci.isPowerDashMode) isBumpKill = true;
+				if (!PowerDashControl.isPowerDashMode) isBumpKill = true;
 				AudioPlayEffect(SOUND_EFFECT.FRONT_COL, transform.position);
 				if (!HelmetController.isHelmetMode) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
 			}
 		} else if (otherTag == "BLOCK_KILL") {
-			if (!ci.isPowerDashMode && !BurstPowerControl.canBurstPower) isBumpKill = true;
+			if (!PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower) isBumpKill = true;
 			AudioPlayEffect(SOUND_EFFECT.FRONT_COL, transform.position);
-			if (!ci.isPowerDashMode && !HelmetController.isHelmetMode) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
+			if (!PowerDashControl.isPowerDashMode && !HelmetController.isHelmetMode) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
 		} else if (otherTag == "BLOCK_LEFT") {
-			if (!ci.isPowerDashMode || !BurstPowerControl.canBurstPower) isBumpLeft = true;
+			if (!PowerDashControl.isPowerDashMode || !BurstPowerControl.canBurstPower) isBumpLeft = true;
 			PlayAnimation(ANI_STATE.COLLIDER);
 			AudioPlayEffect(SOUND_EFFECT.SIDE_COL, transform.position);
-			if (!ci.isPowerDashMode && !HelmetController.isHelmetMode && !ci.isPowerDashMode && !BurstPowerControl.canBurstPower) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
+			if (!PowerDashControl.isPowerDashMode && !HelmetController.isHelmetMode && !PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
 		} else if (otherTag == "BLOCK_RIGHT") {
-			if (!ci.isPowerDashMode || !BurstPowerControl.canBurstPower) isBumpRight = true;
+			if (!PowerDashControl.isPowerDashMode || !BurstPowerControl.canBurstPower) isBumpRight = true;
 			PlayAnimation(ANI_STATE.COLLIDER);
 			AudioPlayEffect(SOUND_EFFECT.SIDE_COL, transform.position);
-			if (!ci.isPowerDashMode && !HelmetController.isHelmetMode && !ci.isPowerDashMode && !BurstPowerControl.canBurstPower) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
+			if (!PowerDashControl.isPowerDashMode && !HelmetController.isHelmetMode && !PowerDashControl.isPowerDashMode && !BurstPowerControl.canBurstPower) FXPlayCollision(fxCollision, new Vector3(0, 1.5f, 0));
 		} else if (otherTag == "BLOCK_CONE") {
 			StartCoroutine(DestroyActiveObject(other.transform, false));
 			AudioPlayEffect(SOUND_EFFECT.FRONT_COL, transform.position);
@@ -250,7 +250,7 @@ public class TutorialPlayer_1 : MonoBehaviour {
 		if (gameManager != null) gameManager.SendMessage("EndTutorial", SendMessageOptions.DontRequireReceiver);
 	}
 	public virtual  bool IsPowerDashStart() {
-		ci cActive = (ci) gameObject.GetComponent(typeof(ci));
+		PowerDashControl cActive = (PowerDashControl) gameObject.GetComponent(typeof(PowerDashControl));
 		if (cActive && cActive.IsPowerDashStart()) return true;
 		return false;
 	}
@@ -386,7 +386,7 @@ public class TutorialPlayer_1 : MonoBehaviour {
 			// The speed bonus is skipped during burst or power dash. SpeedUpFieldDone subtracts
 			// speedBoosterValue under the same condition, so currentSpeed only returns to its old
 			// value if those modes have not changed in between.
-			if (!BurstPowerControl.canBurstPower && !ci.isPowerDashMode) {
+			if (!BurstPowerControl.canBurstPower && !PowerDashControl.isPowerDashMode) {
 				currentSpeed += speedUpCount;
 				speedBoosterValue = speedUpCount;
 			}
@@ -401,9 +401,9 @@ public class TutorialPlayer_1 : MonoBehaviour {
 	}
 	public virtual  void SpeedUpFieldDone() {
 		isSpeedUpMode = false;
-		if (!BurstPowerControl.canBurstPower && !ci.isPowerDashMode) currentSpeed -= speedBoosterValue;
+		if (!BurstPowerControl.canBurstPower && !PowerDashControl.isPowerDashMode) currentSpeed -= speedBoosterValue;
 		DestroySpeedUpFX();
-		if (!ci.isPowerDashMode) SetCameraMode(false);
+		if (!PowerDashControl.isPowerDashMode) SetCameraMode(false);
 		Camera.main.SendMessage("FadeOut", SendMessageOptions.DontRequireReceiver);
 		// When the speed-up expires, the tutorial moves to the LOAD state.
 		TutorialManager.tutorialState = TUTORIAL_STATE.LOAD;
