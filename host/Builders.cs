@@ -8,9 +8,12 @@ namespace Host
 {
 	public static partial class Builders
 	{
+		/// <summary>Registers the Intro and then every part's builders (each static method Register*).</summary>
 		public static void Register()
 		{
 			Engine.sceneBuilders["Intro"] = Intro;
+			foreach (var m in typeof(Builders).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+				if (m.Name.StartsWith("Register") && m.Name != "Register") m.Invoke(null, null);
 		}
 
 		//---------------------------------------------------------------- helpers

@@ -41,16 +41,46 @@ namespace Host
 			return "Resources";
 		}
 
-		/// <summary>A fresh program: every static field of the game's scripts back to its first value.</summary>
+		static List<(FieldInfo field, object value)> pristine;
+
+		/// <summary>
+		/// A fresh program: every static field of the game's scripts back to the value it had before
+		/// any script ran (a copy of it, so that nothing one run changes reaches the next).
+		/// </summary>
 		static void ResetStatics()
 		{
-			foreach (Type type in typeof(ComData).Assembly.GetTypes())
+			if (pristine == null)
 			{
-				if (type.IsGenericTypeDefinition) continue;
-				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+				pristine = new List<(FieldInfo, object)>();
+				foreach (Type type in typeof(ComData).Assembly.GetTypes())
+				{
+					if (type.IsGenericTypeDefinition) continue;
+					System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly) pristine.Add((f, Copy(f.GetValue(null), new Dictionary<object, object>(ReferenceEqualityComparer.Instance))));
+				}
 			}
+			foreach (var (field, value) in pristine) field.SetValue(null, Copy(value, new Dictionary<object, object>(ReferenceEqualityComparer.Instance)));
+		}
+
+		static object Copy(object value, Dictionary<object, object> done)
+		{
+			if (value == null || value is string || value is Delegate || value.GetType().IsPrimitive || value.GetType().IsEnum) return value;
+			if (done.TryGetValue(value, out object copied)) return copied;
+			if (value is Array array)
+			{
+				var a = (Array)array.Clone();
+				done[value] = a;
+				if (!array.GetType().GetElementType().IsPrimitive)
+					for (int i = 0; i < a.Length; i++) a.SetValue(Copy(array.GetValue(i), done), i);
+				return a;
+			}
+			object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+			done[value] = copy;
+			for (Type t = value.GetType(); t != null; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					f.SetValue(copy, Copy(f.GetValue(value), done));
+			return copy;
 		}
 
 		public void Command(string line)
@@ -76,7 +106,7 @@ namespace Host
 
 		public void Wait(float seconds) { Engine.Run(seconds); }
 
-		/// <summary>What an NGUI button does: SendMessage to the active object of that name.</summary>
+		/// <summary>What an NGUI button does: SendMessage to the active object of that name (or its clone).</summary>
 		public void Send(string objectName, string method, string arg = null)
 		{
 			GameObject go = Find(objectName);
@@ -104,7 +134,7 @@ namespace Host
 
 		public static GameObject Find(string name)
 		{
-			GameObject go = GameObject.Find(name);
+			GameObject go = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
 			if (go == null) throw new ArgumentException("no active object " + name);
 			return go;
 		}

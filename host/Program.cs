@@ -8,6 +8,7 @@ namespace Host
 		public static int Main(string[] args)
 		{
 			if (args.Length == 3 && args[0] == "--make-tables") { Tables.Make(args[1], args[2]); return 0; }
+			Builders.kakao = Array.IndexOf(args, "--kakao") >= 0;
 			var game = new Game(Environment.GetEnvironmentVariable("GAME_PREFS") ?? "playerprefs.txt");
 			game.Start();
 			string line;
