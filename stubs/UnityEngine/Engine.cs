@@ -434,7 +434,12 @@ namespace UnityEngine
 						continue;
 					}
 					received = true;
-					try { m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value }); }
+					try
+					{
+						// As Unity's: a message to a method returning IEnumerator starts it as a coroutine.
+						object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
+						if (result is IEnumerator routine) Engine.StartCoroutine(mb, routine, null);
+					}
 					catch (Exception e) { Engine.Report(e, mb, name); }
 				}
 			if (!received && options == SendMessageOptions.RequireReceiver)
