@@ -33,7 +33,14 @@ public class UITexture : UIWidget
 
 public class UISlider : MonoBehaviour
 {
-	public float sliderValue = 1;
+	float mValue = 1;
+
+	/// <summary>As NGUI's: the value is clamped to 0..1.</summary>
+	public float sliderValue
+	{
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
 }
 
 public class UIButton : MonoBehaviour
