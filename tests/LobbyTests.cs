@@ -41,6 +41,8 @@ public class LobbyTests : GameTest
 		Assert.Equal(PopupMessage.E_MSG010, game.Label("labelMessage"));
 		Run("send ButtonCancel OnClick");
 		Assert.Null(GameObject.Find("Popup_Message(Clone)"));
+		Run("send Panel_Main OnMainShopButtonClick", "wait 0.1", "key Escape");
+		Assert.True(uiMainController.mainController.mainView.activeSelf);
 
 		Run("key Escape", "send ButtonExit OnClick");
 		Assert.True(game.Quit);
