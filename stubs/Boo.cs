@@ -77,7 +77,12 @@ namespace UnityScript.Lang
 		public object this[int index]
 		{
 			get { return InnerList[index]; }
-			set { InnerList[index] = value; }
+			set
+			{
+				// As in JavaScript, writing past the end grows the array (the gap holds nulls).
+				while (InnerList.Count <= index) InnerList.Add(null);
+				InnerList[index] = value;
+			}
 		}
 
 		public int length { get { return InnerList.Count; } }
