@@ -900,10 +900,9 @@ public class uiMainController : MonoBehaviour
                             else
                             {
                                 ComData.user.SaveGoldCount(ComData.user.goldCount - ComData.itemInfo[i].goldBuyPrice);
+                                // This total is what the gold-spending mission check receives below.
+                                usingGold += ComData.itemInfo[i].goldBuyPrice;
                             }
-
-                            // This total is what the gold-spending mission check receives below.
-                            usingGold += ComData.itemInfo[i].goldBuyPrice;
                         }
                         else if (ComData.itemInfo[i].buyType == BuyType.STAR)
                         {

@@ -98,6 +98,19 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void AStartItemNoLongerAffordableIsDroppedAndNotCountedAsSpent()
+	{
+		OpenShop();
+		ComData.user.SaveGoldCount(350);
+		Run("send Panel_Shop OnItemButton11Clicked", "send Panel_Shop OnItemButton1Clicked", "send Panel_Shop OnBuyButtonClick");
+		Host.Game.Find("Panel_Shop").SendMessage("OnShopStartButtonClick", SendMessageOptions.RequireReceiver);
+		Assert.Equal("Tutorial", Engine.pendingLevel);
+		Assert.Equal(50, CryptPrefs.GetInt("GoldCount"));
+		Assert.False(ItemInfoController.getItemInfoFromID(111, ComData.itemInfo).specialSelected);
+		Assert.Equal(300, CryptPrefs.GetInt("Lv1SubMisComplete2"));
+	}
+
+	[Fact]
 	public void StarsBuyGoldAndTheStoreCreditsStarsOnlyWhenItPays()
 	{
 		OpenShop();
