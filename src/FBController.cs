@@ -85,10 +85,25 @@ public class FBController
 			target.SendMessage("OnFacebookDataUpdate", SendMessageOptions.DontRequireReceiver);
 	}
 	
+	/// <summary>
+	/// Posts the score; the list is put back in rank order, since a caller may have raised the
+	/// player's entry first (the lobby does).
+	/// </summary>
 	public virtual void saveScore(int score)
 	{
 		if (FB.IsLoggedIn)
 			FB.PostScore(score, null);
+		if (friendsData != null)
+			friendsData.Sort(new RankOrder());
+	}
+	
+	private class RankOrder : IComparer
+	{
+		public int Compare(object x, object y)
+		{
+			FacebookData a = (FacebookData)x, b = (FacebookData)y;
+			return b.score != a.score ? b.score.CompareTo(a.score) : a.isMe.CompareTo(b.isMe);
+		}
 	}
 	
 	public virtual FacebookData findMeData()
