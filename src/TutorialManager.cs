@@ -50,7 +50,7 @@ public class TutorialManager : MonoBehaviour {
 	
 	// Use this for initialization
 	public virtual void Start () {
-	
+		tutorialState = TUTORIAL_STATE.INTRO;
 	}
 	
 	// Update is called once per frame
