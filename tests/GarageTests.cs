@@ -117,12 +117,9 @@ public class GarageTests : GameTest
 		Assert.NotNull(GameObject.Find("Panel_Shop(Clone)"));
 		Assert.Null(GameObject.Find("Panel_Character(Clone)"));
 
-		// Start: the loading popup, and the run's scene (Tutorial before the tutorial is done) is
-		// loaded at the end of the frame.
-		Run("key Escape", "send Panel_Main OnMainMotoButtonClick");
-		Host.Game.Find("Panel_Moto").SendMessage("OnMotoStartButtonClick", SendMessageOptions.RequireReceiver);
-		Assert.NotNull(GameObject.Find("Popup_LoadGame(Clone)"));
-		Assert.Equal("Tutorial", Engine.pendingLevel);
+		// Start: the run's scene, the tutorial until it has been played.
+		Run("key Escape", "send Panel_Main OnMainMotoButtonClick", "send Panel_Moto OnMotoStartButtonClick");
+		Assert.Equal("Tutorial", game.Scene);
 	}
 
 	[Fact]
