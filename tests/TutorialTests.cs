@@ -60,6 +60,36 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
+	public void TheSpeedUpPadEndsItThenTheRaceStartsWithTheTutorialBonus()
+	{
+		StartFromTheLobby();
+		Run("touch Stop", "wait 0.1", "touch SpeedUp", "wait 1.9");
+		Assert.True(Shown("OutroUI"));
+		Assert.Equal(0, PlayerPrefs.GetInt("TutorialComplete", 0));
+		Run("wait 0.2");
+		Assert.Equal(TUTORIAL_STATE.LOAD, TutorialManager.tutorialState);
+		Assert.Equal(1, PlayerPrefs.GetInt("TutorialComplete", 0));
+		Run("wait 1.4");
+		Assert.Equal("Tutorial", game.Scene);
+		Run("wait 0.2");
+		Assert.Equal("MainGame", game.Scene);
+		Assert.Equal(500, GameObject.FindWithTag("Player").GetComponent<BurstPowerControl>().burstPowerInitPointScore);
+		Assert.Equal(1, PlayerPrefs.GetInt("TutorialCompleteOffer", 0));
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void OnceDoneARunStartsTheRaceAndTheBonusIsNotGivenAgain()
+	{
+		PlayerPrefs.SetInt("TutorialComplete", 1);
+		PlayerPrefs.SetInt("TutorialCompleteOffer", 1);
+		game.Start("UIMain");
+		Run("wait 0.1", "send Panel_Main OnMainStartButtonClick", "wait 0.1");
+		Assert.Equal("MainGame", game.Scene);
+		Assert.Equal(0, GameObject.FindWithTag("Player").GetComponent<BurstPowerControl>().burstPowerInitPointScore);
+	}
+
+	[Fact]
 	public void TheReplayFromTheSettingsPlaysItAgainAndReturnsToTheLobby()
 	{
 		PlayerPrefs.SetInt("TutorialComplete", 1);
