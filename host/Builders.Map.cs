@@ -15,20 +15,21 @@ namespace Host
 
 		static void RegisterMap()
 		{
-			Engine.prefabBuilders["Map/Road"] = RoadPiece;
+			// One blank road per theme (GameManager.mapName shows the piece's name).
+			foreach (string road in new[] { "Map/CityRoad", "Map/HarborRoad", "Map/SkyRoad" }) Engine.prefabBuilders[road] = RoadPiece;
 			Engine.prefabBuilders["Map/ItemsA"] = ItemsA;
 			Engine.prefabBuilders["Map/ItemsB"] = ItemsB;
 			Engine.prefabBuilders["Map/ItemsC"] = ItemsC;
 			Engine.prefabBuilders["Map/BurstItems"] = BurstItems;
 		}
 
-		/// <summary>A theme of the road: three pieces, each the blank road with one item set, laid in order.</summary>
-		static mapTheme RoadTheme(int number, params string[] items)
+		/// <summary>A theme of the road: its pieces, each the theme's blank road with one item set, laid in order.</summary>
+		static mapTheme RoadTheme(int number, string road, params string[] items)
 		{
 			var theme = new mapTheme { themeNumber = number, mapRandom = false, rollCount = 1 };
 			theme.mapInfo = new mapInformation[items.Length];
 			for (int i = 0; i < items.Length; i++)
-				theme.mapInfo[i] = new mapInformation { map = Engine.Prefab("Map/Road"), item = Engine.Prefab(items[i]) };
+				theme.mapInfo[i] = new mapInformation { map = Engine.Prefab(road), item = Engine.Prefab(items[i]) };
 			return theme;
 		}
 

@@ -72,9 +72,13 @@ namespace Host
 			GameManager manager = Add<GameManager>(managerObject);
 			themeController themes = Add<themeController>(managerObject);
 			themes.themeRandom = false;
-			themes.themes = new[] { RoadTheme(1, "Map/ItemsA", "Map/ItemsB", "Map/ItemsC"), RoadTheme(2, "Map/ItemsA", "Map/ItemsB", "Map/ItemsC") };
+			themes.themes = new[]
+			{
+				RoadTheme(1, "Map/CityRoad", "Map/ItemsA", "Map/ItemsB", "Map/ItemsC"),
+				RoadTheme(2, "Map/HarborRoad", "Map/ItemsA", "Map/ItemsB", "Map/ItemsC"),
+			};
 			BurstThemeController burstThemes = Add<BurstThemeController>(managerObject);
-			burstThemes.themes = new[] { RoadTheme(1, "Map/BurstItems", "Map/BurstItems") };
+			burstThemes.themes = new[] { RoadTheme(1, "Map/SkyRoad", "Map/BurstItems", "Map/BurstItems") };
 			AudioManager audio = Add<AudioManager>(managerObject);
 			audio.m_AudioSiren = Sound("siren");
 
