@@ -14,8 +14,18 @@ namespace Host
 			"charsliding01", "charsliding02", "charleftcollide", "charrightcollide", "charbooster", "charpowerdash",
 		};
 
+		/// <summary>Clip lengths in seconds; the run cycle is the rider's default clip, so also the death clip.</summary>
+		static readonly (string name, float length)[] clipLengths =
+		{
+			("charrun", 2f), ("charmove01", 0.3f), ("charmove02", 0.3f), ("charjump01", 0.6f), ("charjump02", 0.6f),
+			("charjump03", 0.6f), ("charsliding01", 0.8f), ("charsliding02", 0.8f), ("charleftcollide", 0.5f),
+			("charrightcollide", 0.5f), ("charbooster", 1f), ("charpowerdash", 1f),
+			("motorun", 2f), ("motosliding01", 0.8f), ("motosliding02", 0.8f),
+		};
+
 		static void RegisterModels()
 		{
+			foreach (var (name, length) in clipLengths) Resources.clipLengths[name] = length;
 			// GameManager.charAniPath: one folder per MotoType (SCOOTER = Ani/m1000 .. CRUISER = Ani/m5000).
 			for (int type = 1; type <= 5; type++) Resources.folders["Ani/m" + type + "000"] = riderClips;
 
@@ -31,11 +41,27 @@ namespace Host
 			}
 		}
 
-		/// <summary>A bike: the rider is placed at its child "center" (GameManager.SetPlayerInfo, TutorialPlayer, the menu views).</summary>
+		/// <summary>
+		/// A bike: the rider is placed at its child "center" (GameManager.SetPlayerInfo, TutorialPlayer,
+		/// the menu views). Its own AnimationController plays the bike's slide, whose end it tells the
+		/// player (SlideDone, to its parent).
+		/// </summary>
 		static void Bike(GameObject go)
 		{
 			go.tag = "MOTO";
 			Obj("center", go).transform.localPosition = new Vector3(0, 0.6f, 0);
+			Animation animation = Add<Animation>(go);
+			AnimationController controller = Add<AnimationController>(go);
+			animation.clip = Clip(animation, "motorun");
+			controller.m_AniSlideLeft = Clip(animation, "motosliding01");
+			controller.m_AniSlideRight = Clip(animation, "motosliding02");
+		}
+
+		static AnimationClip Clip(Animation animation, string name)
+		{
+			var clip = (AnimationClip)Resources.Load("Ani/Moto/" + name, typeof(AnimationClip));
+			animation.AddClip(clip, name);
+			return clip;
 		}
 
 		/// <summary>

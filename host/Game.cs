@@ -23,6 +23,7 @@ namespace Host
 			Engine.sceneBuilders.Clear();
 			Engine.prefabBuilders.Clear();
 			Resources.folders.Clear();
+			Resources.clipLengths.Clear();
 			Builders.Register();
 		}
 

@@ -158,6 +158,11 @@ public class RunTests : GameTest
 		Assert.False(MoveController.isSliding);
 		Run("key DownArrow");
 		Assert.True(MoveController.isSliding);
+		// The bike's slide clip ends the slide (SlideDone); then the next one can start.
+		Run("wait 1.2");
+		Assert.False(MoveController.isSliding);
+		Run("key DownArrow");
+		Assert.True(MoveController.isSliding);
 		Assert.Empty(game.Errors);
 	}
 

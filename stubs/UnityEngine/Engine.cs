@@ -46,6 +46,7 @@ namespace UnityEngine
 			errors.Clear();
 			Time.Reset();
 			Input.Clear();
+			Random.generator = new System.Random();
 		}
 
 		internal static List<GameObject> SceneObjects() { return new List<GameObject>(scene); }

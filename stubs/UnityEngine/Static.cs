@@ -155,12 +155,14 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Resources: data tables from the Resources folder, prefabs from the host's builders, and a
-	/// blank placeholder for art, sounds and animations, which are not shipped.
+	/// blank placeholder for art, sounds and animations, which are not shipped (an animation clip
+	/// gets the length the host gives its name).
 	/// </summary>
 	public static class Resources
 	{
 		internal static string root = "Resources";
 		internal static readonly Dictionary<string, string[]> folders = new Dictionary<string, string[]>();
+		internal static readonly Dictionary<string, float> clipLengths = new Dictionary<string, float>();
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -183,6 +185,7 @@ namespace UnityEngine
 			}
 			var placeholder = (Object)Activator.CreateInstance(systemTypeInstance);
 			placeholder.name = path.Substring(path.LastIndexOf('/') + 1);
+			if (placeholder is AnimationClip clip && clipLengths.TryGetValue(clip.name, out float length)) clip.length = length;
 			return placeholder;
 		}
 
