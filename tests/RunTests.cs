@@ -199,9 +199,11 @@ public class RunTests : GameTest
 
 		Run("touch BlockRight");
 		Assert.Equal(STATE.DEAD, GameManager.state);
+		Run("wait 1.4");
+		Assert.Equal("MainGame", game.Scene);
 		float distance = ComData.drivedDistance;
 		int score = ComData.drivedScore;
-		Run("wait 1.5");
+		Run("wait 0.2");
 		// Back to the lobby scene, which opens the results with the run's figures.
 		Assert.Equal("UIMain", game.Scene);
 		Assert.True(ComData.isEndGame);
@@ -227,7 +229,7 @@ public class RunTests : GameTest
 
 		Run("touch BlockKill");
 		Assert.Equal(STATE.DEAD, GameManager.state);
-		Run("wait 1.5");
+		Run("wait 1.6");
 		Assert.Equal("UIMain", game.Scene);
 	}
 
