@@ -172,7 +172,7 @@ public class PopupRandomMoto : MonoBehaviour
 		CancelInvoke();
 		
 		// A currentIndex of -1 means nothing has been shown yet, so a fresh random pick is made.
-		if(currentIndex <= 0)
+		if(currentIndex < 0)
 			currentIndex = selectMoto();
 		
 		if(canMotoInfo != null && canMotoInfo.length > currentIndex)

@@ -13,6 +13,14 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest() { game = new Game(prefsPath); }
 
+	/// <summary>A fixed roll of the game's random draw (UnityEngine.Random), set by a test.</summary>
+	protected class Roll : System.Random
+	{
+		readonly int value;
+		public Roll(int value) { this.value = value; }
+		public override int Next(int minValue, int maxValue) { return value; }
+	}
+
 	protected Game Restart()
 	{
 		game = new Game(prefsPath);

@@ -82,10 +82,15 @@ public class RunTests : GameTest
 		Assert.Equal(2000 - Item(112).goldBuyPrice, CryptPrefs.GetInt("GoldCount"));
 		Assert.Equal("Remaining 4Sec", game.Label("labelCountDown"));
 
+		// The tap takes the bike shown, also the first one of the draw (another roll would give another).
+		MotoInfo first = System.Array.Find(ComData.moto, m => m.canRandomSelect);
+		UITexture shown = ((PopupRandomMoto)GameObject.Find("Popup_RandomMoto(Clone)").GetComponent(typeof(PopupRandomMoto))).textureMoto;
+		for (int i = 0; i < 50 && shown.mainTexture != first.getTexture2D(); i++) Run("wait 0.1");
+		UnityEngine.Random.generator = new Roll(1);
 		Run("send ButtonSelectMoto OnClick");
 		Assert.Equal("MainGame", game.Scene);
 		MotoInfo moto = ComData.selectedMoto;
-		Assert.True(moto.canRandomSelect);
+		Assert.Same(first, moto);
 		Run("wait 0.1");
 		string bike = DataParser.ToResourcesPath(moto.motoObjectPath);
 		Assert.NotNull(Player.transform.Find(bike.Substring(bike.LastIndexOf('/') + 1) + "(Clone)"));

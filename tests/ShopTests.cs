@@ -5,14 +5,6 @@ using Xunit;
 /// <summary>The shop: items, start items, gold for stars, random boxes and the relay rider.</summary>
 public class ShopTests : GameTest
 {
-	/// <summary>The random draw's roll (1..1000 in RandomBoxInfo.pickItem), fixed by the test.</summary>
-	class Roll : System.Random
-	{
-		readonly int value;
-		public Roll(int value) { this.value = value; }
-		public override int Next(int minValue, int maxValue) { return value; }
-	}
-
 	void OpenShop()
 	{
 		game.Start("UIMain");
