@@ -67,7 +67,6 @@ public class FollowMoveController : MonoBehaviour
 			else 
 			{
 				currentDistance = (speedDownTime - transitionTime) / speedDownTime;
-				targetPos.z -= followDistance;
 				newDistance = Mathf.Lerp(dangerDistance, followDistance, (speedDownTime - transitionTime)/ speedDownTime);	
 							
 			}			

@@ -225,8 +225,13 @@ public class RunTests : GameTest
 		StartRun();
 		Run("wait 0.1", "touch BlockLeft", "wait 0.5");
 		Assert.Equal(13, PoliceGap, 1);
-		// City Scooter: danger keeps up 5 s; then the police fall back (1 s) and a side hit only warns again.
-		Run("wait 6");
+		// City Scooter: danger keeps up 5 s; then the police fall back (1 s), never past their
+		// distance, and a side hit only warns again.
+		for (int i = 0; i < 60; i++)
+		{
+			Run("wait 0.1");
+			Assert.InRange(PoliceGap, 12, 19);
+		}
 		Assert.Equal(18, PoliceGap, 1);
 		Run("touch BlockRight", "wait 0.5");
 		Assert.Equal(STATE.RUNNING, GameManager.state);
