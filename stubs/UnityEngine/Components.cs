@@ -1,5 +1,5 @@
 // Plain stand-in for the Unity 4 engine (not Unity's code): the built-in components. Nothing is
-// rendered, heard or simulated; each keeps the state that the scripts set.
+// rendered or heard; each keeps the state that the scripts set (bodies move in Physics.Step).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -164,7 +164,7 @@ namespace UnityEngine
 		public float mass { get; set; } = 1;
 		public RigidbodyConstraints constraints { get; set; }
 
-		/// <summary>A continuous force over one physics step changes the velocity; nothing moves the body.</summary>
+		/// <summary>A continuous force over one physics step changes the velocity; the physics step (Physics.Step) moves the body by it.</summary>
 		public void AddForce(Vector3 force)
 		{
 			if (!isKinematic) velocity = velocity + force * (Time.fixedDeltaTime / mass);

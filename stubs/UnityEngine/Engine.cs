@@ -218,6 +218,7 @@ namespace UnityEngine
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.inFixedStep = true;
 				foreach (MonoBehaviour mb in live) if (mb.started && IsLive(mb)) Messages.Call(mb, "FixedUpdate");
+				Physics.Step(Time.fixedDeltaTime);
 				Time.inFixedStep = false;
 			}
 			foreach (MonoBehaviour mb in live) if (mb.started && IsLive(mb)) Messages.Call(mb, "Update");

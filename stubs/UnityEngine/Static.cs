@@ -256,9 +256,43 @@ namespace UnityEngine
 		public static int NameToLayer(string layerName) { return layers.IndexOf(layerName); }
 	}
 
-	/// <summary>Physics queries answered from the colliders' bounds; there is no simulation.</summary>
+	/// <summary>
+	/// Physics queries answered from the colliders' bounds. The only simulation: after FixedUpdate
+	/// a body that is not kinematic moves by its velocity (gravity is the scripts' own AddForce) and,
+	/// falling, lands on the top of a collider below its position.
+	/// </summary>
 	public static class Physics
 	{
+		internal static void Step(float dt)
+		{
+			foreach (GameObject go in Engine.SceneObjects())
+			{
+				Rigidbody body = go.activeInHierarchy ? go.rigidbody : null;
+				if (body == null || body.isKinematic) continue;
+				Vector3 from = go.transform.position, v = body.velocity;
+				if ((body.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
+				Vector3 to = from + v * dt;
+				if (v.y < 0)
+					foreach (Collider c in Colliders(~0))
+					{
+						Bounds b = c.bounds;
+						if (Within(c.transform, go.transform) || to.x < b.min.x || to.x > b.max.x || to.z < b.min.z || to.z > b.max.z) continue;
+						if (b.max.y <= from.y + 1e-4f && b.max.y >= to.y)
+						{
+							to.y = b.max.y;
+							body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
+						}
+					}
+				go.transform.position = to;
+			}
+		}
+
+		static bool Within(Transform t, Transform root)
+		{
+			for (; t != null; t = t.parent) if (t == root) return true;
+			return false;
+		}
+
 		static IEnumerable<Collider> Colliders(int layerMask)
 		{
 			foreach (GameObject go in Engine.SceneObjects())
