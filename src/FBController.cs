@@ -121,7 +121,8 @@ public class FBController
 	
 	/// <summary>
 	/// The rank the list gives the player now and the rank a new score gives, with the friends that
-	/// score passes; null while the player is not in the list.
+	/// score passes; null while the player is not in the list or when the score passes no one (the
+	/// results show the rank-up popup for any data).
 	/// </summary>
 	public virtual RankupData getRankupData(int score)
 	{
@@ -145,6 +146,6 @@ public class FBController
 			else if (friend.score >= me.score && friendsData.IndexOf(friend) < friendsData.IndexOf(me))
 				data.RankupFriendData.Add(friend);
 		}
-		return data;
+		return data.upRank < data.prevRank ? data : null;
 	}
 }
