@@ -9,17 +9,6 @@ public class ResultTests : GameTest
 	int score, coins, exp;
 	float distance;
 
-	/// <summary>The random draw's roll (1..1000 in RandomBoxInfo.pickItem), fixed by the test.</summary>
-	class Roll : System.Random
-	{
-		readonly int value;
-		public Roll(int value) { this.value = value; }
-		public override int Next(int minValue, int maxValue) { return value; }
-	}
-
-	/// <summary>A real draw again (another test may have left its fixed roll in the engine's generator).</summary>
-	public ResultTests() { UnityEngine.Random.generator = new System.Random(); }
-
 	static GameObject Active(string name) { return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)"); }
 
 	/// <summary>The lobby, with the tutorial done as the tutorial stores it (so the start button opens the run).</summary>

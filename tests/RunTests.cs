@@ -14,8 +14,6 @@ public class RunTests : GameTest
 	/// <summary>The lobby, with the tutorial done as the tutorial stores it (so the start button opens the run).</summary>
 	void OpenLobby()
 	{
-		// A random draw as the game has it (another test may have left a fixed one in place).
-		UnityEngine.Random.generator = new System.Random();
 		PlayerPrefs.SetInt("TutorialComplete", 1);
 		game.Start("UIMain");
 		game.Wait(0.1f);
