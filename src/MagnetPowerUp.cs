@@ -57,7 +57,7 @@ public class MagnetPowerUp : MonoBehaviour
 				CallToMission(other.gameObject);
 				// Sent by name with no receiver required, so a player lacking MagnetPowerUp is not
 				// an error.
-				other.gameObject.SendMessage("MagnetPowerUp", SendMessageOptions.DontRequireReceiver);
+				other.gameObject.SendMessage("MagnetPowerUp", m_MagnetPowerUpTime, SendMessageOptions.DontRequireReceiver);
 			}
 			else
 				Debug.LogError("Runner - Receive GameManager Object is null!!!!");

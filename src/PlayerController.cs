@@ -1272,7 +1272,7 @@ public class PlayerController : MonoBehaviour
             case "WING":
             SendMessageToMission("MissionGetWing");
             SendMessageToMission("MissionGetRunScore", itemSettingInfo.powerJumpItemInfo.itemScore);
-            this.SendMessage("JumpPowerUp", 0, SendMessageOptions.DontRequireReceiver);
+            this.SendMessage("JumpPowerUp", 0f, SendMessageOptions.DontRequireReceiver);
             break;
         }
     }

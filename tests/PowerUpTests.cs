@@ -1,0 +1,188 @@
+using System.Collections.Generic;
+using Host;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A run's power-ups and items: pickups, power dash, helmet, burst mode, theme skip, lucky key and relay.</summary>
+public class PowerUpTests : GameTest
+{
+	static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
+	static bool Shown(string name) { return GameObject.Find(name) != null; }
+	static bool Timer(TIMER_TYPE type) { return Shown("ItemTimer" + ((int)type).ToString("00") + "(Clone)"); }
+	static float Speed { get { return Player.GetComponent<MoveController>().GetCurrentSpeed(); } }
+
+	/// <summary>Takes the mission messages the player sends, beside the mission manager that counts them.</summary>
+	class MissionLog : MonoBehaviour
+	{
+		public readonly List<string> sent = new List<string>();
+		void MissionGetMagnet() { sent.Add("MissionGetMagnet"); }
+		void MissionGetSuperMagnet() { sent.Add("MissionGetSuperMagnet"); }
+		void MissionGetScore2X() { sent.Add("MissionGetScore2X"); }
+		void MissionGetGold2X() { sent.Add("MissionGetGold2X"); }
+		void MissionGetExp2X() { sent.Add("MissionGetExp2X"); }
+		void MissionGetWing() { sent.Add("MissionGetWing"); }
+		void MissionGetShield() { sent.Add("MissionGetShield"); }
+		void MissionGetRandomBox() { sent.Add("MissionGetRandomBox"); }
+		void MissionHelmetUse() { sent.Add("MissionHelmetUse"); }
+		void MissionPowerDashCount() { sent.Add("MissionPowerDashCount"); }
+		void MissionDestoryCount() { sent.Add("MissionDestoryCount"); }
+		void MissionBurstModeCount() { sent.Add("MissionBurstModeCount"); }
+	}
+
+	MissionLog missions;
+
+	/// <summary>Opens the lobby with the given items owned (saved counts, as the shop saves them), then starts a run.</summary>
+	void StartRun(params int[] ownedItems)
+	{
+		UnityEngine.Random.generator = new System.Random();
+		PlayerPrefs.SetInt("TutorialComplete", 1);
+		foreach (int id in ownedItems) CryptPrefs.SetInt("I" + id + "Count", 1);
+		game.Start("UIMain");
+		game.Wait(0.1f);
+		Run("send Panel_Main OnMainStartButtonClick");
+		Assert.Equal("MainGame", game.Scene);
+		missions = (MissionLog)GameObject.Find("MissionManager").AddComponent(typeof(MissionLog));
+	}
+
+	/// <summary>The player runs into a pickup: what it added to the exp, and to the score less the distance driven meanwhile.</summary>
+	(int score, int exp) Pick(string name)
+	{
+		int score = ComData.drivedScore, exp = ComData.driveExpValue;
+		Run("touch " + name);
+		return (ComData.drivedScore - score, ComData.driveExpValue - exp);
+	}
+
+	[Fact]
+	public void PickupsAddTheirScoreAndExpSendTheirMissionAndStartTheirPowerUps()
+	{
+		StartRun();
+		Run("wait 0.5");
+		foreach (var (name, score, exp, mission) in new[]
+		{
+			// The first piece's, then (8.5 s on) the second's and third's.
+			("Magnet", 25, 10, "MissionGetMagnet"), ("GoldX2", 25, 10, "MissionGetGold2X"), ("Wait", 0, 0, null), ("Wing", 25, 10, "MissionGetWing"),
+			("Shield", 25, 10, "MissionGetShield"), ("SuperMagnet", 25, 10, "MissionGetSuperMagnet"), ("ExpX2", 25, 10, "MissionGetExp2X"),
+			("RandomBox", 25, 1, "MissionGetRandomBox"), ("ScoreX2", 25, 10, "MissionGetScore2X"),
+		})
+		{
+			if (name == "Wait")
+			{
+				Run("wait 8.5");
+				continue;
+			}
+			var got = Pick(name);
+			Assert.Equal(exp, got.exp);
+			// A frame's driving may add up to 8 (16 doubled) distance points at the same time.
+			Assert.InRange(got.score, score, score + 16);
+			Assert.Contains(mission, missions.sent);
+			Assert.False(Shown(name));
+		}
+		Assert.True(Timer(TIMER_TYPE.MAGNET) && Timer(TIMER_TYPE.GOLD_X2) && Timer(TIMER_TYPE.WING) && Timer(TIMER_TYPE.SHIELD) && Timer(TIMER_TYPE.SCORE_X2));
+		Assert.Equal(2, GameManager.currentCoinCount);
+		Assert.Equal(2, GameManager.currentScoreMultiplier);
+		Assert.True(PlayerController.isShieldMode);
+		// The box is counted for the results.
+		Assert.Equal(1, ComData.pickupBonusBox.count);
+
+		// The booster pad: its points plus a bonus shown (doubled while the score doubler runs),
+		// and 3 faster for 2 s; the speed-up gate raises the road speed for good.
+		var booster = Pick("Booster");
+		Assert.InRange(booster.score, 20 + 2 * 10, 20 + 2 * 10 + 16);
+		Assert.Equal(5, booster.exp);
+		Assert.Equal("10", game.Label("labelScoreStateScore"));
+		Assert.Equal(43, Speed);
+		Run("wait 2.1");
+		Assert.Equal(40, Speed);
+		Run("touch SpeedUpGate");
+		Assert.Equal(43, Speed);
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void DoublersAndTheWingLastTheirTimeAndEndOnTheirTimer()
+	{
+		StartRun();
+		Run("wait 4", "touch ScoreX2", "touch Wing", "wait 0.5");
+		// Two points a metre, doubled.
+		int score = ComData.drivedScore;
+		float distance = ComData.drivedDistance;
+		Run("wait 1");
+		Assert.InRange(ComData.drivedScore - score, 4 * (ComData.drivedDistance - distance) - 16, 4 * (ComData.drivedDistance - distance));
+		// The wing: a jump rises to 6 instead of the bike's 3.8.
+		Assert.InRange(JumpHeight(), 5.5f, 6.5f);
+
+		// Both last the bike's upgrade time (10 s at level 0); their timers then end them.
+		Run("wait 7");
+		Assert.True(Timer(TIMER_TYPE.SCORE_X2) && Timer(TIMER_TYPE.WING));
+		Run("wait 1.5");
+		Assert.False(Timer(TIMER_TYPE.SCORE_X2) || Timer(TIMER_TYPE.WING));
+		Assert.Equal(1, GameManager.currentScoreMultiplier);
+		Assert.InRange(JumpHeight(), 3.4f, 4.2f);
+		Assert.Empty(game.Errors);
+	}
+
+	/// <summary>Jumps and returns the highest the bike got until it landed.</summary>
+	float JumpHeight()
+	{
+		float ground = Player.transform.position.y, top = ground;
+		Run("button Jump");
+		for (int i = 0; i < 100 && Player.transform.position.y > ground; i++)
+		{
+			top = Mathf.Max(top, Player.transform.position.y);
+			Run("wait 0.02");
+		}
+		return top - ground;
+	}
+
+	[Fact]
+	public void TheShieldTakesCrashesOnlyWhileItsTimerRuns()
+	{
+		StartRun();
+		Run("wait 4", "touch Shield", "touch BlockKill", "touch BlockRight", "wait 0.5");
+		Assert.Equal(STATE.RUNNING, GameManager.state);
+		// The shield item's time: 8 s.
+		Run("wait 7");
+		Assert.True(Timer(TIMER_TYPE.SHIELD));
+		Run("wait 1", "touch BlockKill");
+		Assert.False(Timer(TIMER_TYPE.SHIELD));
+		Assert.Equal(STATE.DEAD, GameManager.state);
+	}
+
+	/// <summary>The coins of the piece of road laid with that item set (only two pieces lie at a time).</summary>
+	static List<Transform> Coins(string items)
+	{
+		var coins = new List<Transform>();
+		foreach (GameObject go in GameObject.FindObjectsOfType(typeof(GameObject)))
+			if (go.name == "Coin" && go.transform.parent.name == items + "(Clone)") coins.Add(go.transform);
+		Assert.Equal(5, coins.Count);
+		return coins;
+	}
+
+	[Fact]
+	public void TheMagnetPullsTheCoinsInRangeAlongWithTheBikeUntilItsTimerEnds()
+	{
+		StartRun();
+		Run("wait 0.1", "touch Magnet", "wait 2");
+		// The first piece's coins (20 to 52 on) ride along just ahead of the bike, until the bike
+		// runs into them; the second's, in the left lane (4.6 off, within the magnet's 6), are
+		// pulled into the bike's lane as it passes them (220 to 252 on).
+		Assert.All(Coins("ItemsA"), coin => Assert.InRange(coin.position.z - Player.transform.position.z, 1, 3));
+		Run("wait 5");
+		Assert.All(Coins("ItemsB"), coin => Assert.Equal(0, coin.position.x, 1));
+		Run("touch Coin");
+		Assert.Equal(1, ComData.coinCount);
+
+		// Its 10 s are over before the third piece's coins (420 on, right lane): they stay in their lane.
+		Run("wait 3.2");
+		Assert.False(Timer(TIMER_TYPE.MAGNET));
+		Run("wait 1.8");
+		Assert.All(Coins("ItemsC"), coin => Assert.Equal(4.6f, coin.position.x, 3));
+
+		// The older magnet pickup carries its own time (the item's 10 s), added to the bike's 10 s.
+		Run("touch MagnetPickup", "wait 15");
+		Assert.True(Timer(TIMER_TYPE.MAGNET));
+		Run("wait 5.5");
+		Assert.False(Timer(TIMER_TYPE.MAGNET));
+		Assert.Empty(game.Errors);
+	}
+}
