@@ -136,6 +136,7 @@ namespace Host
 			Add<jsPickupController>(points);
 			Add<PickupDayMissionController>(points);
 			for (int lane = 0; lane < 3; lane++) Place(Obj("SpawnPoint" + (lane + 1), points), lane, 0, 1);
+			DeliverySpawnPoints(parent);
 		}
 
 		/// <summary>The blocks on every piece: one that pushes left, one that pushes right, one in front.</summary>

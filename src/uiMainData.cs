@@ -108,6 +108,13 @@ public class uiMainData : MonoBehaviour{
 				ComData.dayMissionInfo.initDayMissionInfo(DataParser.ToResourcesPath(dayMissionTable), DataParser.ToResourcesPath(dayMissionMixTable));
 		}
 
+		if(ComData.deliveryMissionInfo == null)
+		{
+			ComData.deliveryMissionInfo = new DeliveryMissionInfo();
+			if(ComData.deliveryMissionInfo != null)
+				ComData.deliveryMissionInfo.initDeliveryMissionInfo(DataParser.ToResourcesPath(deliveryMissionTable));
+		}
+
 		// Characters take the levelup table, so that table has to be loaded earlier in this
 		// method.
 		if(ComData.character != null && ComData.character.Length > 0){
