@@ -13,7 +13,6 @@ public class MissionTests : GameTest
 	/// <summary>The lobby, with the tutorial done as the tutorial stores it (so the start button opens the run).</summary>
 	void OpenLobby()
 	{
-		UnityEngine.Random.generator = new System.Random();
 		PlayerPrefs.SetInt("TutorialComplete", 1);
 		game.Start("UIMain");
 		game.Wait(0.1f);
