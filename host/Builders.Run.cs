@@ -179,6 +179,7 @@ namespace Host
 				[TIMER_TYPE.SCORE_X2] = (managerObject, "DoubleScoreDone"),
 				[TIMER_TYPE.GOLD_X2] = (managerObject, "DoubleCoinDone"),
 				[TIMER_TYPE.WING] = (player, "JumpPowerUpDone"),
+				[TIMER_TYPE.HELMET] = (player, "HelmetPowerUpDone"),
 				[TIMER_TYPE.HELMET_REUSE] = (player, "HelemtPowerUpReuseDone"),
 				[TIMER_TYPE.SHIELD] = (player, "ShieldPowerUpDone"),
 			};

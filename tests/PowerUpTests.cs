@@ -185,4 +185,104 @@ public class PowerUpTests : GameTest
 		Assert.False(Timer(TIMER_TYPE.MAGNET));
 		Assert.Empty(game.Errors);
 	}
+
+	[Fact]
+	public void HoldingDownFillsTheDashGaugeAndReleasingDashesThroughBlocks()
+	{
+		StartRun();
+		Run("wait 9");
+		// A second held for the charge, then the gauge fills in 2 s; letting go dashes.
+		Run("hold DownArrow 3.1");
+		Assert.True(PowerDashControl.isPowerDashMode);
+		Assert.Equal(43, Speed);
+		Assert.Contains("MissionPowerDashCount", missions.sent);
+
+		// A car ahead is smashed away: exp, a destroyed block, its points shown and its burst points.
+		float burst = BurstPowerControl.burstPowerPointScore;
+		Run("touch CarFront");
+		Assert.Equal(STATE.RUNNING, GameManager.state);
+		Assert.Equal(1, ComData.destroyCount);
+		Assert.Equal(25, ComData.destroyScore);
+		Assert.Equal(2, ComData.driveExpValue);
+		Assert.Equal("+25", game.Label("DestroyCount(Clone)"));
+		Assert.InRange(BurstPowerControl.burstPowerPointScore - burst, 5, 6);
+		Assert.Contains("MissionDestoryCount", missions.sent);
+		Run("touch BlockKill");
+		Assert.Equal(2, ComData.destroyCount);
+		Assert.Equal(STATE.RUNNING, GameManager.state);
+
+		// The dash lasts its 3 s and a second's slow-down (the road has meanwhile sped up to 42).
+		Run("wait 4.1");
+		Assert.False(PowerDashControl.isPowerDashMode);
+		Assert.Equal(42, Speed);
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void SteeringCancelsTheChargeAndAShortHoldDoesNotDash()
+	{
+		StartRun();
+		Run("wait 1", "hold DownArrow 1.5");
+		Assert.False(PowerDashControl.isPowerDashMode);
+		Assert.False(Shown("PowerDashProgress"));
+
+		// Held on, with a lane change while the gauge fills: the charge is dropped.
+		Input.down.Add("DownArrow");
+		Input.held.Add("DownArrow");
+		Run("wait 1.5");
+		Assert.True(Shown("PowerDashProgress"));
+		Run("axis Horizontal 1", "wait 2");
+		Assert.False(Shown("PowerDashProgress"));
+		Input.held.Remove("DownArrow");
+		Input.up.Add("DownArrow");
+		Run("wait 0.5");
+		Assert.False(PowerDashControl.isPowerDashMode);
+		Assert.Equal(40, Speed);
+	}
+
+	/// <summary>The head bone of the rider on the bike.</summary>
+	static Transform Head(string rider) { return Player.transform.Find("m1001(Clone)/" + rider + "(Clone)/Bip001 Head"); }
+
+	[Fact]
+	public void DoubleTapPutsOnAnOwnedHelmetThatTakesOneCrash()
+	{
+		StartRun(101);
+		Run("wait 1");
+		Assert.Equal("1", game.Label("labelCount"));
+		Run("button DoubleTap");
+		Assert.Equal(0, CryptPrefs.GetInt("I101Count"));
+		Assert.NotNull(Head("c1001").Find("h1001(Clone)"));
+		Assert.True(Timer(TIMER_TYPE.HELMET));
+		Assert.Contains("MissionHelmetUse", missions.sent);
+
+		// The crash knocks the helmet off instead of the rider: the block is gone, the helmet flies
+		// off and its reuse wait begins.
+		Run("touch BlockKill", "wait 0.1");
+		Assert.Equal(STATE.RUNNING, GameManager.state);
+		Assert.False(Shown("BarrierKill"));
+		Assert.Equal(0, Head("c1001").childCount);
+		Assert.True(Timer(TIMER_TYPE.HELMET_REUSE));
+		Assert.False(Timer(TIMER_TYPE.HELMET));
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void TheHelmetEndsWithItsTimerAndWithNoneLeftADoubleTapStartsNothing()
+	{
+		StartRun(101);
+		Run("wait 1", "button DoubleTap");
+		// The bike's helmet time (5 s at level 0), then 3 s before a double tap counts again.
+		Run("wait 5.1");
+		Assert.False(Timer(TIMER_TYPE.HELMET));
+		Assert.True(Timer(TIMER_TYPE.HELMET_REUSE));
+		Run("wait 3");
+		Assert.False(Timer(TIMER_TYPE.HELMET_REUSE));
+		Assert.Equal(0, Head("c1001").childCount);
+
+		Run("button DoubleTap");
+		Assert.Equal(0, Head("c1001").childCount);
+		Assert.False(Timer(TIMER_TYPE.HELMET));
+		Run("touch BlockKill");
+		Assert.Equal(STATE.DEAD, GameManager.state);
+	}
 }
