@@ -1949,7 +1949,7 @@ public class uiMainController : MonoBehaviour
         string 			missionDescription 	= null;
         if(missionItem.missionType1 == SubMissionType.Using_Gold )
         {
-            if( ComData.subMissionTable.addMissionCompleteValue( 1, usingGold ) == YES && missionItem.getMissionComplete1() == false )
+            if( missionItem.getMissionComplete1() == false && ComData.subMissionTable.addMissionCompleteValue( 1, usingGold ) == YES )
             {
                 missionDescription 	= missionItem.getMisstionExplain1();
             }
@@ -1957,7 +1957,7 @@ public class uiMainController : MonoBehaviour
 
         if(missionItem.missionType2 == SubMissionType.Using_Gold )
         {
-            if( ComData.subMissionTable.addMissionCompleteValue( 2, usingGold ) == YES && missionItem.getMissionComplete2() == false )
+            if( missionItem.getMissionComplete2() == false && ComData.subMissionTable.addMissionCompleteValue( 2, usingGold ) == YES )
             {
                 missionDescription 	= missionItem.getMisstionExplain2();
             }
@@ -1965,7 +1965,7 @@ public class uiMainController : MonoBehaviour
 
         if(missionItem.missionType3 == SubMissionType.Using_Gold )
         {
-            if( ComData.subMissionTable.addMissionCompleteValue( 3, usingGold ) == YES && missionItem.getMissionComplete3() == false )
+            if( missionItem.getMissionComplete3() == false && ComData.subMissionTable.addMissionCompleteValue( 3, usingGold ) == YES )
             {
                 missionDescription 	= missionItem.getMisstionExplain3();
             }

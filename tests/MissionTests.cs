@@ -256,6 +256,8 @@ public class MissionTests : GameTest
 		Run("send Panel_Main OnMainStartButtonClick");
 		Assert.Equal("UIMain", game.Scene);
 		Assert.Equal(1800, CryptPrefs.GetInt("GoldCount"));
+		// The goal met floats up, as a purchase in the shop shows it.
+		Assert.Equal(ComData.subMissionTable.getSubMissonItem(1).getMisstionExplain2(), game.Label("labelDesc"));
 		Assert.Equal(2, CryptPrefs.GetInt("CurrentSubMission"));
 		Assert.Equal("Run score +5%", game.Label("labelSubMissionReward"));
 		Run("send ButtonSubMissionCompleteClose OnClick");
