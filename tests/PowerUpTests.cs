@@ -285,4 +285,176 @@ public class PowerUpTests : GameTest
 		Run("touch BlockKill");
 		Assert.Equal(STATE.DEAD, GameManager.state);
 	}
+
+	static float BurstMeter { get { return GameObject.Find("BurstProgress").transform.Find("slider").GetComponent<UISlider>().sliderValue; } }
+
+	[Fact]
+	public void AFullBurstMeterLiftsTheBikeToTheSkyTrackForItsTimeAndBringsItDown()
+	{
+		StartRun();
+		// The first run after the tutorial starts the meter at 500 of 1000; a point for every 5 m.
+		Run("wait 40");
+		Assert.InRange(BurstMeter, 0.68f, 0.72f);
+		Assert.Equal(BurstPowerControl.burstPowerPointScore / 1000, BurstMeter, 2);
+
+		// Full at about 84 s: the bike rises, then drives the sky track 1000 up at ten times the score.
+		Run("wait 45");
+		Assert.True(BurstPowerControl.canBurstPower);
+		Assert.Equal(1000, Player.transform.position.y, 3);
+		Assert.Equal("Burst!", game.Label("labelBurstTime"));
+		Assert.True(Shown("BurstModeProgress"));
+		Assert.Equal(10, GameManager.currentScoreMultiplier);
+		Assert.Contains("MissionBurstModeCount", missions.sent);
+		Run("touch BurstBlock");
+		Assert.Equal(STATE.RUNNING, GameManager.state);
+		Assert.Equal(1, ComData.destroyCount);
+		Assert.Equal(25, ComData.destroyScore);
+		Assert.Equal(2, ComData.driveExpValue);
+
+		// The bike's burst time (8 s at level 0) over: back down on the road where it rose, the
+		// meter empty and counting again.
+		Run("wait 8");
+		Assert.False(BurstPowerControl.canBurstPower);
+		Assert.Equal(0, Player.transform.position.y, 3);
+		Assert.False(BurstPowerControl.isBurstUndead);
+		Assert.Equal(1, GameManager.currentScoreMultiplier);
+		Assert.True(Shown("BurstProgress"));
+		Assert.InRange(BurstPowerControl.burstPowerPointScore, 1, 30);
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void TheStartBurstItemIsSpentOnTheBurstAtTheStart()
+	{
+		StartRun(105);
+		Run("wait 1");
+		Assert.True(BurstPowerControl.canBurstPower);
+		Assert.Equal(0, CryptPrefs.GetInt("I105Count"));
+		Assert.Equal(1000, Player.transform.position.y, 3);
+		Run("wait 8");
+		Assert.False(BurstPowerControl.canBurstPower);
+		Assert.Equal(0, Player.transform.position.y, 3);
+		Assert.Equal(0, CryptPrefs.GetInt("I105Count"));
+	}
+
+	/// <summary>The name of the road piece under the bike.</summary>
+	static string RoadUnder()
+	{
+		Vector3 p = Player.transform.position;
+		foreach (GameObject go in GameObject.FindObjectsOfType(typeof(GameObject)))
+		{
+			Bounds b = go.GetComponent<Renderer>() != null && go.CompareTag("ROAD") ? go.GetComponent<Renderer>().bounds : default;
+			if (b.size.z > 0 && p.z >= b.min.z && p.z <= b.max.z) return go.transform.parent.name;
+		}
+		return null;
+	}
+
+	[Fact]
+	public void ThemeSkipJumpsToTheNextThemeWithItsScoreAndLuckyKeyStartsAPowerUp()
+	{
+		StartRun(103, 104);
+		Run("wait 0.5");
+		Assert.Equal("1", game.Label("labelThemeSkipCount"));
+		Assert.Equal("1", game.Label("labelLuckyKeyCount"));
+
+		// Theme skip: the distance and score of the item (1000 m, 5000), up and over to the next
+		// theme's road, down on it.
+		Run("send ButtonThemeSkip OnClick");
+		Assert.Equal(0, CryptPrefs.GetInt("I103Count"));
+		Assert.False(Shown("ThemeSkipUI"));
+		Assert.Equal(1000, ComData.drivedDistance);
+		Assert.Equal(5000, ComData.drivedScore);
+		Run("wait 2");
+		Assert.Equal("HarborRoad(Clone)", RoadUnder());
+		Assert.Equal(0, Player.transform.position.y, 3);
+		Assert.InRange(ComData.drivedDistance, 1080, 1120);
+
+		// Lucky key: spent, then one of five power-ups for the bike's time plus the key's 10 s
+		// (the draw here: the wing).
+		UnityEngine.Random.generator = new Roll(3);
+		Run("send ButtonLuckyKey OnClick");
+		UnityEngine.Random.generator = new System.Random();
+		Assert.Equal(0, CryptPrefs.GetInt("I104Count"));
+		Assert.False(Shown("LuckyKeyUI"));
+		Assert.True(Timer(TIMER_TYPE.WING));
+		Run("wait 19");
+		Assert.True(Timer(TIMER_TYPE.WING));
+		Run("wait 1.1");
+		Assert.False(Timer(TIMER_TYPE.WING));
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void TheItemOffersShowOnlyWithTheItemAndLapseUnusedAfterFiveSeconds()
+	{
+		StartRun();
+		Run("wait 0.5");
+		Assert.False(Shown("ThemeSkipUI") || Shown("LuckyKeyUI"));
+
+		Restart();
+		StartRun(103, 104);
+		Run("wait 4.5");
+		Assert.True(Shown("ThemeSkipUI") && Shown("LuckyKeyUI"));
+		Run("wait 1");
+		Assert.False(Shown("ThemeSkipUI") || Shown("LuckyKeyUI"));
+		Assert.Equal(1, CryptPrefs.GetInt("I103Count"));
+		Assert.Equal(1, CryptPrefs.GetInt("I104Count"));
+		Assert.Equal("CityRoad(Clone)", RoadUnder());
+	}
+
+	/// <summary>Mina owned and chosen as the relay rider (as the relay popup saves her).</summary>
+	static void ChooseRelayRider()
+	{
+		CryptPrefs.SetInt("Char2Possess", 1);
+		CryptPrefs.SetInt("RelayCharID", 2);
+	}
+
+	[Fact]
+	public void AfterACrashTheRelayRiderTakesOverAndTheRunGoesOn()
+	{
+		ChooseRelayRider();
+		StartRun(102, 101);
+		Run("wait 1", "touch BlockKill", "wait 1.6");
+		Assert.Equal(STATE.DEAD, GameManager.state);
+		Assert.True(Shown("RelayPlayUI"));
+
+		Run("send ButtonRelay OnClick");
+		Assert.Equal(0, CryptPrefs.GetInt("I102Count"));
+		Assert.Equal(STATE.RUNNING, GameManager.state);
+		Assert.False(Shown("RelayPlayUI"));
+		Assert.Null(Head("c1001"));
+		Assert.NotNull(Head("c1002"));
+		// Dropped in 10 up, the bike lands and drives on.
+		Assert.Equal(10, Player.transform.position.y, 3);
+		float distance = ComData.drivedDistance;
+		Run("wait 1");
+		Assert.Equal(0, Player.transform.position.y, 3);
+		Assert.True(ComData.drivedDistance > distance + 30);
+
+		// Mina's own helmet goes on Mina's head.
+		Run("button DoubleTap");
+		Assert.NotNull(Head("c1002").Find("h1002(Clone)"));
+		Assert.Equal("MainGame", game.Scene);
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void ARelayLeftToRunOutEndsTheRunAndARelayIsOncePerRun()
+	{
+		ChooseRelayRider();
+		StartRun(102);
+		Run("wait 1", "touch BlockKill", "wait 1.6");
+		Assert.True(Shown("RelayPlayUI"));
+		Run("wait 5");
+		Assert.Equal("UIMain", game.Scene);
+		Assert.Equal(1, CryptPrefs.GetInt("I102Count"));
+
+		// Taken: after its 5 s of grace the next crash ends the run, even with a relay item left.
+		CryptPrefs.SetInt("I102Count", 2);
+		Restart();
+		StartRun();
+		Run("wait 1", "touch BlockKill", "wait 1.6", "send ButtonRelay OnClick", "wait 6", "touch BlockKill", "wait 1.6");
+		Assert.Equal("UIMain", game.Scene);
+		Assert.Equal(1, CryptPrefs.GetInt("I102Count"));
+	}
 }
