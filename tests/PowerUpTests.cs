@@ -34,7 +34,6 @@ public class PowerUpTests : GameTest
 	/// <summary>Opens the lobby with the given items owned (saved counts, as the shop saves them), then starts a run.</summary>
 	void StartRun(params int[] ownedItems)
 	{
-		UnityEngine.Random.generator = new System.Random();
 		PlayerPrefs.SetInt("TutorialComplete", 1);
 		foreach (int id in ownedItems) CryptPrefs.SetInt("I" + id + "Count", 1);
 		game.Start("UIMain");
@@ -44,7 +43,7 @@ public class PowerUpTests : GameTest
 		missions = (MissionLog)GameObject.Find("MissionManager").AddComponent(typeof(MissionLog));
 	}
 
-	/// <summary>The player runs into a pickup: what it added to the exp, and to the score less the distance driven meanwhile.</summary>
+	/// <summary>The player runs into a pickup: what that frame added to the score and the exp.</summary>
 	(int score, int exp) Pick(string name)
 	{
 		int score = ComData.drivedScore, exp = ComData.driveExpValue;
@@ -52,31 +51,31 @@ public class PowerUpTests : GameTest
 		return (ComData.drivedScore - score, ComData.driveExpValue - exp);
 	}
 
+	/// <summary>Picks up a power-up: its score (a frame's driving may add up to 16 distance points), exp and mission message; it is gone.</summary>
+	void PickUp(string name, int score, int exp, string mission)
+	{
+		var got = Pick(name);
+		Assert.InRange(got.score, score, score + 16);
+		Assert.Equal(exp, got.exp);
+		Assert.Contains(mission, missions.sent);
+		Assert.False(Shown(name));
+	}
+
 	[Fact]
 	public void PickupsAddTheirScoreAndExpSendTheirMissionAndStartTheirPowerUps()
 	{
 		StartRun();
 		Run("wait 0.5");
-		foreach (var (name, score, exp, mission) in new[]
-		{
-			// The first piece's, then (8.5 s on) the second's and third's.
-			("Magnet", 25, 10, "MissionGetMagnet"), ("GoldX2", 25, 10, "MissionGetGold2X"), ("Wait", 0, 0, null), ("Wing", 25, 10, "MissionGetWing"),
-			("Shield", 25, 10, "MissionGetShield"), ("SuperMagnet", 25, 10, "MissionGetSuperMagnet"), ("ExpX2", 25, 10, "MissionGetExp2X"),
-			("RandomBox", 25, 1, "MissionGetRandomBox"), ("ScoreX2", 25, 10, "MissionGetScore2X"),
-		})
-		{
-			if (name == "Wait")
-			{
-				Run("wait 8.5");
-				continue;
-			}
-			var got = Pick(name);
-			Assert.Equal(exp, got.exp);
-			// A frame's driving may add up to 8 (16 doubled) distance points at the same time.
-			Assert.InRange(got.score, score, score + 16);
-			Assert.Contains(mission, missions.sent);
-			Assert.False(Shown(name));
-		}
+		PickUp("Magnet", 25, 10, "MissionGetMagnet");
+		PickUp("GoldX2", 25, 10, "MissionGetGold2X");
+		// The second and third pieces of road are laid.
+		Run("wait 8.5");
+		PickUp("Wing", 25, 10, "MissionGetWing");
+		PickUp("Shield", 25, 10, "MissionGetShield");
+		PickUp("SuperMagnet", 25, 10, "MissionGetSuperMagnet");
+		PickUp("ExpX2", 25, 10, "MissionGetExp2X");
+		PickUp("RandomBox", 25, 1, "MissionGetRandomBox");
+		PickUp("ScoreX2", 25, 10, "MissionGetScore2X");
 		Assert.True(Timer(TIMER_TYPE.MAGNET) && Timer(TIMER_TYPE.GOLD_X2) && Timer(TIMER_TYPE.WING) && Timer(TIMER_TYPE.SHIELD) && Timer(TIMER_TYPE.SCORE_X2));
 		Assert.Equal(2, GameManager.currentCoinCount);
 		Assert.Equal(2, GameManager.currentScoreMultiplier);
