@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Host;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,6 +20,23 @@ public abstract class GameTest : IDisposable
 		readonly int value;
 		public Roll(int value) { this.value = value; }
 		public override int Next(int minValue, int maxValue) { return value; }
+	}
+
+	protected static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
+
+	/// <summary>The active object of that name, or of its clone.</summary>
+	protected static GameObject Active(string name) { return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)"); }
+
+	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+	protected static ItemInfo Item(int id) { return ItemInfoController.getItemInfoFromID(id, ComData.itemInfo); }
+
+	/// <summary>The lobby, with the tutorial done as the tutorial stores it (so the start button opens the run).</summary>
+	protected void OpenLobby()
+	{
+		PlayerPrefs.SetInt("TutorialComplete", 1);
+		game.Start("UIMain");
+		game.Wait(0.1f);
 	}
 
 	protected Game Restart()

@@ -6,17 +6,7 @@ using Xunit;
 /// <summary>The missions: sub mission levels, the day's word and the hour's delivery, in the lobby, in the run and at the results.</summary>
 public class MissionTests : GameTest
 {
-	static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
-	static GameObject Active(string name) { return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)"); }
 	static MissionManager Missions { get { return GameObject.Find("MissionManager").GetComponent<MissionManager>(); } }
-
-	/// <summary>The lobby, with the tutorial done as the tutorial stores it (so the start button opens the run).</summary>
-	void OpenLobby()
-	{
-		PlayerPrefs.SetInt("TutorialComplete", 1);
-		game.Start("UIMain");
-		game.Wait(0.1f);
-	}
 
 	void StartRun()
 	{
@@ -252,7 +242,7 @@ public class MissionTests : GameTest
 		CryptPrefs.SetInt("Lv1SubMisComplete2", 300);
 		CryptPrefs.SetInt("Lv1SubMisComplete3", 1);
 		OpenLobby();
-		ItemInfoController.getItemInfoFromID(111, ComData.itemInfo).specialSelected = true;
+		Item(111).specialSelected = true;
 		Run("send Panel_Main OnMainStartButtonClick");
 		Assert.Equal("UIMain", game.Scene);
 		Assert.Equal(1800, CryptPrefs.GetInt("GoldCount"));

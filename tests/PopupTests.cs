@@ -10,7 +10,6 @@ public class PopupTests : GameTest
 		game.Wait(0.1f);
 	}
 
-	static GameObject Active(string name) { return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)"); }
 
 	/// <summary>The text of a row's label: row `index` (item1, item2, ...) under the list root.</summary>
 	static string Row(string root, int index, string label)

@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>A run's power-ups and items: pickups, power dash, helmet, burst mode, theme skip, lucky key and relay.</summary>
 public class PowerUpTests : GameTest
 {
-	static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
 	static bool Timer(TIMER_TYPE type) { return Shown("ItemTimer" + ((int)type).ToString("00") + "(Clone)"); }
 	static float Speed { get { return Player.GetComponent<MoveController>().GetCurrentSpeed(); } }
 

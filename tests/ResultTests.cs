@@ -9,15 +9,6 @@ public class ResultTests : GameTest
 	int score, coins, exp;
 	float distance;
 
-	static GameObject Active(string name) { return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)"); }
-
-	/// <summary>The lobby, with the tutorial done as the tutorial stores it (so the start button opens the run).</summary>
-	void OpenLobby()
-	{
-		PlayerPrefs.SetInt("TutorialComplete", 1);
-		game.Start("UIMain");
-		game.Wait(0.1f);
-	}
 
 	/// <summary>A run from the lobby's start button (see EndRun).</summary>
 	void PlayRun(float drive, params string[] commands)

@@ -5,19 +5,9 @@ using Xunit;
 /// <summary>A run: the start from the lobby, driving, steering, coins, crashes, the end and the pause.</summary>
 public class RunTests : GameTest
 {
-	static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
 
 	/// <summary>How far the police car runs behind the player (it closes in while the player is in danger).</summary>
 	static float PoliceGap { get { return Player.transform.position.z - GameObject.FindWithTag("POLICE").transform.position.z; } }
-
-	/// <summary>The lobby, with the tutorial done as the tutorial stores it (so the start button opens the run).</summary>
-	void OpenLobby()
-	{
-		PlayerPrefs.SetInt("TutorialComplete", 1);
-		game.Start("UIMain");
-		game.Wait(0.1f);
-	}
 
 	void StartRun()
 	{
@@ -26,7 +16,6 @@ public class RunTests : GameTest
 		Assert.Equal("MainGame", game.Scene);
 	}
 
-	static ItemInfo Item(int id) { return ItemInfoController.getItemInfoFromID(id, ComData.itemInfo); }
 
 	[Fact]
 	public void StartButtonPaysTheChosenStartItemAndOpensTheRun()

@@ -84,8 +84,8 @@ public class ShopTests : GameTest
 		Assert.Equal("1800", game.Label("labelGold"));
 		Assert.Equal(1800, CryptPrefs.GetInt("GoldCount"));
 		Assert.Equal(200, CryptPrefs.GetInt("Lv1SubMisComplete2"));
-		Assert.True(ItemInfoController.getItemInfoFromID(111, ComData.itemInfo).specialSelected);
-		Assert.False(ItemInfoController.getItemInfoFromID(112, ComData.itemInfo).specialSelected);
+		Assert.True(Item(111).specialSelected);
+		Assert.False(Item(112).specialSelected);
 		Assert.Empty(game.Errors);
 	}
 
@@ -98,7 +98,7 @@ public class ShopTests : GameTest
 		Host.Game.Find("Panel_Shop").SendMessage("OnShopStartButtonClick", SendMessageOptions.RequireReceiver);
 		Assert.Equal("Tutorial", Engine.pendingLevel);
 		Assert.Equal(50, CryptPrefs.GetInt("GoldCount"));
-		Assert.False(ItemInfoController.getItemInfoFromID(111, ComData.itemInfo).specialSelected);
+		Assert.False(Item(111).specialSelected);
 		Assert.Equal(300, CryptPrefs.GetInt("Lv1SubMisComplete2"));
 	}
 

@@ -4,8 +4,7 @@ using Xunit;
 /// <summary>The tutorial: first start, its steps, its end, the replay from the settings.</summary>
 public class TutorialTests : GameTest
 {
-	static Vector3 PlayerAt { get { return GameObject.FindWithTag("Player").transform.position; } }
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
+	static Vector3 PlayerAt { get { return Player.transform.position; } }
 
 	/// <summary>From a first start, the lobby's start button opens the tutorial, which shows its intro and starts the ride.</summary>
 	void StartFromTheLobby()
@@ -73,7 +72,7 @@ public class TutorialTests : GameTest
 		Assert.Equal("Tutorial", game.Scene);
 		Run("wait 0.2");
 		Assert.Equal("MainGame", game.Scene);
-		Assert.Equal(500, GameObject.FindWithTag("Player").GetComponent<BurstPowerControl>().burstPowerInitPointScore);
+		Assert.Equal(500, Player.GetComponent<BurstPowerControl>().burstPowerInitPointScore);
 		Assert.Equal(1, PlayerPrefs.GetInt("TutorialCompleteOffer", 0));
 		Assert.Empty(game.Errors);
 	}
@@ -86,7 +85,7 @@ public class TutorialTests : GameTest
 		game.Start("UIMain");
 		Run("wait 0.1", "send Panel_Main OnMainStartButtonClick", "wait 0.1");
 		Assert.Equal("MainGame", game.Scene);
-		Assert.Equal(0, GameObject.FindWithTag("Player").GetComponent<BurstPowerControl>().burstPowerInitPointScore);
+		Assert.Equal(0, Player.GetComponent<BurstPowerControl>().burstPowerInitPointScore);
 	}
 
 	[Fact]
