@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// The game's link to Facebook: login, invites, and the scores of the player and the friends.
@@ -68,13 +67,10 @@ public class FBController
 		}
 		else
 		{
-			List<FBScore> scores = new List<FBScore>(result.Scores);
-			// Highest score first; equal scores keep the player behind the friends.
-			scores.Sort((a, b) => b.Score != a.Score ? b.Score.CompareTo(a.Score) : (a.UserId == FB.UserId).CompareTo(b.UserId == FB.UserId));
-			
 			friendsData = new ArrayList();
-			foreach (FBScore score in scores)
+			foreach (FBScore score in result.Scores)
 				friendsData.Add(new FacebookData(score.UserId, score.Name, score.Score, score.UserId == FB.UserId));
+			friendsData.Sort(new RankOrder());
 		}
 		NotifyTarget();
 	}
@@ -97,6 +93,7 @@ public class FBController
 			friendsData.Sort(new RankOrder());
 	}
 	
+	/// <summary>Highest score first; on equal scores the player comes behind the friends.</summary>
 	private class RankOrder : IComparer
 	{
 		public int Compare(object x, object y)
