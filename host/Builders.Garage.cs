@@ -62,25 +62,15 @@ namespace Host
 			view.labelUnlockCost = Label("labelUnlockCost", view.LockedLayout);
 		}
 
-		/// <summary>A checkbox of a radio group that tells receiver functionName(bool) when it changes.</summary>
-		static UICheckbox Checkbox(string name, GameObject group, GameObject receiver, string functionName)
-		{
-			UICheckbox box = Add<UICheckbox>(name, group);
-			box.eventReceiver = receiver;
-			box.functionName = functionName;
-			box.radioButtonRoot = group.transform;
-			return box;
-		}
-
 		static void PanelMoto(GameObject go)
 		{
 			uiMotoController view = Add<uiMotoController>(go);
 			GameObject tabs = Obj("Tabs", go);
-			view.scooterTab = Checkbox("TabScooter", tabs, go, "OnActivateScooter");
-			view.underboneTab = Checkbox("TabUnderbone", tabs, go, "OnActivateUnderbone");
-			view.offroadTab = Checkbox("TabOffroad", tabs, go, "OnActivateOffroad");
-			view.replicaTab = Checkbox("TabReplica", tabs, go, "OnActivateReplica");
-			view.cruiserTab = Checkbox("TabCruiser", tabs, go, "OnActivateCruiser");
+			view.scooterTab = Toggle("TabScooter", tabs, go, "OnActivateScooter", tabs.transform);
+			view.underboneTab = Toggle("TabUnderbone", tabs, go, "OnActivateUnderbone", tabs.transform);
+			view.offroadTab = Toggle("TabOffroad", tabs, go, "OnActivateOffroad", tabs.transform);
+			view.replicaTab = Toggle("TabReplica", tabs, go, "OnActivateReplica", tabs.transform);
+			view.cruiserTab = Toggle("TabCruiser", tabs, go, "OnActivateCruiser", tabs.transform);
 			view.centerOnChild = Grid(go, out view.dragPanel);
 			view.gridRootObject = view.centerOnChild.gameObject;
 			view.gridItem = Engine.Prefab("UI/Item/MotoGridItem");
@@ -92,7 +82,7 @@ namespace Host
 			view.upgradeObject = new UpgradeView[6];
 			for (int i = 0; i < 6; i++)
 			{
-				UpgradeView row = Add<UpgradeView>(Checkbox("Upgrade" + (i + 1), upgrades, go, "OnActivateItem" + (i + 1)).gameObject);
+				UpgradeView row = Add<UpgradeView>(Toggle("Upgrade" + (i + 1), upgrades, go, "OnActivateItem" + (i + 1), upgrades.transform).gameObject);
 				row.currentData = Label("labelCurrent" + (i + 1), row.gameObject);
 				row.nextData = Label("labelNext" + (i + 1), row.gameObject);
 				view.upgradeObject[i] = row;

@@ -36,6 +36,16 @@ namespace Host
 			return go;
 		}
 
+		/// <summary>A checkbox that tells receiver functionName(bool) when it changes (`send NAME OnClick` toggles it), in a radio group when given one.</summary>
+		static UICheckbox Toggle(string name, GameObject parent, GameObject receiver, string functionName, Transform radioButtonRoot = null)
+		{
+			UICheckbox box = Add<UICheckbox>(name, parent);
+			box.eventReceiver = receiver;
+			box.functionName = functionName;
+			box.radioButtonRoot = radioButtonRoot;
+			return box;
+		}
+
 		/// <summary>A 3D stage of the lobby: the root the models go under, its camera and a shadow.</summary>
 		static GameObject Stage(string name, GameObject parent, out GameObject shadow)
 		{

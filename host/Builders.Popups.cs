@@ -16,16 +16,6 @@ namespace Host
 			Engine.prefabBuilders["UI/View/Popup_MaxScore"] = go => Add<PopupMaxScore>(go).labelScore = Label("labelScore", go);
 		}
 
-		/// <summary>A checkbox that tells receiver functionName(bool) when it changes (`send NAME OnClick` toggles it), in a radio group when given one.</summary>
-		static UICheckbox Toggle(string name, GameObject parent, GameObject receiver, string functionName, Transform radioButtonRoot = null)
-		{
-			UICheckbox box = Add<UICheckbox>(name, parent);
-			box.eventReceiver = receiver;
-			box.functionName = functionName;
-			box.radioButtonRoot = radioButtonRoot;
-			return box;
-		}
-
 		static void PopupSetting(GameObject go)
 		{
 			PopupSetting popup = Add<PopupSetting>(go);
