@@ -107,9 +107,13 @@ namespace Host
 
 		public void Wait(float seconds) { Engine.Run(seconds); }
 
+		/// <summary>AndroidManager's messages: the Java activity's answers, which no player's input gives.</summary>
+		static readonly string[] javaMessages = { "PurchaseOK", "PurchaseCancel", "PurchaseResult", "CharacterPurcahseState", "ApplicationQuit", "LabelLog" };
+
 		/// <summary>What an NGUI button does: SendMessage to the active object of that name (or its clone).</summary>
 		public void Send(string objectName, string method, string arg = null)
 		{
+			if (Array.IndexOf(javaMessages, method) >= 0) throw new ArgumentException(method + " is the Java activity's answer, not the player's");
 			GameObject go = Find(objectName);
 			if (arg == null) go.SendMessage(method, SendMessageOptions.RequireReceiver);
 			else go.SendMessage(method, Argument(go, method, arg), SendMessageOptions.RequireReceiver);

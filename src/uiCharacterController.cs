@@ -400,7 +400,10 @@ public class uiCharacterController : MonoBehaviour
 		// anything was saved.
 		if(charInfo!=null && charInfo.isPossession( )==true)
 			if(ComData.user!=null)
+			{
 				ComData.user.SaveRelayChar(charInfo.charID);
+				ComData.relayCharacter = charInfo;
+			}
 
 		if(mainController!=null)
 			mainController.closeAllPopup( );

@@ -152,6 +152,24 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
+	public void TheRelayRiderChosenOnTheRidersScreenIsTheOneTheNextRunUses()
+	{
+		CryptPrefs.SetInt("Char2Possess", 1);
+		CryptPrefs.SetInt("Char3Possess", 1);
+		CryptPrefs.SetInt("RelayCharID", 2);    // Mina, as the shop's relay popup saves her
+		CryptPrefs.SetInt("I102Count", 1);
+		PlayerPrefs.SetInt("TutorialComplete", 1);
+		Open("OnMainCharacterButtonClick", 2000, 10);
+		Assert.Equal(2, ComData.relayCharacter.charID);
+		Run("send item2 OnClick", "wait 0.1", "send Panel_Character OnRelayButtonClick", "send ButtonYes OnClick");
+		Run("send Panel_Character OnCharacterStartButtonClick", "wait 1", "touch BlockKill", "wait 1.6", "send ButtonRelay OnClick");
+		Assert.Equal(3, ComData.user.LoadRelayChar());
+		Assert.NotNull(Player.transform.Find("m1001(Clone)/c1003(Clone)"));
+		Assert.Null(Player.transform.Find("m1001(Clone)/c1002(Clone)"));
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
 	public void WhatTheScreenDoesNotOfferIsRefused()
 	{
 		Open("OnMainMotoButtonClick", 20000, 10);

@@ -120,6 +120,8 @@ public class ShopTests : GameTest
 		Run("send ButtonNo OnClick", "send Popup_Purchase OnStarBuy1Click");
 		Assert.Equal("BuyItem(golden_glove_slot1)", AndroidJavaObject.calls.Last());
 		Assert.Equal(0, CryptPrefs.GetInt("StarCount"));
+		Assert.Throws<System.ArgumentException>(() => Run("send GameMain PurchaseOK golden_glove_slot1"));
+		Assert.Equal(0, CryptPrefs.GetInt("StarCount"));
 		// The store's answer, which the Java activity sends back when it has been paid.
 		Host.Game.Find("GameMain").SendMessage("PurchaseOK", "golden_glove_slot1", SendMessageOptions.RequireReceiver);
 		Assert.Equal("10", game.Label("labelStarCount"));
