@@ -13,8 +13,6 @@ public class FacebookData
 	public bool isMe;
 	public Texture2D image;			// profile picture, null until one is known
 	
-	private UITexture imageTarget;
-	
 	public FacebookData(string _userID, string _name, int _score, bool _isMe)
 	{
 		userID = _userID;
@@ -24,12 +22,11 @@ public class FacebookData
 	}
 	
 	/// <summary>
-	/// Shows the profile picture in the texture, now when it is known, or when it arrives.
+	/// Shows the profile picture in the texture, when one is known.
 	/// </summary>
 	public virtual void SetImageTarget(UITexture target)
 	{
-		imageTarget = target;
-		if (imageTarget != null && image != null)
-			imageTarget.mainTexture = image;
+		if (target != null && image != null)
+			target.mainTexture = image;
 	}
 }

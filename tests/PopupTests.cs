@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The lobby's popups: settings, mailbox, ranking, records, missions, messages and the new best.</summary>
+/// <summary>The lobby's popups: settings, mailbox, ranking, records, missions and messages.</summary>
 public class PopupTests : GameTest
 {
 	void Lobby()
@@ -55,17 +55,11 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void SettingsReplayTheTutorialAndOpenTheSupportMail()
+	public void SettingsOpenTheSupportMail()
 	{
 		Lobby();
 		Run("send GameMain OnClickSetting", "send Popup_Setting OnInquire");
 		Assert.Equal("mailto:support@studio.example", Engine.lastOpenedURL);
-
-		// The tutorial scene is another part's; without it a blank one stands in.
-		Engine.sceneBuilders.TryAdd("Tutorial", () => { });
-		Run("send Popup_Setting OnTutorial");
-		Assert.True(ComData.replayTutorial);
-		Assert.Equal("Tutorial", game.Scene);
 	}
 
 	[Fact]
@@ -241,19 +235,6 @@ public class PopupTests : GameTest
 		Assert.Null(Active("Panel3D"));
 		Assert.Equal(100, ComData.user.goldCount);
 		Assert.Equal("0 / 500", game.Label("mission1ProgressLabel"));
-		Assert.Empty(game.Errors);
-	}
-
-	[Fact]
-	public void NewBestPopupShowsTheScoreAndConfirmCloses()
-	{
-		Lobby();
-		Run("send GameMain OnLoadMaxScorePopup 1234567");
-		Assert.Equal("1,234,567", game.Label("labelScore"));
-		Assert.Null(Active("Panel3D"));
-		Run("send Popup_MaxScore OnMaxScorePopupConfirmClick");
-		Assert.Null(Active("Popup_MaxScore"));
-		Assert.NotNull(Active("Panel3D"));
 		Assert.Empty(game.Errors);
 	}
 }

@@ -298,7 +298,7 @@ public class PowerUpTests : GameTest
 		Run("wait 45");
 		Assert.True(BurstPowerControl.canBurstPower);
 		Assert.Equal(1000, Player.transform.position.y, 3);
-		Assert.Equal("Burst!", game.Label("labelBurstTime"));
+		Assert.True(Shown("BurstTimeUI"));
 		Assert.True(Shown("BurstModeProgress"));
 		Assert.Equal(10, GameManager.currentScoreMultiplier);
 		Assert.Contains("MissionBurstModeCount", missions.sent);

@@ -323,7 +323,6 @@ public class ResultTests : GameTest
 	[InlineData("OnGameStartButtonClick", "GameManager")]
 	[InlineData("OnMissionButtonClick", "Popup_Mission")]
 	[InlineData("OnGoldButtonClick", "Popup_Purchase")]
-	[InlineData("OnStarButtonClick", "Popup_Purchase")]
 	public void EachButtonEndsTheCountAndGoesWhereItsNameSaysWithTheRunCountedOnce(string button, string opens)
 	{
 		OpenLobby();

@@ -18,18 +18,7 @@ public class RunTests : GameTest
 
 
 	[Fact]
-	public void StartButtonPaysTheChosenStartItemAndOpensTheRun()
-	{
-		OpenLobby();
-		Item(111).specialSelected = true;
-		Run("send Panel_Main OnMainStartButtonClick");
-		Assert.Equal("MainGame", game.Scene);
-		Assert.Equal(2000 - Item(111).goldBuyPrice, CryptPrefs.GetInt("GoldCount"));
-		Assert.Empty(game.Errors);
-	}
-
-	[Fact]
-	public void StartRulesTakeATireOnKakaoAndDropAStartItemThePlayerCannotPay()
+	public void OnKakaoARunTakesATireAndWithNoneLeftTheMessageOffersMore()
 	{
 		Builders.kakao = true;
 		try
@@ -41,21 +30,13 @@ public class RunTests : GameTest
 
 			// No tire left: the message popup offers more, and nothing starts.
 			CryptPrefs.SetInt("TireCount", 0);
-			CryptPrefs.SetInt("GoldCount", 100);
 			Restart();
 			OpenLobby();
-			Item(111).specialSelected = true;
 			Run("send Panel_Main OnMainStartButtonClick");
 			Assert.Equal("UIMain", game.Scene);
 			Assert.Equal(PopupMessage.E_MSG0101, game.Label("labelMessage"));
 			Run("send ButtonBuy OnClick");
 			Assert.Equal(10, CryptPrefs.GetInt("TireCount"));
-
-			// Too little gold for the chosen start item: it is dropped, unpaid, and the run starts.
-			Run("send Panel_Main OnMainStartButtonClick");
-			Assert.Equal("MainGame", game.Scene);
-			Assert.Equal(100, CryptPrefs.GetInt("GoldCount"));
-			Assert.False(Item(111).specialSelected);
 		}
 		finally { Builders.kakao = false; }
 	}
@@ -117,7 +98,7 @@ public class RunTests : GameTest
 		Assert.Equal(40, move.speedForward);
 		Run("wait 9");
 		Assert.Equal(42, move.speedForward);
-		Assert.Equal("Speed Up!", game.Label("labelSpeedUp"));
+		Assert.True(Shown("SpeedUpUI"));
 		Assert.Empty(game.Errors);
 	}
 

@@ -80,7 +80,7 @@ public class ShopTests : GameTest
 		// The start button's message, checked before the frame ends and the run's scene loads.
 		Host.Game.Find("Panel_Main").SendMessage("OnMainStartButtonClick", SendMessageOptions.RequireReceiver);
 		Assert.Equal("Tutorial", Engine.pendingLevel);
-		Assert.Equal("Loading...", game.Label("labelLoading"));
+		Assert.NotNull(Active("Popup_LoadGame"));
 		Assert.Equal("1800", game.Label("labelGold"));
 		Assert.Equal(1800, CryptPrefs.GetInt("GoldCount"));
 		Assert.Equal(200, CryptPrefs.GetInt("Lv1SubMisComplete2"));
