@@ -745,7 +745,7 @@ public class AnimationController : MonoBehaviour
 		CancelInvoke("UIModeIdleAnimaion"); //Cancel all functions which invoked UIModeIdleAnimaion.
 		// Pending cycle calls are cancelled first, so only one chain is ever scheduled. Select
 		// then stays on screen for 5 seconds before the random cycle resumes.
-		Invoke("UIModeAnimation",5); //Invoke a function for UI Mode. it occur at after 5 seconds 
+		Invoke("UIModeIdleAnimaion",5); //Invoke a function for UI Mode. it occur at after 5 seconds 
 	}
 	#endregion
 	
