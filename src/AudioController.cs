@@ -25,8 +25,9 @@ public class AudioController : MonoBehaviour
     }
         
     /// <summary>
-    /// Defaults the state to RUN, then polls: the current state's loop restarts every half second
-    /// from 1s, and all loops are silenced every second from 2s while the state is STOP.
+    /// Defaults the state to RUN, then polls: the current state's loop is started, unless already
+    /// playing, every half second from 1s, and all loops are silenced every second from 2s while
+    /// the state is STOP.
     /// </summary>
     public virtual void Start ()
     {
@@ -63,21 +64,21 @@ public class AudioController : MonoBehaviour
     {
         bool soundEffect = true;
         if ( typeof(ComData) != null && soundEffect != ComData.soundEffect) return;
-        // Stopping every source first guarantees at most one engine loop plays; because this runs
-        // every 0.5s, the active clip restarts from its beginning each time.
-        for (int i = 0; i < motoEnumSize; i++) audioSources[i].Stop();
+        // Stopping every other source first guarantees at most one engine loop plays; the active
+        // clip keeps looping and is only started when it is not already playing.
+        for (int i = 0; i < motoEnumSize; i++) if (i != (int)soundMoto) audioSources[i].Stop();
         switch (soundMoto) {
         case (SOUND_MOTO.RUN):
-            audioSources[(int)SOUND_MOTO.RUN].Play();
+            if (!audioSources[(int)SOUND_MOTO.RUN].isPlaying) audioSources[(int)SOUND_MOTO.RUN].Play();
             // Volume is reapplied on each call, so Inspector changes take effect on the next tick.
             audioSources[(int)SOUND_MOTO.RUN].volume = volumeMotoRun;
             break;
         case (SOUND_MOTO.BOOSTER):
-            audioSources[(int)SOUND_MOTO.BOOSTER].Play();
+            if (!audioSources[(int)SOUND_MOTO.BOOSTER].isPlaying) audioSources[(int)SOUND_MOTO.BOOSTER].Play();
             audioSources[(int)SOUND_MOTO.BOOSTER].volume = volumeMotoBooster;
             break;
         case (SOUND_MOTO.SPEEDUP):
-            audioSources[(int)SOUND_MOTO.SPEEDUP].Play();
+            if (!audioSources[(int)SOUND_MOTO.SPEEDUP].isPlaying) audioSources[(int)SOUND_MOTO.SPEEDUP].Play();
             audioSources[(int)SOUND_MOTO.SPEEDUP].volume = volumeMotoSpeedup;
             break;
         }

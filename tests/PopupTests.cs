@@ -19,7 +19,7 @@ public class PopupTests : GameTest
 
 	static bool Checked(string box) { return Active(box).GetComponent<UICheckbox>().isChecked; }
 
-	static bool MusicPlaying { get { return Active("GameMain").GetComponent<AudioSource>().playing; } }
+	static bool MusicPlaying { get { return Active("GameMain").GetComponent<AudioSource>().isPlaying; } }
 
 	static PostData Post(PostType type, int value1, int value2, PostItemType itemType, int itemID, int count)
 	{

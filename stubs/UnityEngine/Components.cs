@@ -147,10 +147,10 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public bool mute { get; set; }
-		internal bool playing;
+		public bool isPlaying { get; private set; }
 
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}
 
