@@ -79,8 +79,7 @@ public class AudioManager : MonoBehaviour
 
 	public virtual void initSound()
     {
-        // Without a siren clip, no source is created, and any later siren call would use a missing
-        // source.
+        // Without a siren clip, no source is created, and the siren calls do nothing.
         if (m_AudioSiren) {
             sirenAudioSource = (AudioSource) gameObject.AddComponent("AudioSource");
             sirenAudioSource.Stop();
@@ -108,7 +107,7 @@ public class AudioManager : MonoBehaviour
                 break;}
             // Siren ignores position; it plays on this object's own non-looping source so it can
             // be faded and stopped later.
-            case( SOUND_EFFECT.SIREN ): { PlaySiren();
+            case( SOUND_EFFECT.SIREN ): { if (sirenAudioSource) PlaySiren();
                 break;}
             case( SOUND_EFFECT.RELAY ): { PlayAudio(m_AudioRelay, position, m_VolumeRelay);
                 break;}
@@ -140,7 +139,7 @@ public class AudioManager : MonoBehaviour
         // Fade starts from full: volume = m_VolumeSiren * sirenTime / m_SirenStopTime. sirenTime
         // drops at twice real time, so with a stop time of 5 the fade reaches zero after about
         // 2.5s, before the 5s wait ends.
-        if(canDecreaseSiren == soundEffect && ComData.soundEffect == soundEffect) {
+        if(canDecreaseSiren == soundEffect && ComData.soundEffect == soundEffect && sirenAudioSource) {
             sirenTime = m_SirenStopTime;
             StartCoroutine("CheckSiren", 0.01f);
             yield return new WaitForSeconds(m_SirenStopTime);
@@ -186,6 +185,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public virtual void StopSiren() {
         sirenTime = 0;
+        if (!sirenAudioSource) return;
         sirenAudioSource.Stop();
         sirenAudioSource.volume = m_VolumeSiren;
     }
