@@ -257,6 +257,8 @@ public class BurstThemeController : MonoBehaviour
 		
 		for(int i = 0; i < cnt ; ++i)
 		{
+			if(RuntimeServices.EqualityOperator(themes[selectedThemeIndex].mapInfo[i], null))
+				continue;
 		obj = themes[selectedThemeIndex].mapInfo[i].getLoadedMap();
 		if(obj != null)
 			{
