@@ -99,7 +99,7 @@ public class DayMissionControl : MonoBehaviour
 					if (labelComplete != null)
 						labelComplete.SetActive (false);
 					
-					if (icon1 != null && alphabetTexture.Length >= missionItem.fontType1) {
+					if (icon1 != null && missionItem.fontType1 > 0 && alphabetTexture.Length >= missionItem.fontType1) {
 						icon1.gameObject.SetActive (true);
 						icon1.mainTexture = alphabetTexture [missionItem.fontType1 - 1];
 						
@@ -109,7 +109,7 @@ public class DayMissionControl : MonoBehaviour
 							icon1.alpha = 32f / 255f;
 					}
 					
-					if (icon2 != null && alphabetTexture.Length >= missionItem.fontType2) {
+					if (icon2 != null && missionItem.fontType2 > 0 && alphabetTexture.Length >= missionItem.fontType2) {
 						icon2.gameObject.SetActive (true);
 						icon2.mainTexture = alphabetTexture [missionItem.fontType2 - 1];
 						
@@ -119,7 +119,7 @@ public class DayMissionControl : MonoBehaviour
 							icon2.alpha = 32f / 255f;
 					}
 					
-					if (icon3 != null && alphabetTexture.Length >= missionItem.fontType3) {
+					if (icon3 != null && missionItem.fontType3 > 0 && alphabetTexture.Length >= missionItem.fontType3) {
 						icon3.gameObject.SetActive (true);
 						icon3.mainTexture = alphabetTexture [missionItem.fontType3 - 1];
 						
@@ -129,7 +129,7 @@ public class DayMissionControl : MonoBehaviour
 							icon3.alpha = 32f / 255f;
 					}
 					
-					if (icon4 != null && alphabetTexture.Length >= missionItem.fontType4) {
+					if (icon4 != null && missionItem.fontType4 > 0 && alphabetTexture.Length >= missionItem.fontType4) {
 						icon4.gameObject.SetActive (true);
 						icon4.mainTexture = alphabetTexture [missionItem.fontType4 - 1];
 						
@@ -139,7 +139,7 @@ public class DayMissionControl : MonoBehaviour
 							icon4.alpha = 32f / 255f;
 					}
 					
-					if (icon5 != null && alphabetTexture.Length >= missionItem.fontType5) {
+					if (icon5 != null && missionItem.fontType5 > 0 && alphabetTexture.Length >= missionItem.fontType5) {
 						icon5.gameObject.SetActive (true);
 						icon5.mainTexture = alphabetTexture [missionItem.fontType5 - 1];
 						
@@ -149,7 +149,7 @@ public class DayMissionControl : MonoBehaviour
 							icon5.alpha = 32f / 255f;
 					}
 					
-					if (icon6 != null && alphabetTexture.Length >= missionItem.fontType6) {
+					if (icon6 != null && missionItem.fontType6 > 0 && alphabetTexture.Length >= missionItem.fontType6) {
 						icon6.gameObject.SetActive (true);
 						icon6.mainTexture = alphabetTexture [missionItem.fontType6 - 1];
 						
