@@ -275,6 +275,9 @@ public class EnemyMoveController : MonoBehaviour
 	public virtual bool MoveTurn(Vector3 direction)
 	{
 		bool sideFlag = false;
+
+		if(direction == Vector3.zero)
+			return true;
 			 		
 		Quaternion rotation = Quaternion.LookRotation(direction);		
 		enemyTransform.rotation = Quaternion.Lerp(enemyTransform.rotation, rotation, m_RotateSpeed * Time.deltaTime);
@@ -356,7 +359,7 @@ public class EnemyMoveController : MonoBehaviour
 		int index = 0;
 		for (; index < arrayLength; index++) 
 		{
-			if (trackX[index] == enemyTransform.position.x)
+			if (IsApproximately(trackX[index], enemyTransform.position.x, 0.05f))
 			{
 				break;
 			}  		
