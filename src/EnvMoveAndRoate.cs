@@ -94,13 +94,13 @@ public class EnvMoveAndRoate : MonoBehaviour {
 			//-- rotation
 			transform.Rotate(moveRotation * Time.deltaTime, Space.World );
 
-			//-- destroy
-			DestroyObject();
-
 			// currentSpeed is overwritten next frame from the controller, so this decay only
 			// matters when there is no controller.
 			currentSpeed -= decay;
 		}
+
+		//-- destroy
+		DestroyObject();
 	}
 
 	public virtual void DestroyObject() {
@@ -110,8 +110,8 @@ public class EnvMoveAndRoate : MonoBehaviour {
 			float distance = Vector3.Distance( playerPosition, transform.position );
 
 			// Distance is straight-line, so the object is removed only when canDestroy is set and
-			// the player is farther than distroyDistance.
-			if (distance > distroyDistance) {
+			// the player has passed it on Z and is farther than distroyDistance.
+			if (playerPosition.z > transform.position.z && distance > distroyDistance) {
 				if ( canDestroy )
 					Destroy(transform.gameObject);
 			}
