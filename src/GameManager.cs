@@ -1057,6 +1057,7 @@ public class GameManager : MonoBehaviour
         // released Y axis. The relay can be used only once per round, because isRelayItem is
         // cleared.
         isWaitingEnd = false;
+        isWaitTimerStart = false;
 
         // XOR toggles FreezePositionY instead of clearing it. That works only because the DEAD
         // branch of Update ORed the flag in beforehand. If the flag is not already set when this
