@@ -208,6 +208,11 @@ public class HelmetController : MonoBehaviour {
 					StartCoroutine(HelmetPowerUp(helmetPowerTime, _curItemCount));
 					FXPlay(fxHelmetUse, Vector3.zero);
 				}
+				else {
+					// No item left: clear the tap and keep double tap available
+					isDoubleTapMode = false;
+					return;
+				}
 			}
 			else {
 				isHelmetMode = true;
@@ -320,12 +325,11 @@ public class HelmetController : MonoBehaviour {
 		// Example: 10 s with bonuses 0.2 and 0.1 gives 10 + 10 * 0.3 = 13 s.
 		_time = powerupTime + powerupTime * (_charSkillValue + _motoSkillValue);
 		
+		// Starts the crash watcher whether or not the progress bar can be set up.
+		Invoke("DoHelmetMove", 0.01f);
 		// Show progress
 		try {
 			guiProgress.SetItemProgress(8, _time, count);
-			// Starts the crash watcher only after the progress bar is set up; if that throws, the
-			// watcher never starts.
-			Invoke("DoHelmetMove", 0.01f);
 		}
 		catch (Exception) {
 		}

@@ -279,6 +279,7 @@ public class PowerUpTests : GameTest
 		Run("button DoubleTap");
 		Assert.Equal(0, Head("c1001").childCount);
 		Assert.False(Timer(TIMER_TYPE.HELMET));
+		Assert.Single(missions.sent.FindAll(m => m == "MissionHelmetUse"));
 		Run("touch BlockKill");
 		Assert.Equal(STATE.DEAD, GameManager.state);
 	}
