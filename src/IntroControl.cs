@@ -36,7 +36,7 @@ public class IntroControl : MonoBehaviour {
 		else {
 			if (introTime >= 1) {
 				introTime = 0;
-				state = 0;
+				state = 1;
 			}
 		}
 		
