@@ -119,5 +119,6 @@ public class ItemSettingInfo : MonoBehaviour {
 		doubleGoldInfo.Init();
 		powerJumpItemInfo.Init();
 		shieldItemInfo.Init();
+		superMagnetInfo.Init();
 	}
 }
