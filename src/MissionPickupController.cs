@@ -172,9 +172,9 @@ public class MissionPickupController : MonoBehaviour
 
 	  foreach(Transform tr in aTransform)
 	  {
-	    // The root is also compared here, so a tagged root plus all tagged children would overflow
-	    // the Length - 1 array.
-	    if(tr.tag ==tag)
+	    // The root is skipped here, so at most Length - 1 entries are stored in the
+	    // array.
+	    if(tr!=obj.transform && tr.tag ==tag)
 	    {
 	      aObject[nChildCount]= tr.gameObject;
 	      nChildCount++;
