@@ -276,10 +276,11 @@ public class MovePathController : MonoBehaviour
         interp.Reset();
         // moveTimes needs an entry for every node, indexed like trans; node times accumulate from
         // it.
-        float all= moveTimes[0];
+        float all= 0;
         for (int i = 0; i < trans.length; i++)
         {
-            all+= moveTimes[i];
+            if (i > 0)
+                all+= moveTimes[i - 1];
             // Plain points carry no rotation, so NODE mode uses identity.
             if (orientationMode == eOrientationMode.NODE)
             {
