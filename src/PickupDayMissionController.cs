@@ -204,7 +204,7 @@ public class PickupDayMissionController : MonoBehaviour
 				children[count] = child.gameObject;
 				count++;
 			}
-			else if (child.tag == tag)
+			else if (child != obj.transform && child.tag == tag)
 			{
 				children[count] = child.gameObject;
 				count++;
