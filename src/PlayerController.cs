@@ -48,6 +48,7 @@ public class PlayerController : MonoBehaviour
 
     private Transform magnetSpawnPoint;     // 마그넷 발동 포지션
     private bool isMagnetPowerUp;           // 마그넷 : turn on/off
+    private bool isMagnetLoopRunning;       // 마그넷 루프 동작중
     
     private CountdownTimer dangerTimer;                 // 위험 타이머
     private ICallable dangerTimerCallbackFunc;  
@@ -357,7 +358,7 @@ public class PlayerController : MonoBehaviour
             ComData.drivedDistance += Mathf.RoundToInt(moveInterval);
             
             // 미션관련 : 달린 점수
-            SendMessageToMission("MissionGetRunScore", (scoreDefault * GameManager.currentScoreMultiplier));
+            SendMessageToMission("MissionGetRunScore", (scoreDefault * GameManager.currentScoreMultiplier) * temp);
             // 미션관련 : 달린 거리
             SendMessageToMission("MissionRunDistance", Mathf.RoundToInt(moveInterval));
 
@@ -506,6 +507,7 @@ public class PlayerController : MonoBehaviour
     
     public virtual void DoCheckMagnet()
     {
+        if (isMagnetLoopRunning == true) return;
         StartCoroutine(MagnetMode());
     }
 
@@ -525,6 +527,7 @@ public class PlayerController : MonoBehaviour
             
             int coinLayer = LayerMask.NameToLayer("Coin");
             
+            isMagnetLoopRunning = true;
             // Runs every frame until the magnet ends. Auto-gold keeps it running for the whole
             // run, because MagnetDone clears only isMagnetPowerUp.
             while (isMagnetPowerUp == true || GameManager.motoSkillValue.isAutoGoldBonus == true)
@@ -565,6 +568,7 @@ public class PlayerController : MonoBehaviour
                 
                 yield return null;
             }
+            isMagnetLoopRunning = false;
         }
     }
 
@@ -729,8 +733,8 @@ public class PlayerController : MonoBehaviour
     {
         isMagnetPowerUp = true;
         float currentTime = itemSettingInfo.magnetInfo.time + time;
-        // Starts the coin loop on the next invoke tick. A repeat pickup starts another coroutine
-        // alongside the first one.
+        // Starts the coin loop on the next invoke tick. A repeat pickup while the loop is running
+        // starts no second coroutine.
         Invoke("DoCheckMagnet", 0.01f);
 
         float commonBonus = GameManager.charSkillValue.timeMagnet;

@@ -137,6 +137,17 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
+	public void ARunScoreGoalCountsTheWholeScoreTheRideAdds()
+	{
+		CryptPrefs.SetInt("CurrentSubMission", 3);
+		OpenLobby();
+		StartRun();
+		Run("wait 3");
+		Assert.Equal("Score 20000 run points", Missions.GetSubMissionInfo(1).missionExplain);
+		Assert.Equal(ComData.drivedScore, Missions.GetSubMissionInfo(1).completeValue);
+	}
+
+	[Fact]
 	public void HelmetPowerUpAndCarBumpGoalsCountTheirOwnActionsAndTheirNoticesWaitTheirTurn()
 	{
 		// Level 5: use 1 helmet, pick up 1 magnet, bump into 1 car.
