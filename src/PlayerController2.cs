@@ -302,6 +302,7 @@ public class PlayerController2 : MonoBehaviour
 	public void MoveSmart()
 	{
 		const bool TRUE = true;
+		bool jumpSetNow = false;
 		
 		if(Input.touches.Length>0)
 		{
@@ -385,19 +386,21 @@ public class PlayerController2 : MonoBehaviour
 						else if(touchStart.y < newPos.y && isJumping == false && jump == false)
 						{
 							jump = true;
+							jumpSetNow = true;
 							isMoving = true;
 						}
 					}
 					
 				}
 				
-				// On release the lane locks are cleared and any jump not yet consumed by Jump() is
-				// cancelled.
+				// On release the lane locks are cleared and any jump from an earlier frame not yet
+				// consumed by Jump() is cancelled.
 				if(touch.phase == TouchPhase.Ended)
 				{
 					isMovingLeft = false;
 					isMovingRight = false;
-					jump = false;
+					if(!jumpSetNow)
+						jump = false;
 					
 					// A release within 10 pixels counts as a tap. A double tap needs the platform
 					// tapCount of 2 or more and a previous tap, and any swipe resets the sequence.
@@ -434,7 +437,8 @@ public class PlayerController2 : MonoBehaviour
 			return;
 		
 		
-		AudioPlayMoto (SOUND_MOTO.RUN);
+		if(!audioSources[(int)SOUND_MOTO.RUN].isPlaying && !audioSources[(int)SOUND_MOTO.BOOSTER].isPlaying && !(isSpeedUpMode && audioSources[(int)SOUND_MOTO.SPEEDUP].isPlaying))
+			AudioPlayMoto (SOUND_MOTO.RUN);
 		PlayCommonFX ();
 		
 		
