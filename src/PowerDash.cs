@@ -236,9 +236,8 @@ public class PowerDashControl : MonoBehaviour
 						DestroyObject(other.transform);
 						ComData.driveExpValue += GameManager.currentExpMultiplier * powerDashDriveExpValue;
 						ComData.destroyCount += 1;
-						// Assumes the collider has a parent; a root collider passes the checks
-						// above but fails here.
-						SendMessage("DisplayDestroyScore", other.transform.parent.gameObject, SendMessageOptions.DontRequireReceiver);
+						// Uses the parent when the collider has one, else the collider itself.
+						SendMessage("DisplayDestroyScore", objTrans.gameObject, SendMessageOptions.DontRequireReceiver);
 						SendMessage("SendMessageToMission", "MissionDestoryCount", SendMessageOptions.DontRequireReceiver);
 						// Burst points are only collected while burst mode cannot yet be
 						// triggered.
@@ -596,8 +595,9 @@ public class PowerDashControl : MonoBehaviour
 		if (objectTrans)
 		{
 			// Moving enemies are sent off instead of destroyed; everything else loses its whole
-			// parent object. The parent must not be null.
-			EnemyMoveAndRotate move = objectTrans.parent.GetComponent<EnemyMoveAndRotate>();
+			// parent object, or itself when it has no parent.
+			Transform target = objectTrans.parent ? objectTrans.parent : objectTrans;
+			EnemyMoveAndRotate move = target.GetComponent<EnemyMoveAndRotate>();
 			if (move)
 			{
 				move.canMove = true;
@@ -605,7 +605,7 @@ public class PowerDashControl : MonoBehaviour
 			}
 			else
 			{
-				Destroy(objectTrans.parent.gameObject);
+				Destroy(target.gameObject);
 			}
 		}
 	}
