@@ -53,6 +53,7 @@ public class ProgressCircle : MonoBehaviour
 		if(isStart && isActive)
 		{
 			if(progressBar==null) progressBar = (UISlider)progressUI.GetComponentInChildren(typeof(UISlider));
+			if(progressBar==null) return;
 			float barValue = 0.0f;
 			
 			progressTime += Time.deltaTime;
@@ -188,6 +189,7 @@ public class ProgressCircle : MonoBehaviour
 	{
 		progressUI = _uiObject;
 		if(progressUI==null) progressUI = this.gameObject;
+		progressBar = (UISlider)progressUI.GetComponentInChildren(typeof(UISlider));
 		
 		itemID = _id;
 		initValue = _value;
