@@ -439,16 +439,17 @@ public class ProgressController : MonoBehaviour
 			for(int i=locationID; i<itemTimerInfoList.Count; i++)
 			{
 				GameObject timerObject = itemTimerInfoList[i].itemObject;
+				Vector3 currentPosition = itemTimerInfoList[i].uiLocation.position;
 				if(timerObject)
 				{
-					Vector3 currentPosition = timerObject.transform.localPosition;
+					currentPosition = timerObject.transform.localPosition;
 					timerObject.transform.localPosition = temp;
-					
-					itemTimerInfoList[i].uiLocation.id = itemTimerInfoList[i].uiLocation.id - 1;
-					itemTimerInfoList[i].uiLocation.position = temp;
-					
-					temp = currentPosition;
 				}
+					
+				itemTimerInfoList[i].uiLocation.id = itemTimerInfoList[i].uiLocation.id - 1;
+				itemTimerInfoList[i].uiLocation.position = temp;
+					
+				temp = currentPosition;
 			}
 		}
 	}
@@ -484,8 +485,11 @@ public class ProgressController : MonoBehaviour
 			}
 		}
 				
-		// If no entry matches, i equals Count here and RemoveAt throws.
-		if(!reuse) DeleteFromList(i, position);
+		// If no entry matches, i equals Count here and nothing is removed.
+		if(!reuse)
+		{
+			if(i < itemTimerInfoList.Count) DeleteFromList(i, position);
+		}
 		else
 		{
 			// helmet reuse timer
