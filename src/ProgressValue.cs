@@ -47,6 +47,7 @@ public class ProgressValue : MonoBehaviour
 		if(isActive)
 		{
 			if(progressBar==null) progressBar = (UISlider)progressUI.GetComponentInChildren(typeof(UISlider));
+			if(progressBar==null) return;
 			float barValue = 0.0f;
 			
 			// While an effect is playing, effectBar shows the new fill and the main bar waits 0.5
