@@ -66,10 +66,13 @@ public class Queue
 	//해당 인덱스에 있는 요소 제거하기
 	public virtual void RemoveElement(int index)
 	{
-		// Does not change queueLenght, so after this IsEmpty and GetSize no longer match the
+		// Also lowers queueLenght, so IsEmpty and GetSize keep matching the
 		// contents.
 		if(index < queue.length
 			&& index >= 0)
+		{
 			((System.Collections.CollectionBase)queue).RemoveAt(index);
+			queueLenght--;
+		}
 	}
 }
