@@ -55,8 +55,8 @@ public class ShowAnimation : MonoBehaviour {
 			}
 			else
 			{
-				float mover = Mathf.Lerp( transform.localPosition.x, originPosition.x, controlTime/inTime);
-				float v = (transform.localPosition.x + mover);
+				float mover = Mathf.Lerp( startPosition.x, originPosition.x, controlTime/inTime);
+				float v = mover;
 				Vector3 v3 = transform.localPosition;
 				v3.x = v;
 				transform.localPosition = v3;
@@ -82,7 +82,7 @@ public class ShowAnimation : MonoBehaviour {
 			else
 			{
 				float mover = Mathf.Lerp( originPosition.x , startPosition.x, controlTime/outTime);
-				float v = (transform.localPosition.x + mover);
+				float v = mover;
 				Vector3 v3 = transform.localPosition;
 				v3.x = v;
 				transform.localPosition = v3;
