@@ -90,6 +90,8 @@ public class SubMissionInfo  {
 	/// </summary>
 	public bool addMissionCompleteValue(int type, int addValue) {
 		if( currentMission == null ) return false;
+		// The last tier, once complete, has already been queued; nothing more to record.
+		if( currentMission.getMissionCompleteAll() == true && currentMissionLevel >= missionItems.Length ) return false;
 		bool result = false;
 		if( type == 1 ) {
 			if( currentMission.getMissionComplete1() == false ) {
@@ -126,6 +128,8 @@ public class SubMissionInfo  {
 	/// </summary>
 	public bool setMissionCompleteValue( int type, int setValue ) {
 		if( currentMission == null ) return false;
+		// The last tier, once complete, has already been queued; nothing more to record.
+		if( currentMission.getMissionCompleteAll() == true && currentMissionLevel >= missionItems.Length ) return false;
 		bool result = false;
 		if( type == 1 ) {
 			if( currentMission.getMissionComplete1() == false ) {
