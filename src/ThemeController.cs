@@ -269,14 +269,14 @@ public class themeController : MonoBehaviour
 		// 만약 Map의 개수가 2개 이상일 때 Map을 선택하기 위한 루틴
 		if(themes[selectedTheme].mapRandom == true)
 		{
-			// The pick must differ from the last two placed and must not be marked used. Fewer
-			// than 3 eligible indices can make this loop spin forever.
+			// The pick must differ from the last two placed (as far as the segment count allows)
+			// and must not be marked used.
 			while(true)
 			{
 				randomNumber = Random.Range(0,mapCount);
 
 				// 이전과 다음의 값은 서로 달라야하면 , 생성되지 않는 map이라면...
-				if(randomNumber != oldIndex && randomNumber != newIndex 
+				if((mapCount < 3 || randomNumber != oldIndex) && (mapCount < 2 || randomNumber != newIndex)
 					&&themes[selectedTheme].getMapUsed(randomNumber) != true)
 				{
 					break;
@@ -538,7 +538,7 @@ public class themeController : MonoBehaviour
 				while(true)
 				{
 					randomNumeber = Random.Range(0,themes.Length);
-					if(randomNumeber != selectedTheme && (themes[randomNumeber].getThemeDone() != true || themes[randomNumeber].themeNumber != curThemeNumber))
+					if(randomNumeber != selectedTheme && themes[randomNumeber].themeNumber != curThemeNumber)
 					{
 						break;
 					}
