@@ -130,16 +130,32 @@ public class TutorialManager : MonoBehaviour {
 	
 	public virtual void ProcessMoveRight()
 	{
-		if(isActiveUI(moveRightUI) == false) ActiveUI(moveRightUI);
+		if(isActiveUI(moveRightUI) == false) 
+		{
+			ActiveUI(moveRightUI);
+			isMoveRightEnd = false;
+		}
 
-		if(isMoveRightEnd) InactiveUI(moveRightUI);
+		if(isMoveRightEnd) 
+		{
+			InactiveUI(moveRightUI);
+			tutorialState = TUTORIAL_STATE.START;
+		}
 	}
 	
 	public virtual void ProcessJump()
 	{
-		if(isActiveUI(jumpUI) == false) ActiveUI(jumpUI);
+		if(isActiveUI(jumpUI) == false) 
+		{
+			ActiveUI(jumpUI);
+			isJumpEnd = false;
+		}
 		
-		if(isJumpEnd) InactiveUI(jumpUI);
+		if(isJumpEnd) 
+		{
+			InactiveUI(jumpUI);
+			tutorialState = TUTORIAL_STATE.START;
+		}
 	}
 	
 	public virtual void ProcessSliding()
@@ -159,16 +175,32 @@ public class TutorialManager : MonoBehaviour {
 
 	public virtual void ProcessPowerDash()
 	{
-		if(isActiveUI(powerDashUI) == false) ActiveUI(powerDashUI);
+		if(isActiveUI(powerDashUI) == false) 
+		{
+			ActiveUI(powerDashUI);
+			isPowerDashEnd = false;
+		}
 		
-		if(isPowerDashEnd) InactiveUI(powerDashUI);
+		if(isPowerDashEnd) 
+		{
+			InactiveUI(powerDashUI);
+			tutorialState = TUTORIAL_STATE.START;
+		}
 	}
 
 	public virtual void ProcessHelmet()
 	{
-		if(isActiveUI(helmetUI) == false) ActiveUI(helmetUI);
+		if(isActiveUI(helmetUI) == false) 
+		{
+			ActiveUI(helmetUI);
+			isHelmetEnd = false;
+		}
 		
-		if(isHelmetEnd) InactiveUI(helmetUI);
+		if(isHelmetEnd) 
+		{
+			InactiveUI(helmetUI);
+			tutorialState = TUTORIAL_STATE.START;
+		}
 	}
 	
 	public virtual void ProcessOutro()

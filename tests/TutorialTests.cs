@@ -49,6 +49,7 @@ public class TutorialTests : GameTest
 			Assert.Equal(z, PlayerAt.z);
 			Run(input, "wait 1.1");
 			Assert.False(Shown(ui), ui + " after " + input);
+			Assert.Equal(TUTORIAL_STATE.START, TutorialManager.tutorialState);
 			Assert.True(PlayerAt.z > z, trigger);
 			previous = input;
 		}
