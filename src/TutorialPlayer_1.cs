@@ -169,6 +169,7 @@ public class TutorialPlayer_1 : MonoBehaviour {
 						if (canStopAction) isPause = false;
 						Send();
 					}
+					isPrevTapped = distance <= 10;
 				}
 			}
 		}
