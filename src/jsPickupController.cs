@@ -219,6 +219,8 @@ public class jsPickupController : MonoBehaviour
 							lNumber = UnityEngine.Random.Range(0, numberOfPickupItem);
 					}
 				}
+				else
+					lNumber = UnityEngine.Random.Range(0, numberOfPickupItem);
 			}
 			else
 				lEnd = false;
