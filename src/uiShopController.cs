@@ -911,7 +911,7 @@ public class uiShopController : MonoBehaviour
 			this.mainController.closeAllPopup();
 		}
 		// 레벨업 했는지 확인
-		int currentLevel = ComData.selectedCharacter.getLevel();
+		int currentLevel = RuntimeServices.EqualityOperator(ComData.selectedCharacter, null) ? 0 : ComData.selectedCharacter.getLevel();
 		// Each call handles one level. Example: oldCharLevel 3 and currentLevel 5 show the level-4
 		// popup now, and the next confirm shows level 5.
 		if ( ( this.oldCharLevel > 0 ) && ( currentLevel > this.oldCharLevel ) )
