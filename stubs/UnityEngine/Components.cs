@@ -27,8 +27,8 @@ namespace UnityEngine
 		public Color backgroundColor { get; set; }
 		public CameraClearFlags clearFlags { get; set; }
 		public Rect rect { get; set; }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
+		public float pixelWidth { get { return Screen.width; } }
+		public float pixelHeight { get { return Screen.height; } }
 
 		public static Camera main
 		{
