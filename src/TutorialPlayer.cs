@@ -294,6 +294,7 @@ public class TutorialPlayer : MonoBehaviour
     public virtual void MoveSmart()
     {
 		bool isTouching = true;
+		bool jumpSetNow = false;
 		if (((Array)Input.touches).Length > 0)
 		{
 			Touch touch = Input.touches[0];
@@ -333,6 +334,7 @@ public class TutorialPlayer : MonoBehaviour
 				        else if (flag2 && (!this.isJumping && !this.jump && TutorialManager.tutorialState == TUTORIAL_STATE.JUMP))
 				        {
 							this.jump = true;
+							jumpSetNow = true;
 							this.isMoving = true;
 							if (PowerDashControl.isReadyPowerDash)
 							{
@@ -394,9 +396,10 @@ public class TutorialPlayer : MonoBehaviour
 				}
 				if (touch.phase == TouchPhase.Ended)
 				{
-					// On release, clear the jump request and any dash charge before checking
-					// whether a dash starts, so a finished touch never leaves the dash armed.
-					this.jump = false;
+					// On release, clear a jump request from an earlier frame and any dash charge
+					// before checking whether a dash starts, so a finished touch never leaves the
+					// dash armed.
+					if (!jumpSetNow) this.jump = false;
 					this.nowSlidingKey = false;
 					PowerDashControl.isReadyPowerDash = false;
 					PowerDashControl.isEndPowerDash = false;
