@@ -3,9 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public class ActiveState : MonoBehaviour {
 	public void OnEnable() {
-		bool active = true;
 		// Keeps the object active whenever this component is enabled.
-		if(gameObject.activeSelf != active) gameObject.SetActive(true);
+		if(!gameObject.activeSelf) gameObject.SetActive(true);
 	}
 	
 	public void OnDisable() {

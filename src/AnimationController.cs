@@ -262,16 +262,14 @@ public class AnimationController : MonoBehaviour
 	
 	public virtual bool IsPlay(string name)
 	{
-		bool playable = true;
 		// This checks whether the named state is enabled, not its weight. A state that is
 		// crossfading out still counts.
-		return (name != null && animation[name].enabled == playable); //Wheter param animation is playin or not
+		return (name != null && animation[name].enabled); //Wheter param animation is playin or not
 	}
 	
 	public virtual bool IsPlay(AnimationClip clip)
 	{
-		bool playable = true;
-		return (clip != null && animation.IsPlaying(clip.name) == playable); //Wheter param animationclip is playing or not
+		return (clip != null && animation.IsPlaying(clip.name)); //Wheter param animationclip is playing or not
 	}
 	#endregion
 	
@@ -479,14 +477,13 @@ public class AnimationController : MonoBehaviour
 	
 	public virtual void PlayMove(bool isLeft)
 	{
-		bool b = true;
 		if(m_CanPlayMoveAni) //If variable was true
 		{
-			AnimationClip clip = isLeft == b ? m_AniMovingLeft : m_AniMovingRight; //Check up whtehr current char is looking for left or not
+			AnimationClip clip = isLeft ? m_AniMovingLeft : m_AniMovingRight; //Check up whtehr current char is looking for left or not
 			// The else pairs with the inner test, so a null clip does nothing at all. Repeating
 			// the same move while its clip still plays restarts it from frame zero instead of
 			// crossfading into itself.
-			if(clip != null) if(prevAniState == m_AniState && IsPlay(clip.name) == b) //If previous ani state is same with current ani state, 
+			if(clip != null) if(prevAniState == m_AniState && IsPlay(clip.name)) //If previous ani state is same with current ani state, 
 			{
 				animation.Rewind(clip.name); //Then, Rewind current animation
 				isRewind = true; //Assign true to isRewind variable
@@ -497,7 +494,6 @@ public class AnimationController : MonoBehaviour
 	
 	public virtual void PlayJump()
 	{
-		bool isRewindable = true;
 		if(m_CanPlayJumpAni) //If variable was true
 		{
 			AnimationClip clip = null; //AnimationClip Variable
@@ -505,7 +501,7 @@ public class AnimationController : MonoBehaviour
 			clip = m_AniJump_03;
 			// Only Jump_03 is ever chosen here. Jump_01 and Jump_02 get speed and wrap settings
 			// but are never started by this method. The rewind rule matches PlayMove's.
-			if(clip != null) if(prevAniState == m_AniState && IsPlay(clip.name) == isRewindable) //If previous ani state is same with current ani state
+			if(clip != null) if(prevAniState == m_AniState && IsPlay(clip.name)) //If previous ani state is same with current ani state
 			{
 				animation.Rewind(clip.name); //Then, Rewind current animation
 				isRewind = true; //Assign true to isRewind variable
@@ -521,10 +517,9 @@ public class AnimationController : MonoBehaviour
 	
 	public virtual void PlaySliding(bool isLeft)
 	{
-		bool b = true;
 		if(m_CanPlaySlideAni) //If variable was true
 		{
-			AnimationClip clip = isLeft == b ? m_AniSlideLeft : m_AniSlideRight; //Check up whether current char is looking for left or not.
+			AnimationClip clip = isLeft ? m_AniSlideLeft : m_AniSlideRight; //Check up whether current char is looking for left or not.
 			if(clip != null) animation.CrossFade(clip.name,0.2f); //Play animation by CrossFade function
 			StartCoroutine(WaitAndSendMessageToParent(clip,"SlideDone")); //Start function as coroutine.
 		}
@@ -548,10 +543,9 @@ public class AnimationController : MonoBehaviour
 	
 	public virtual void PlayCollider(bool isLeft)
 	{
-		bool b = true;
 		if(m_CanPlayColliderAni) //If variable was true
 		{
-			AnimationClip clip = isLeft == b ? m_AniColliderLeft : m_AniColliderRight; //Check up whether current char is looking for left or not.
+			AnimationClip clip = isLeft ? m_AniColliderLeft : m_AniColliderRight; //Check up whether current char is looking for left or not.
 			if(clip != null) animation.CrossFade(clip.name,0.1f); //Play animation by CrossFade function
 		}
 	}
@@ -628,13 +622,12 @@ public class AnimationController : MonoBehaviour
 	#region coroutines
 	public virtual IEnumerator WaitForAnimation(AnimationClip aniClip)
 	{
-		bool playable = true;
 		// The delay is the raw clip length and ignores the clip's speed setting.
 		yield return new WaitForSeconds(aniClip.length); //Whatis playing for aniClip.length time
 		if(!m_modeUI) //if m_modeUI was false
 		{
 			// isRewind is cleared only if the state is unchanged since the clip started.
-			if(prevAniState == m_AniState && isRewind == playable) isRewind = false; //If previous ani state and current ani state were same, and isRewind was true, then Assign false to isRewind variable.
+			if(prevAniState == m_AniState && isRewind) isRewind = false; //If previous ani state and current ani state were same, and isRewind was true, then Assign false to isRewind variable.
 			m_AniState = ANI_STATE.IDLE; //Assign AniState.IDLE to m_AniState variable
 			PlayIdle(); //Play Idle
 		}
@@ -643,12 +636,11 @@ public class AnimationController : MonoBehaviour
 	
 	public virtual IEnumerator WaitAndSendMessageToParent(AnimationClip aniClip,string funcName) //Coroutine function for sending a message to a parent of this object
 	{
-		bool playable = true;
 		while(true) //Infinite loop
 		{
 			// Polling every 0.1 seconds means SlideDone reaches the parent up to 0.1 seconds after
 			// the slide clip stops.
-			if(animation.IsPlaying(aniClip.name) == playable) //Whether aniClip animation is playing or not
+			if(animation.IsPlaying(aniClip.name)) //Whether aniClip animation is playing or not
 			{
 				yield return new WaitForSeconds(0.1f); //Wait for 0.1 seconds
 			}
@@ -656,7 +648,7 @@ public class AnimationController : MonoBehaviour
 		}
 
 		// m_SendMessage silences both parent and manager notifications.
-		if(m_SendMessage == playable && funcName != null) //if m_SendMessage is true and funcName is not null
+		if(m_SendMessage && funcName != null) //if m_SendMessage is true and funcName is not null
 		{
 			Transform t = transform.parent; //Transform variable for this object's parent transform
 
@@ -671,11 +663,10 @@ public class AnimationController : MonoBehaviour
 	
 	public virtual IEnumerator WaitAndSendMessageToManager(AnimationClip aniClip,string functionName) //Coroutine for sending a message for dead
 	{
-		bool playable = true;
 		// The wait uses the clip's length at speed 1. With m_AniDeadSpeed 2 the clip ends halfway
 		// through this wait, so DeadEnd still arrives after the full length.
 		yield return new WaitForSeconds(aniClip.length); //What for playing animation
-		if(m_SendMessage == playable && functionName != null) //whether m_SendMessage is true or false
+		if(m_SendMessage && functionName != null) //whether m_SendMessage is true or false
 		{
 			// The death notice goes only to an object tagged GameManager. If there is none,
 			// nothing is sent.
@@ -714,8 +705,7 @@ public class AnimationController : MonoBehaviour
 	{
 		// The initial value is the enum's first member and is overwritten in both branches.
 		ANI_STATE state = new ANI_STATE();
-		bool playable = true;
-		if(option == playable) //check up wehther param was true or not
+		if(option) //check up wehther param was true or not
 		{
 			state = ANI_STATE.UI_STOP1; //Assign UI_STOP1 to local variable
 			m_modeUI = true; //Assign true to m_moduUI variable

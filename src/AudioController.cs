@@ -31,11 +31,10 @@ public class AudioController : MonoBehaviour
     /// </summary>
     public virtual void Start ()
     {
-        bool soundEffect = true;
         initSound();
         soundMoto = SOUND_MOTO.RUN;
         if (typeof(ComData) != null) {
-            if(ComData.soundEffect == soundEffect) {
+            if(ComData.soundEffect) {
                 InvokeRepeating("AudioPlayMoto", 1, 0.5f);
                 InvokeRepeating("AudioStopMoto", 2, 1);
             }
@@ -62,8 +61,7 @@ public class AudioController : MonoBehaviour
 
 	public virtual void AudioPlayMoto()
     {
-        bool soundEffect = true;
-        if ( typeof(ComData) != null && soundEffect != ComData.soundEffect) return;
+        if ( typeof(ComData) != null && !ComData.soundEffect) return;
         // Stopping every other source first guarantees at most one engine loop plays; the active
         // clip keeps looping and is only started when it is not already playing.
         for (int i = 0; i < motoEnumSize; i++) if (i != (int)soundMoto) audioSources[i].Stop();

@@ -116,17 +116,15 @@ public class AudioManager : MonoBehaviour
 
 	public virtual void PlayAudio(AudioClip audioEffect, Vector3 position, float volume)
     {
-        bool soundEffect = true;
         // 음향효과 재생
-        if (audioEffect != null && soundEffect == ComData.soundEffect)
+        if (audioEffect != null && ComData.soundEffect)
 			AudioSource.PlayClipAtPoint(audioEffect, position, volume); //오브젝트 각각으로 Play 되는 것이 아니라 Unreal의 AudioVolume과 같은 기능
 	}
 
     public virtual void PlaySiren()
     {
-        bool soundEffect = true;
         sirenTime = 0;
-        if(ComData.soundEffect == soundEffect) {
+        if(ComData.soundEffect) {
             // Cancels a fade in progress so a retriggered siren returns to full volume.
             StopCoroutine("CheckSiren");
             sirenAudioSource.Play();
@@ -135,11 +133,10 @@ public class AudioManager : MonoBehaviour
     }
 
     public virtual IEnumerator StopSirenDecrease() {
-        bool soundEffect = true;
         // Fade starts from full: volume = m_VolumeSiren * sirenTime / m_SirenStopTime. sirenTime
         // drops at twice real time, so with a stop time of 5 the fade reaches zero after about
         // 2.5s, before the 5s wait ends.
-        if(canDecreaseSiren == soundEffect && ComData.soundEffect == soundEffect && sirenAudioSource) {
+        if(canDecreaseSiren && ComData.soundEffect && sirenAudioSource) {
             sirenTime = m_SirenStopTime;
             StartCoroutine("CheckSiren", 0.01f);
             yield return new WaitForSeconds(m_SirenStopTime);
@@ -159,10 +156,9 @@ public class AudioManager : MonoBehaviour
     }
 
     public virtual void _StopSirenDecrease() {
-        bool soundEffect = true;
         // Per-frame alternative to the coroutine fade: it counts down at real-time speed and must
         // be called every frame by its owner.
-        if(canDecreaseSiren == soundEffect && sirenTime > 0) {
+        if(canDecreaseSiren && sirenTime > 0) {
             sirenTime -= Time.deltaTime;
             if(sirenTime > 0 ) {
                 if (m_SirenStopTime > 0)

@@ -149,7 +149,6 @@ public class BurstPowerControl : MonoBehaviour
 
 	public virtual void Start()
 	{
-		bool flag = true;
 		burstObjects = new Array();
 		burstMapObjects = new Array();
 		enemyObjects = new Array();
@@ -158,7 +157,7 @@ public class BurstPowerControl : MonoBehaviour
 		burstPowerPointScore = burstPowerInitPointScore;
 		SetBurstPowerUpTime();
 		SetBoosterValue();
-		if (canStartBurstMode == flag)
+		if (canStartBurstMode)
 		{
 			isStartBurstMode = GameManager.GetItemCount(ItemSkillType.START_BURST_MODE) > 0;
 		}
@@ -169,14 +168,13 @@ public class BurstPowerControl : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (GameManager.state == STATE.DEAD || GameManager.state == STATE.WAIT)
 		{
 			return;
 		}
 		// Consumes the start item only after the burst theme map has loaded, because entering the
 		// mode earlier would have no theme to colour or move to.
-		if (canStartBurstMode == flag && isStartBurstMode == flag && BurstThemeController.isMapLoadDone == flag)
+		if (canStartBurstMode && isStartBurstMode && BurstThemeController.isMapLoadDone)
 		{
 			GameManager.SubtractItemCount(ItemSkillType.START_BURST_MODE);
 			SetBurstMode();
@@ -196,7 +194,7 @@ public class BurstPowerControl : MonoBehaviour
 			}
 			else
 			{
-				if (canBurstModeTest == flag && Input.GetButtonDown("Fire2"))
+				if (canBurstModeTest && Input.GetButtonDown("Fire2"))
 				{
 					burstPowerPointScore = burstPowerMaxPoint;
 				}
@@ -565,7 +563,6 @@ public class BurstPowerControl : MonoBehaviour
 	/// </summary>
 	public virtual void SetSafeZoneObject()
 	{
-		bool flag = true;
 		Vector3 position = transform.position;
 		int safeZoneLayer = GetSafeZoneLayer();
 		Collider[] colliders = Physics.OverlapSphere(position, burstPowerDefaultDistance, safeZoneLayer);
@@ -576,7 +573,7 @@ public class BurstPowerControl : MonoBehaviour
 			if (colliders[i].CompareTag("CAR") || colliders[i].CompareTag("TRUCK_UP"))
 			{
 				EnemyMoveController enemyMoveController = (EnemyMoveController)colliders[i].GetComponent(typeof(EnemyMoveController));
-				if (enemyMoveController != null && enemyMoveController.GetMoveState() == flag)
+				if (enemyMoveController != null && enemyMoveController.GetMoveState())
 				{
 					burstMoveInfo.moveState = true;
 					enemyMoveController.SetMoveState(moveState: false);

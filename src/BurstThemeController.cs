@@ -76,11 +76,10 @@ public class BurstThemeController : MonoBehaviour
 	/// </summary>
 	public virtual void SelectTheme()
 	{
-		bool isRandom = true;
 		int selectIndex = -1;
 	    if(themes.Length <= 1)
             selectIndex = 0;
-		else if(themeRandom == isRandom)
+		else if(themeRandom)
 		{
 			// Ends only because there are at least two themes here, so some index differs from the
 			// current one.
@@ -92,7 +91,7 @@ public class BurstThemeController : MonoBehaviour
 				
 			}
 		}
-		else if(isStart == isRandom)
+		else if(isStart)
 		{
 			selectIndex = 0;
 			isStart = false;

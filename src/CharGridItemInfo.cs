@@ -26,19 +26,18 @@ public class CharGridItemInfo : MonoBehaviour
 
     public virtual void displayGridInfo()
     {
-        bool BOO_TRUE = true;        
         if (charInfo == null)
             return;
 
         if (uitexture != null && charInfo.getTexture2D() != null)
             uitexture.mainTexture = charInfo.getTexture2D();
 
-        if (charInfo.isPossession() == BOO_TRUE)
+        if (charInfo.isPossession())
         {
             if (locktexture != null)
                 locktexture.gameObject.SetActive(false);
 
-            if (charInfo.isSelected() == BOO_TRUE)
+            if (charInfo.isSelected())
             {
                 if (buytexture != null)
                     buytexture.gameObject.SetActive(false);
@@ -57,7 +56,7 @@ public class CharGridItemInfo : MonoBehaviour
         }
         else
         {
-            if (charInfo.isChallengeComplete() == BOO_TRUE)
+            if (charInfo.isChallengeComplete())
             {
                 if (locktexture != null)
                     locktexture.gameObject.SetActive(false);

@@ -276,10 +276,8 @@ public class CharInfo
 	
 	public virtual void SaveChallengeComplete(bool val)
 	{
-		bool SAVE_TRUE = true;
-		
 		int saveValue = 0;
-		if (val == SAVE_TRUE)
+		if (val)
 		{
 			saveValue = 1;
 		}
@@ -304,10 +302,8 @@ public class CharInfo
 	
 	public virtual void SavePossession(bool val)
 	{
-		bool SAVE_TRUE = true;
-		
 		int saveValue = 0;
-		if (val == SAVE_TRUE)
+		if (val)
 		{
 			saveValue = 1;
 		}
@@ -318,10 +314,8 @@ public class CharInfo
 
 	public static string CharBuyTypeDescription(CharBuyType type, int val)
 	{
-		bool SAVE_TRUE = true;
-
 		string desc = string.Empty;
-		if (ComData.isKoreaVersion == SAVE_TRUE)
+		if (ComData.isKoreaVersion)
 		{
 			switch(type)
 			{

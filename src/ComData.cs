@@ -90,10 +90,8 @@ public class ComData : MonoBehaviour {
 	
 	public static void saveSoundBGM(bool val)
 	{
-		bool SAVE_TRUE = true;
-
 		int saveValue = 0;
-		if (val == SAVE_TRUE)
+		if (val)
 		{
 			saveValue = 1;
 		}
@@ -117,8 +115,7 @@ public class ComData : MonoBehaviour {
 	
 	public static void saveSoundEffect(bool val)
 	{
-		bool SAVE_TRUE = true;
-		if (val == SAVE_TRUE)
+		if (val)
 		{
 			NGUITools.soundVolume = 1;
 		}

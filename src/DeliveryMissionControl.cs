@@ -23,8 +23,6 @@ public class DeliveryMissionControl : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		bool isKorea = true;
-
 		if (ComData.deliveryMissionInfo != null)
 		{
 			DateTime now = DateTime.Now;
@@ -35,7 +33,7 @@ public class DeliveryMissionControl : MonoBehaviour
 			    now.Day != ComData.deliveryMissionInfo.missionDay ||
 			    now.Hour != ComData.deliveryMissionInfo.missionHour)
 			{
-				if (ComData.isKoreaVersion == isKorea)
+				if (ComData.isKoreaVersion)
 					remainTime.text = "[남은 시간: 0분 0초]";
 				else
 					remainTime.text = "[Remain: 0 Min 0 Sec]";
@@ -49,7 +47,7 @@ public class DeliveryMissionControl : MonoBehaviour
 				int Min = 59 - now.Minute;
 				int Sec = 59 - now.Second;
 
-				if (ComData.isKoreaVersion == isKorea)
+				if (ComData.isKoreaVersion)
 					remainTime.text = string.Format("[남은 시간: {0:#,0}분 {1:#,0}초]", Min, Sec);
 				else
 					remainTime.text = string.Format("[Remain: {0:#,0} Min {1:#,0} Sec]", Min, Sec);
@@ -68,7 +66,6 @@ public class DeliveryMissionControl : MonoBehaviour
 
 	public virtual void displayInfo()
 	{
-		bool isShow = true;
 		if (ComData.deliveryMissionInfo != null)
 		{
 			// Reloading before reading currentMissionItem makes the panel show the mission for the
@@ -80,7 +77,7 @@ public class DeliveryMissionControl : MonoBehaviour
 			if (missionItem != null)
 			{
 				// A completed mission hides all six goods icons and shows only the complete label.
-				if (ComData.deliveryMissionInfo.GetMissionComplete() == isShow)
+				if (ComData.deliveryMissionInfo.GetMissionComplete())
 				{
 					if (labelComplete != null)
 						labelComplete.SetActive(true);

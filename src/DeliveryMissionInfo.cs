@@ -35,7 +35,6 @@ public class DeliveryMissionInfo
 
 	public virtual void reloadMissionItem()
 	{
-		bool isTrue = true;
 		DeliveryMissionInfo self = this;
 
 		bool isNew = false;
@@ -53,7 +52,7 @@ public class DeliveryMissionInfo
 		    missionHour != now.Hour)
 			isNew = true;
 
-		if (isNew == isTrue)
+		if (isNew)
 		{
 			// The time is cleared before loading, then set by loadCurrentMissionItem and saved by
 			// SaveMissionTime.
@@ -158,11 +157,10 @@ public class DeliveryMissionInfo
 
 	public virtual void SaveMissionComplete(bool val)
 	{
-		bool isUpdate = true;
 		// Any save of the flag also clears nowComplete.
 		nowComplete = false;
 
-		if (val == isUpdate)
+		if (val)
 			CryptPrefs.SetInt("DeliveryMissionComplete", 1);
 		else
 			CryptPrefs.SetInt("DeliveryMissionComplete", 0);

@@ -49,8 +49,7 @@ public class DeliveryMissionItemMgr
 	//배달수 추가 카운터
 	public virtual void AddDeliveryCount(int val)
 	{
-		bool isCompleted = true;
-		if(missionCompleted == isCompleted)
+		if(missionCompleted)
 			return;
 		
 		currentDeliveryCount += val;

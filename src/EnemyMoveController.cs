@@ -274,15 +274,13 @@ public class EnemyMoveController : MonoBehaviour
 	
 	public virtual bool MoveTurn(Vector3 direction)
 	{
-		bool sideFlag = false;
-
 		if(direction == Vector3.zero)
 			return true;
 			 		
 		Quaternion rotation = Quaternion.LookRotation(direction);		
 		enemyTransform.rotation = Quaternion.Lerp(enemyTransform.rotation, rotation, m_RotateSpeed * Time.deltaTime);
 		
-		return sideFlag;	
+		return false;	
 	}
 	
 	public virtual bool MoveTurnLeft(int rotation)

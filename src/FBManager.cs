@@ -91,7 +91,6 @@ public class FBManager
 	[Boo.Lang.DuckTypedAttribute()]
 	private object InitMyData()
 	{
-		bool isMe = true;
 		if(RuntimeServices.EqualityOperator(friendsData, null))
 			return null;
 		
@@ -101,7 +100,7 @@ public class FBManager
 			if(RuntimeServices.EqualityOperator(obj, null))
 				continue;
 			
-			if(obj.isMe == isMe)
+			if(obj.isMe)
 			{
 				myRank = i + 1;
 				myName = obj.name;

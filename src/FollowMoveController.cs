@@ -156,10 +156,8 @@ public class FollowMoveController : MonoBehaviour
 		
 	public virtual void SetDangerMode(bool mode)
 	{
-		bool enableDangerMode = true;
-		
 		isDangerMode = mode;
-		if (isDangerMode == enableDangerMode)
+		if (isDangerMode)
 			transitionTime = speedUpTime;
 		else
 			transitionTime = speedDownTime;

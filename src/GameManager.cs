@@ -254,8 +254,6 @@ public class GameManager : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        bool booleanTemp = true;
-
         playerTransform = gamePlayer.transform;
         playerController = (PlayerController)gamePlayer.GetComponent(typeof(PlayerController));
 
@@ -277,7 +275,7 @@ public class GameManager : MonoBehaviour
         CheckLuckyKeyItem();
 
         // Check Relay Play Item
-        if (ComData.relayCharacter != null && IsItemUse(ItemSkillType.RELAY_PLAY) == booleanTemp)
+        if (ComData.relayCharacter != null && IsItemUse(ItemSkillType.RELAY_PLAY))
         {
             isRelayItem = true;
         }
@@ -298,8 +296,6 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     public void Update()
     {
-        bool booleanTemp = true;
-
         #region Pause Game
         if (Input.GetKeyDown(KeyCode.Escape))
             CancelGame();
@@ -328,7 +324,7 @@ public class GameManager : MonoBehaviour
             if (isWaitingEnd == false)
                 return;
 
-            if (isRelayItem == booleanTemp)
+            if (isRelayItem)
             {
                 // relayStartTime is set on every DEAD frame until RelayPlayWait flips
                 // isRelayStart. The last write, on the frame the relay countdown begins, is the
@@ -607,10 +603,9 @@ public class GameManager : MonoBehaviour
     // Theme Skip Item script
     public void CheckThemeSkipItem()
     {
-        bool booleanTemp = true;
         int itemCount = GetItemCount(ItemSkillType.SKIP_THEME);
 
-        if (itemCount > 0 || canThemeSkipTest == booleanTemp)
+        if (itemCount > 0 || canThemeSkipTest)
         {
             if (themeSkipUI != null && themeSkipUI.activeSelf == false)
             {
@@ -663,8 +658,7 @@ public class GameManager : MonoBehaviour
 
     public void ThemeSkipDone()
     {
-        bool booleanTemp = true;
-        if (themeSkipUI != null && themeSkipUI.activeSelf == booleanTemp)
+        if (themeSkipUI != null && themeSkipUI.activeSelf)
             themeSkipUI.SetActive(false);
     }
     
@@ -715,10 +709,9 @@ public class GameManager : MonoBehaviour
     // Lucky Key Item script
     public void CheckLuckyKeyItem()
     {
-        bool booleanTemp = true;
         int itemCount = GetItemCount(ItemSkillType.LUCKY_KEY);
 
-        if (itemCount > 0 || canLuckyKeyTest == booleanTemp)
+        if (itemCount > 0 || canLuckyKeyTest)
         {
             if (luckyKeyUI != null && luckyKeyUI.activeSelf == false)
             {
@@ -785,8 +778,7 @@ public class GameManager : MonoBehaviour
 
     public void LuckyKeyDone()
     {
-        bool booleanTemp = true;
-        if (luckyKeyUI != null && luckyKeyUI.activeSelf == booleanTemp)
+        if (luckyKeyUI != null && luckyKeyUI.activeSelf)
             luckyKeyUI.SetActive(false);
     }
 
@@ -1029,8 +1021,7 @@ public class GameManager : MonoBehaviour
 
     public void RelayPlayDone()
     {
-        bool booleanTemp = true;
-        if (relayPlayUI != null && relayPlayUI.activeSelf == booleanTemp)
+        if (relayPlayUI != null && relayPlayUI.activeSelf)
             relayPlayUI.SetActive(false);
 
         EndGame();
@@ -1038,8 +1029,7 @@ public class GameManager : MonoBehaviour
 
     public void RelayPlaySkill()
     {               
-        bool booleanTemp = true;
-        if (relayPlayUI != null && relayPlayUI.activeSelf == booleanTemp)
+        if (relayPlayUI != null && relayPlayUI.activeSelf)
             relayPlayUI.SetActive(false);
 
         // SubtractItemCount returns -1 when no item had a count. In that case the progress slot is
@@ -1115,7 +1105,6 @@ public class GameManager : MonoBehaviour
 
     public IEnumerator CheckFacebookRank()
     {
-        bool booleanTemp = false;
         if (fbManager == null)
             fbManager = new FBManager();
 
@@ -1140,9 +1129,9 @@ public class GameManager : MonoBehaviour
         }
 
         int rank = fbManager.myRank;
-        // booleanTemp is never set to true, so this loop polls once a second for the life of the
-        // object and ends only when the object is destroyed.
-        while (booleanTemp == false)
+        // This loop polls once a second for the life of the object and ends only when the object
+        // is destroyed.
+        while (true)
         {
             // The friend panel updates only once the current run's score beats the player's saved
             // score.

@@ -18,15 +18,13 @@ public class MissionPickupController : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		bool boolValue = true;
-		
 		if(!canUsing)
 			return;
 		
 		// 미션을 완료하였으면 중지
 		if(ComData.deliveryMissionInfo != null)
 		{
-			if(ComData.deliveryMissionInfo.GetMissionComplete() == boolValue)
+			if(ComData.deliveryMissionInfo.GetMissionComplete())
 				return;
 				
 			// 어떤 종류의 타입을 체크해야하는지 판단

@@ -45,7 +45,6 @@ public class MotoGridItemInfo : MonoBehaviour
 
 	public virtual void displayGridInfo()
 	{
-		bool flag = true;
 		if (RuntimeServices.EqualityOperator(motoInfo, null))
 		{
 			return;
@@ -56,13 +55,13 @@ public class MotoGridItemInfo : MonoBehaviour
 		}
 		// For an owned bike the buy and select overlays are exclusive: the select overlay shows
 		// when the bike is the selected one, and the buy overlay otherwise.
-		if (motoInfo.isPossession() == flag)
+		if (motoInfo.isPossession())
 		{
 			if (locktexture != null)
 			{
 				locktexture.gameObject.SetActive(false);
 			}
-			if (motoInfo.isSelected() == flag)
+			if (motoInfo.isSelected())
 			{
 				if (buytexture != null)
 				{
@@ -89,7 +88,7 @@ public class MotoGridItemInfo : MonoBehaviour
 		{
 			// For a bike that is not owned, a completed challenge removes only the lock. Neither
 			// the buy nor the select overlay is shown in that case.
-			if (motoInfo.isChallengeComplete() == flag)
+			if (motoInfo.isChallengeComplete())
 			{
 				if (locktexture != null)
 				{

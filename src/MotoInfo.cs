@@ -221,9 +221,8 @@ public class MotoInfo
 	/// </summary>
 	public virtual string getTypeName()
 	{
-		bool flag = true;
 		string text = string.Empty;
-		if (ComData.isKoreaVersion == flag)
+		if (ComData.isKoreaVersion)
 		{
 			if (motoType == MotoType.NONE)
 			{
@@ -386,9 +385,8 @@ public class MotoInfo
 
 	public virtual void SaveChallengeComplete(bool val)
 	{
-		bool flag = true;
 		int num = 0;
-		if (val == flag)
+		if (val)
 		{
 			num = 1;
 		}
@@ -413,9 +411,8 @@ public class MotoInfo
 
 	public virtual void SavePossession(bool val)
 	{
-		bool flag = true;
 		int num = 0;
-		if (val == flag)
+		if (val)
 		{
 			num = 1;
 		}
@@ -431,9 +428,8 @@ public class MotoInfo
 	/// </summary>
 	public static string MotoBuyTypeDescription(MotoBuyType type, int val)
 	{
-		bool flag = true;
 		string result = string.Empty;
-		if (ComData.isKoreaVersion == flag)
+		if (ComData.isKoreaVersion)
 		{
 			if (type == MotoBuyType.MAX_DISTANCE)
 			{

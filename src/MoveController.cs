@@ -234,8 +234,6 @@ public class MoveController : MonoBehaviour
 
    public virtual void Update () 
    {
-   	  bool boolValue = true;
-   	  
    	  // 게임이 종료상태이면 리턴
    	  if(GameManager.state == STATE.DEAD || GameManager.state == STATE.WAIT)
    	  	return;
@@ -258,7 +256,7 @@ public class MoveController : MonoBehaviour
      float wantedX = trackX[directionX];
      
      // 점프 정점 도착전에 땅에 도착했다면 점프 초기화
-     if(IsGrounded() == boolValue || isTruckUp == true)
+     if(IsGrounded() || isTruckUp == true)
      {
         Jump();
        	Sliding();

@@ -16,8 +16,6 @@ public class PickUpCoin : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		bool boolValue = true;
-		
 		if(other.CompareTag("Player"))
 		{
 			ComData.drivedScore += coinScore;
@@ -27,7 +25,7 @@ public class PickUpCoin : MonoBehaviour
 			other.gameObject.SendMessage("GoldMission", coinScore, SendMessageOptions.DontRequireReceiver);
 			
 			// 획득음 재생
-			if(audioGold != null && ComData.soundEffect == boolValue)
+			if(audioGold != null && ComData.soundEffect)
 				AudioSource.PlayClipAtPoint(audioGold, transform.position, volumeGold);
 			
 			// 획득 이펙트 플레이

@@ -32,7 +32,6 @@ public class PickupMission : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		bool flag = true;
 		if (other.CompareTag("Player"))
 		{
 			// Runs before Destroy so the controller on an ancestor can compare this object with
@@ -42,7 +41,7 @@ public class PickupMission : MonoBehaviour
 			UnityEngine.Object.Destroy(gameObject);
 			// functionName is passed through to the player's handler to pick the mission action.
 			other.SendMessage("SendMessageToMission", functionName, SendMessageOptions.DontRequireReceiver);
-			if (audioItem != null && ComData.soundEffect == flag)
+			if (audioItem != null && ComData.soundEffect)
 			{
 				AudioSource.PlayClipAtPoint(audioItem, transform.position, volumeItem);
 			}

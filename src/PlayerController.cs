@@ -106,8 +106,7 @@ public class PlayerController : MonoBehaviour
 	
 	public virtual void Start()
     {
-		const bool TERM = true;
-        if (GameManager.m_SmartPlatform == TERM)
+        if (GameManager.m_SmartPlatform)
         {
             Screen.orientation = ScreenOrientation.Portrait;
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -165,8 +164,6 @@ public class PlayerController : MonoBehaviour
 	
 	public virtual void OnTriggerEnter(Collider other)
     {
-        const bool TERM = true;
-
         Transform parent = null;
         if (isShieldMode == false)
         {
@@ -196,7 +193,7 @@ public class PlayerController : MonoBehaviour
                             isBumpKill = true;
                             if (isHelmetEffectEnd == false) SetHelmetEffectBonus();
                             // 헬멧이펙트
-                            if (isHelmetEffect == TERM) 
+                            if (isHelmetEffect) 
                             {
                                 isHelmetEffectEnd = true;
                                 Destroy(parent.gameObject);
@@ -227,7 +224,7 @@ public class PlayerController : MonoBehaviour
                     {
                         if (isHelmetEffectEnd == false) SetHelmetEffectBonus();
                         // 헬멧이펙트
-                        if (isHelmetEffect == TERM) 
+                        if (isHelmetEffect) 
                         {
                             isHelmetEffectEnd = true;
                             Destroy(parent.gameObject);
@@ -253,7 +250,7 @@ public class PlayerController : MonoBehaviour
 
                     // A plain side block is passed without a bump during burst, or during power
                     // dash only when canPowerDashSidePass is on.
-                    if (other.CompareTag("BLOCK_LEFT") == true) if (PowerDashControl.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) if (PowerDashControl.isPowerDashMode == false || canPowerDashSidePass == TERM) isBumpLeft = false;
+                    if (other.CompareTag("BLOCK_LEFT") == true) if (PowerDashControl.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) if (PowerDashControl.isPowerDashMode == false || canPowerDashSidePass) isBumpLeft = false;
 
                     MoveController.PlayAnimation(ANI_STATE.COLLIDER);
                     AudioPlayEffect(SOUND_EFFECT.SIDE_COL, playerTransform.position);
@@ -274,7 +271,7 @@ public class PlayerController : MonoBehaviour
                     
                     if (parent.CompareTag("CAR") == true) SendMessageToMission("MissionCollideCar");
 
-                    if (other.CompareTag("BLOCK_RIGHT") == true) if (PowerDashControl.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) if (PowerDashControl.isPowerDashMode == false || canPowerDashSidePass == TERM) isBumpRight = false;
+                    if (other.CompareTag("BLOCK_RIGHT") == true) if (PowerDashControl.isPowerDashMode == true || BurstPowerControl.canBurstPower == true) if (PowerDashControl.isPowerDashMode == false || canPowerDashSidePass) isBumpRight = false;
 
                     MoveController.PlayAnimation(ANI_STATE.COLLIDER);
                     AudioPlayEffect(SOUND_EFFECT.SIDE_COL, playerTransform.position);
@@ -400,8 +397,6 @@ public class PlayerController : MonoBehaviour
     
     public virtual void Bump()
     {
-        const bool TERM = true;
-        
         if (canBump == true)
         {
             // Sideways pushes always apply, even under the shield. Only the danger and death steps
@@ -449,7 +444,7 @@ public class PlayerController : MonoBehaviour
                 {
                     isDangerous = true;
                     speedDangerValue = dangerSpeedUpCount;
-                    if (IsInvoking("DangerDone") == TERM) CancelInvoke("DangerDone");
+                    if (IsInvoking("DangerDone")) CancelInvoke("DangerDone");
                     Invoke("DangerDone", dangerKeepupTime);
                 }
                 else
@@ -464,14 +459,12 @@ public class PlayerController : MonoBehaviour
     
     public virtual void Dead()
     {
-        const bool TERM = true;
-        
         if (canDead == true) 
         {
             if (isDead == true)
             {
                 // 헬멧을 착용 했을 경우
-                if (isHelmetEffect == TERM)
+                if (isHelmetEffect)
                 {
                     isHelmetEffect = false;
                     isDead = false;
@@ -654,7 +647,6 @@ public class PlayerController : MonoBehaviour
     
     public virtual void ShieldPowerUp(float time)
     {
-        const bool TERM = true;
         // Pickup duration plus extra seconds, then scaled by the summed skill bonuses: a base of
         // 10 with bonuses of 0.1 and 0.2 gives 13 seconds.
         float currentTime = itemSettingInfo.shieldItemInfo.time + time;
@@ -670,13 +662,13 @@ public class PlayerController : MonoBehaviour
         // 프로그래스바 : 발동시 
         SetLinkProgressGUI(TIMER_TYPE.SHIELD, currentTime, 0);
 
-        if (isShieldAlertOn == TERM)
+        if (isShieldAlertOn)
         {
             isShieldAlertOn = false;
             SendMessage("AlertOff", ALERT_TYPE.SHIELD, SendMessageOptions.DontRequireReceiver);
         }
 
-        if (IsInvoking("CountDownShield") == TERM) CancelInvoke("CountDownShield");
+        if (IsInvoking("CountDownShield")) CancelInvoke("CountDownShield");
         // The warning fires 3 seconds before the end. A duration under 3 gives a negative delay,
         // so it fires at once. Re-picking a shield cancels the old warning and clears any showing
         // alert.
@@ -685,7 +677,6 @@ public class PlayerController : MonoBehaviour
     
     public virtual void SpeedUpField(float powerupTime, float speedUpCount)
     {
-        const bool TERM = true;
         // A second booster only restarts the timer; the speed value from the first booster stays.
         if (isSpeedUpMode == false)
         {
@@ -697,7 +688,7 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            if (IsInvoking("SpeedUpFieldDone") == TERM) CancelInvoke("SpeedUpFieldDone");
+            if (IsInvoking("SpeedUpFieldDone")) CancelInvoke("SpeedUpFieldDone");
             Invoke("SpeedUpFieldDone", powerupTime);
         }
         MoveController.PlayAnimation(ANI_STATE.BOOSTER);
@@ -994,12 +985,10 @@ public class PlayerController : MonoBehaviour
 	
 	public virtual void AudioStopSiren(bool isNow)
 	{
-		const bool TERM = true;
-		
 		GameObject source = GameObject.FindWithTag("GameManager");
 		if (source != null)
 		{
-			if (isNow == TERM) ((AudioManager)source.GetComponent(typeof(AudioManager))).StopSiren();
+			if (isNow) ((AudioManager)source.GetComponent(typeof(AudioManager))).StopSiren();
 			else StartCoroutine(((AudioManager)source.GetComponent(typeof(AudioManager))).StopSirenDecrease());
 		}
 	}
@@ -1174,18 +1163,16 @@ public class PlayerController : MonoBehaviour
     
     public virtual void SetHelmetEffectBonus()
     {
-        const bool TERM = true;
-        
         MotoInfo currentMoto = ComData.selectedMoto;
         bool isHelmet = false;
         if (currentMoto != null) if (currentMoto.motoSkillType1 == MotoSkillType.CRASH_AVOID || currentMoto.motoSkillType2 == MotoSkillType.CRASH_AVOID) isHelmet = true;
         
-        if (canHelmetEffectTest == TERM || isHelmet == TERM)
+        if (canHelmetEffectTest || isHelmet)
         {
             int temp = 50;
             // A helmet skill sets the chance from helmetBonus: 0.1 gives 10 in 100. The test flag
             // alone uses 50 in 100.
-            if (isHelmet == TERM) temp = (int)(100 * GameManager.motoSkillValue.helmetBonus);
+            if (isHelmet) temp = (int)(100 * GameManager.motoSkillValue.helmetBonus);
             // Random.Range with ints excludes the upper bound, so this draws 1 to 100.
             int rnd = Random.Range(1, 100+1);
             if (rnd <= temp) isHelmetEffect = true;
@@ -1211,8 +1198,6 @@ public class PlayerController : MonoBehaviour
     
     public virtual void SetSafeRange(Vector3 position, float distance)
     {
-        const bool TERM = true;
-        
         // NOTE : distance 값만큼 중심점에 객체 생성 방지
         Collider[] targetObjects = Physics.OverlapSphere(position, distance);
         foreach (Collider objCollider in targetObjects)
@@ -1223,7 +1208,7 @@ public class PlayerController : MonoBehaviour
             // destroyed.
             bool isOver = (resultPos.z <= position.z ? false : true);
             
-            if (objCollider.CompareTag("CAR") == TERM) Destroy(objCollider.gameObject);
+            if (objCollider.CompareTag("CAR")) Destroy(objCollider.gameObject);
         }
     }
     

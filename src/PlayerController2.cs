@@ -301,7 +301,6 @@ public class PlayerController2 : MonoBehaviour
 	
 	public void MoveSmart()
 	{
-		const bool TRUE = true;
 		bool jumpSetNow = false;
 		
 		if(Input.touches.Length>0)
@@ -406,7 +405,7 @@ public class PlayerController2 : MonoBehaviour
 					// tapCount of 2 or more and a previous tap, and any swipe resets the sequence.
 					if(newMove <= 10)
 					{
-						if(touch.tapCount>=2 && isPrevTapped == TRUE)
+						if(touch.tapCount>=2 && isPrevTapped)
 						{
 							isDoubleTapMode = true;
 							isPrevTapped = false;
@@ -1138,18 +1137,16 @@ public class PlayerController2 : MonoBehaviour
 	
 	public void CheckTimer()
 	{
-		const bool TRUE = true;
-		
 		if(dangerTimer != null) {
 			dangerTimer.doCountdown();
 		}
 		
-		if(isShieldMode == TRUE) {
+		if(isShieldMode) {
 			CountDownShield();
 		}
 		// The helmet alert fires once, and checks stop after that until UndeadPowerUpDone clears
 		// the flag.
-		if(isUndeadMode == TRUE && isHelmetAlertOn == false) {
+		if(isUndeadMode && isHelmetAlertOn == false) {
 			CountDownHelmet();
 		}
 		
@@ -1236,20 +1233,17 @@ public class PlayerController2 : MonoBehaviour
 	
 	public void CountDownShield()
 	{
-		const bool TRUE = true;
-		const bool FALSE = false;
-		
 		var inGameItem = GameManager.guiProgress.GetItemProgressRemainTime((int)TIMER_TYPE.SHIELD);
 		
 		// The shield alert switches on under 3 seconds left. A remaining time of 9.5 or more is
 		// taken to mean a fresh shield, and the alert is cleared.
-		if(inGameItem < 3 && inGameItem > 0 && isShieldAlertOn == FALSE)
+		if(inGameItem < 3 && inGameItem > 0 && !isShieldAlertOn)
 		{
 			SendMessage("AlertOn", ALERT_TYPE.SHIELD, SendMessageOptions.DontRequireReceiver);
 			isShieldAlertOn = true;
 		}
 		
-		if(inGameItem >= (10.0f-0.5f) && isShieldAlertOn == TRUE)
+		if(inGameItem >= (10.0f-0.5f) && isShieldAlertOn)
 		{
 			SendMessage("AlertOff", ALERT_TYPE.SHIELD, SendMessageOptions.DontRequireReceiver);
 			isShieldAlertOn = false;
@@ -1271,11 +1265,9 @@ public class PlayerController2 : MonoBehaviour
 	
 	public float GameSpeedUp(float speedUpCount)
 	{
-		const bool TRUE = true;
-		
 		// Once the cap is reached, further speed-ups are ignored for the rest of the run. The
 		// return value is always 0.
-		if(isMaxSpeed == TRUE)
+		if(isMaxSpeed)
 			return 0;
 			
 		m_SpeedForward += speedUpCount;
@@ -1416,13 +1408,12 @@ public class PlayerController2 : MonoBehaviour
 		isShieldMode = false;
 		
 		
-		const bool FALSE = false;
 		
 		
 		GameManager.guiProgress.DeleteItemProgress((int)TIMER_TYPE.SHIELD, false);
 		
 		SendMessage("AlertOff", ALERT_TYPE.SHIELD, SendMessageOptions.DontRequireReceiver);
-		isShieldAlertOn = FALSE;
+		isShieldAlertOn = false;
 	}
 	
 	public void UndeadPowerUpDone()
@@ -1440,12 +1431,11 @@ public class PlayerController2 : MonoBehaviour
 		GameManager.guiProgress.ReuseItemProgress((int)TIMER_TYPE.HELMET_REUSE, calcTime);
 		
 		
-		const bool FALSE = false;
 		
 		isUndeadMode = false;
 		
 		SendMessage("AlertOff", ALERT_TYPE.HELMET, SendMessageOptions.DontRequireReceiver);
-		isHelmetAlertOn = FALSE;
+		isHelmetAlertOn = false;
 	}
 	
 	public void UndeadPowerUpReuseDone()

@@ -30,10 +30,9 @@ public class PopupMission : MonoBehaviour
 
 	public virtual void OnActivateDeliveryMission(bool mChecked)
 	{
-		bool temp = true;
 		// Checkbox callbacks also fire on uncheck. Views switch only on the tab that became
 		// checked, so exactly one view ends up active.
-		if( mChecked == temp ){
+		if( mChecked ){
 			if( viewDeliveryMission != null )	viewDeliveryMission.gameObject.SetActive( true );
 			if( viewDayMission != null )		viewDayMission.gameObject.SetActive( false );
 			if( viewSubMission != null )		viewSubMission.gameObject.SetActive( false );
@@ -42,8 +41,7 @@ public class PopupMission : MonoBehaviour
 
 	public virtual void OnActivateDayMission( bool mChecked )
 	{
-		bool temp = true;
-		if( mChecked == temp ){
+		if( mChecked ){
 			if( viewDeliveryMission != null )	viewDeliveryMission.gameObject.SetActive( false );
 			if( viewDayMission != null )		viewDayMission.gameObject.SetActive( true );
 			if( viewSubMission != null )		viewSubMission.gameObject.SetActive( false );
@@ -52,8 +50,7 @@ public class PopupMission : MonoBehaviour
 
 	public virtual void OnActivateSubMission( bool mChecked )
 	{
-		bool temp = true;
-		if( mChecked == temp ){
+		if( mChecked ){
 			if( viewDeliveryMission != null )	viewDeliveryMission.gameObject.SetActive( false );
 			if( viewDayMission != null )		viewDayMission.gameObject.SetActive( false );
 			if( viewSubMission != null )		viewSubMission.gameObject.SetActive( true );

@@ -54,7 +54,6 @@ public class PopupRandomMoto : MonoBehaviour
 	void getPossibleMotoInfo()
 	{
 		// Only bikes flagged canRandomSelect take part in the roulette.
-		bool possibleRandomChoice = true;
 		
 		if(ComData.moto == null)
 			return;
@@ -66,7 +65,7 @@ public class PopupRandomMoto : MonoBehaviour
 		
 		for(int i = 0; i < ComData.moto.Length; i++)
 			if(ComData.moto[i] != null)
-				if(ComData.moto[i].canRandomSelect == possibleRandomChoice)
+				if(ComData.moto[i].canRandomSelect)
 					canMotoInfo.Add(ComData.moto[i] as MotoInfo);
 	}
 	
@@ -138,8 +137,6 @@ public class PopupRandomMoto : MonoBehaviour
 	/// </summary>
 	public void Countdown()
 	{
-		bool isKorea = true;
-		
 		countdownSec--;
 		
 		if(labelCountDown != null)
@@ -147,7 +144,7 @@ public class PopupRandomMoto : MonoBehaviour
 			{
 				labelCountDown.gameObject.SetActive(true);
 				
-				if(ComData.isKoreaVersion == isKorea)
+				if(ComData.isKoreaVersion)
 					labelCountDown.text = string.Format("남은시간 {0:#,0}초", countdownSec);
 				else
 					labelCountDown.text = string.Format("Remaining {0:#,0}Sec", countdownSec);

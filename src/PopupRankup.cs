@@ -32,8 +32,6 @@ public class PopupRankup : MonoBehaviour
 	
 	public void setInfo(RankupData data, GameObject ButtonTarget, string ButtonFunction)
 	{
-		bool isKorea = true;
-		
 		if(data == null || ButtonTarget == null || ButtonFunction == null)
 			return;
 		
@@ -42,7 +40,7 @@ public class PopupRankup : MonoBehaviour
 		if(data != null && data.upRank < data.prevRank)
 		{
 			if(labelDesc != null)
-				if(ComData.isKoreaVersion == isKorea)
+				if(ComData.isKoreaVersion)
 					labelDesc.text = string.Format("순위가 {0:0}단계 상승하였습니다.", data.prevRank - data.upRank);
 				else
 					labelDesc.text = string.Format("Rank was a {0:0}step rise.", data.prevRank - data.upRank);

@@ -148,7 +148,6 @@ public class PowerDashControl : MonoBehaviour
 
 	public void MoveSmart()
 	{
-		bool isSliding = true;
 		if (Input.touches.Length > 0)
 		{
 			Touch touch = Input.touches[0];
@@ -183,7 +182,7 @@ public class PowerDashControl : MonoBehaviour
 			}
 			// Only the first touch is read; charging goes on while the finger stays down without
 			// moving.
-			if (nowSlidingKey == isSliding && !isPowerDashMode)
+			if (nowSlidingKey && !isPowerDashMode)
 			{
 				timeSliding += Time.deltaTime;
 				if (timeSliding >= SLIDING_POWERUP_TIME)
@@ -293,10 +292,9 @@ public class PowerDashControl : MonoBehaviour
 	/// </summary>
 	public IEnumerator PowerDash()
 	{
-		bool isStart = true;
 		if (canPowerDash)
 		{
-			if (isReadyPowerDash == isStart && !isEndPowerDash)
+			if (isReadyPowerDash && !isEndPowerDash)
 			{
 				MoveController.PlayAnimation(ANI_STATE.POWERDASH);
 				powerDashProgressObject.SetActive(true);
@@ -318,7 +316,7 @@ public class PowerDashControl : MonoBehaviour
 				}
 				else
 				{
-					if (powerDashProgress.GetEndValue() == isStart)
+					if (powerDashProgress.GetEndValue())
 					{
 						isStartPowerDash = true;
 						DestroyDashBuffFX();
@@ -334,17 +332,17 @@ public class PowerDashControl : MonoBehaviour
 					isEndPowerDash = false;
 				}
 			}
-			else if (powerDashProgress.GetStartValue() == isStart)
+			else if (powerDashProgress.GetStartValue())
 			{
 				powerDashProgress.Init();
-				if (powerDashProgressObject.activeSelf == isStart)
+				if (powerDashProgressObject.activeSelf)
 					powerDashProgressObject.SetActive(false);
 				DestroyDashBuffFX();
 				DestroyDashReadyFX();
 				MoveController.PlayAnimation(ANI_STATE.IDLE);
 			}
 			// Releasing the slide after a full gauge starts the dash.
-			if (isReadyPowerDash == false && isStartPowerDash == isStart)
+			if (isReadyPowerDash == false && isStartPowerDash)
 			{
 				SpeedUp();
 				ResetDangerMode();
@@ -389,10 +387,9 @@ public class PowerDashControl : MonoBehaviour
 	/// </summary>
 	public void PowerDashReset()
 	{
-		bool isTrue = true;
-		isEndPowerDash = isTrue;
+		isEndPowerDash = true;
 		powerDashProgress.Init();
-		if (powerDashProgressObject.activeSelf == isTrue)
+		if (powerDashProgressObject.activeSelf)
 			powerDashProgressObject.SetActive(false);
 		isStartPowerDash = false;
 		isDashReadySoundPlay = false;
@@ -644,9 +641,8 @@ public class PowerDashControl : MonoBehaviour
 	/// </summary>
 	public bool IsPowerDashStart()
 	{
-		bool isStart = true;
 		bool result = false;
-		if (isReadyPowerDash == false && isStartPowerDash == isStart)
+		if (isReadyPowerDash == false && isStartPowerDash)
 			result = true;
 		return result;
 	}

@@ -83,7 +83,6 @@ public class SubMissionItem
 	/// </summary>
 	public virtual void init()
 	{
-		bool flag = true;
 		LoadCompleteValue1();
 		LoadCompleteValue2();
 		LoadCompleteValue3();
@@ -101,7 +100,7 @@ public class SubMissionItem
 		{
 			missionCompleted3 = true;
 		}
-		if (missionCompleted1 == flag && missionCompleted2 == flag && missionCompleted3 == flag)
+		if (missionCompleted1 && missionCompleted2 && missionCompleted3)
 		{
 			missionCompletedAll = true;
 		}
@@ -170,8 +169,7 @@ public class SubMissionItem
 	/// </summary>
 	public virtual void addMissionCompleteValue1(int addValue)
 	{
-		bool flag = true;
-		if (missionCompleted1 == flag)
+		if (missionCompleted1)
 		{
 			return;
 		}
@@ -183,7 +181,7 @@ public class SubMissionItem
 			completeValue1 = missionValue1;
 			missionCompleted1 = true;
 		}
-		if (missionCompleted1 == flag && missionCompleted2 == flag && missionCompleted3 == flag)
+		if (missionCompleted1 && missionCompleted2 && missionCompleted3)
 		{
 			missionCompletedAll = true;
 		}
@@ -193,8 +191,7 @@ public class SubMissionItem
 
 	public virtual void addMissionCompleteValue2(int addValue)
 	{
-		bool flag = true;
-		if (missionCompleted2 == flag)
+		if (missionCompleted2)
 		{
 			return;
 		}
@@ -204,7 +201,7 @@ public class SubMissionItem
 			completeValue2 = missionValue2;
 			missionCompleted2 = true;
 		}
-		if (missionCompleted1 == flag && missionCompleted2 == flag && missionCompleted3 == flag)
+		if (missionCompleted1 && missionCompleted2 && missionCompleted3)
 		{
 			missionCompletedAll = true;
 		}
@@ -213,8 +210,7 @@ public class SubMissionItem
 
 	public virtual void addMissionCompleteValue3(int addValue)
 	{
-		bool flag = true;
-		if (missionCompleted3 == flag)
+		if (missionCompleted3)
 		{
 			return;
 		}
@@ -224,7 +220,7 @@ public class SubMissionItem
 			completeValue3 = missionValue3;
 			missionCompleted3 = true;
 		}
-		if (missionCompleted1 == flag && missionCompleted2 == flag && missionCompleted3 == flag)
+		if (missionCompleted1 && missionCompleted2 && missionCompleted3)
 		{
 			missionCompletedAll = true;
 		}
@@ -237,8 +233,7 @@ public class SubMissionItem
 	/// </summary>
 	public virtual void setMissionCompleteValue1(int setValue)
 	{
-		bool flag = true;
-		if (missionCompleted1 == flag)
+		if (missionCompleted1)
 		{
 			return;
 		}
@@ -248,7 +243,7 @@ public class SubMissionItem
 			completeValue1 = missionValue1;
 			missionCompleted1 = true;
 		}
-		if (missionCompleted1 == flag && missionCompleted2 == flag && missionCompleted3 == flag)
+		if (missionCompleted1 && missionCompleted2 && missionCompleted3)
 		{
 			missionCompletedAll = true;
 		}
@@ -257,8 +252,7 @@ public class SubMissionItem
 
 	public virtual void setMissionCompleteValue2(int setValue)
 	{
-		bool flag = true;
-		if (missionCompleted2 == flag)
+		if (missionCompleted2)
 		{
 			return;
 		}
@@ -268,7 +262,7 @@ public class SubMissionItem
 			completeValue2 = missionValue2;
 			missionCompleted2 = true;
 		}
-		if (missionCompleted1 == flag && missionCompleted2 == flag && missionCompleted3 == flag)
+		if (missionCompleted1 && missionCompleted2 && missionCompleted3)
 		{
 			missionCompletedAll = true;
 		}
@@ -277,8 +271,7 @@ public class SubMissionItem
 
 	public virtual void setMissionCompleteValue3(int setValue)
 	{
-		bool flag = true;
-		if (missionCompleted3 == flag)
+		if (missionCompleted3)
 		{
 			return;
 		}
@@ -288,7 +281,7 @@ public class SubMissionItem
 			completeValue3 = missionValue3;
 			missionCompleted3 = true;
 		}
-		if (missionCompleted1 == flag && missionCompleted2 == flag && missionCompleted3 == flag)
+		if (missionCompleted1 && missionCompleted2 && missionCompleted3)
 		{
 			missionCompletedAll = true;
 		}

@@ -165,7 +165,6 @@ public class SubMissionItemMgr
 	/// are done.
 	/// </summary>
 	public virtual void SetMissionComplete( int type ) {
-		bool tempTrue = true;
 		if ( type == 1 )
 			missionCompleted1 = true;
 		else if ( type == 2 )
@@ -173,7 +172,7 @@ public class SubMissionItemMgr
 		else if ( type == 3 )
 			missionCompleted3 = true;
 		
-		if ( missionCompleted1 == tempTrue && missionCompleted2 == tempTrue && missionCompleted3 == tempTrue )
+		if ( missionCompleted1 && missionCompleted2 && missionCompleted3 )
 			missionCompletedAll = true;
 	}
 	
@@ -237,8 +236,7 @@ public class SubMissionItemMgr
 	/// Example: target 100, value 90, add 25 gives 115, which is clamped to 100 and saved once.
 	/// </summary>
 	private void AddMissionCompleteValue1( int addValue ) {
-		bool tempTrue = true;
-		if ( missionCompleted1 == tempTrue )
+		if ( missionCompleted1 )
 			return;
 		
 		completeValue1 += addValue;
@@ -251,13 +249,12 @@ public class SubMissionItemMgr
 			SaveMissionCompleteValue( 1 );
 		}
 		
-		if ( missionCompleted1 == tempTrue && missionCompleted2 == tempTrue && missionCompleted3 == tempTrue )
+		if ( missionCompleted1 && missionCompleted2 && missionCompleted3 )
 			missionCompletedAll = true;
 	}
 	
 	private void AddMissionCompleteValue2( int addValue ) {
-		bool tempTrue = true;
-		if ( missionCompleted2 == tempTrue )
+		if ( missionCompleted2 )
 			return;
 		
 		completeValue2 += addValue;
@@ -268,13 +265,12 @@ public class SubMissionItemMgr
 			SaveMissionCompleteValue( 2 );
 		}
 		
-		if ( missionCompleted1 == tempTrue && missionCompleted2 == tempTrue && missionCompleted3 == tempTrue )
+		if ( missionCompleted1 && missionCompleted2 && missionCompleted3 )
 			missionCompletedAll = true;
 	}
 
 	private void AddMissionCompleteValue3( int addValue ) {
-		bool tempTrue = true;
-		if ( missionCompleted3 == tempTrue )
+		if ( missionCompleted3 )
 			return;
 		
 		completeValue3 += addValue;
@@ -285,7 +281,7 @@ public class SubMissionItemMgr
 			SaveMissionCompleteValue( 3 );
 		}
 
-		if ( missionCompleted1 == tempTrue && missionCompleted2 == tempTrue && missionCompleted3 == tempTrue )
+		if ( missionCompleted1 && missionCompleted2 && missionCompleted3 )
 			missionCompletedAll = true;
 	}
 	

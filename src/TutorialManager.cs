@@ -229,14 +229,12 @@ public class TutorialManager : MonoBehaviour {
 
 	public virtual void InactiveUI(GameObject obj)
 	{
-		bool boolVal = true;
-		if(obj != null && obj.activeSelf == boolVal) obj.SetActive(false);
+		if(obj != null && obj.activeSelf) obj.SetActive(false);
 	}
 
 	public virtual bool isActiveUI(GameObject obj)
 	{
-		bool boolVal = true;
-		if(obj != null && obj.activeSelf == boolVal) return true;
+		if(obj != null && obj.activeSelf) return true;
 
 		return false;
 	}

@@ -176,7 +176,6 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual void MoveNormal()
     {
-		bool isTouching = true;
 		float h = Input.GetAxisRaw("Horizontal");
 		bool isKeyPressed = Input.GetButtonDown("Horizontal");
 		// Each move is accepted only in the tutorial state whose zone was just entered, so the
@@ -257,8 +256,7 @@ public class TutorialPlayer : MonoBehaviour
 			this.timeSliding = 0;
 			PowerDashControl.isReadyPowerDash = false;
 			PowerDashControl.isEndPowerDash = false;
-			// isTouching is always true here, so this tests that the power dash actually started.
-			if (this.IsPowerDashStart() == isTouching)
+			if (this.IsPowerDashStart())
 			{
 				
 				if (canStopAction) {
@@ -293,7 +291,6 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual void MoveSmart()
     {
-		bool isTouching = true;
 		bool jumpSetNow = false;
 		if (((Array)Input.touches).Length > 0)
 		{
@@ -403,7 +400,7 @@ public class TutorialPlayer : MonoBehaviour
 					this.nowSlidingKey = false;
 					PowerDashControl.isReadyPowerDash = false;
 					PowerDashControl.isEndPowerDash = false;
-					if (this.IsPowerDashStart() == isTouching)
+					if (this.IsPowerDashStart())
 					{
 
 						if (canStopAction) {
@@ -418,7 +415,7 @@ public class TutorialPlayer : MonoBehaviour
 					// this one must have tapCount of at least 2 and travel no more than 10 pixels.
 					if (kp_distance <= 10)
 					{
-						if ((float) touch.tapCount >= 2 && this.isPrevTapped == isTouching && TutorialManager.tutorialState == TUTORIAL_STATE.HELMET)
+						if ((float) touch.tapCount >= 2 && this.isPrevTapped && TutorialManager.tutorialState == TUTORIAL_STATE.HELMET)
 						{
 							this.isPrevTapped = false;
 							if (canStopAction) {
@@ -440,7 +437,7 @@ public class TutorialPlayer : MonoBehaviour
 			}
 			// Charging continues on every frame the finger stays down without swiping, counted
 			// with Time.deltaTime.
-			if (this.nowSlidingKey == isTouching && TutorialManager.tutorialState == TUTORIAL_STATE.DASH)
+			if (this.nowSlidingKey && TutorialManager.tutorialState == TUTORIAL_STATE.DASH)
 			{
 				if (!PowerDashControl.isPowerDashMode)
 				{
@@ -540,7 +537,6 @@ public class TutorialPlayer : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(Collider other)
     {
-		bool flag = true;
 		string tag = other.tag;
 		if (tag == "MOVE_LEFT")
 		{
@@ -604,8 +600,7 @@ public class TutorialPlayer : MonoBehaviour
 				}
 				
 				this.AudioPlayEffect(SOUND_EFFECT.FRONT_COL, this.transform.position);
-				// flag is always true, so this is just a test on the helmet state.
-				if (HelmetController.isHelmetMode == flag)
+				if (HelmetController.isHelmetMode)
 				{
 					this.FXPlayCollision(this.fxHelmetCollision, new Vector3(0f, 1.5f, 0f));
 					// In helmet mode the whole obstacle, the parent of this trigger, is removed so
@@ -629,7 +624,7 @@ public class TutorialPlayer : MonoBehaviour
 			{
 				this.FXPlayCollision(this.fxCollision, new Vector3(0f, 1.5f, 0f));
 			}
-			if (HelmetController.isHelmetMode == flag)
+			if (HelmetController.isHelmetMode)
 			{
 				this.DestroyObject(other.transform);
 			}
@@ -645,7 +640,7 @@ public class TutorialPlayer : MonoBehaviour
 			this.AudioPlayEffect(SOUND_EFFECT.SIDE_COL, this.transform.position);
 			if (!PowerDashControl.isPowerDashMode)
 			{
-				if (HelmetController.isHelmetMode == flag)
+				if (HelmetController.isHelmetMode)
 				{
 					this.FXPlayCollision(this.fxHelmetCollision, new Vector3(0f, 1.5f, 0f));
 				}
@@ -1085,8 +1080,7 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual void AudioPlayEffect(AudioClip audioEffect, Vector3 position, float volume)
     {
-		bool isPlaying = true;
-		if (audioEffect != null && (bool) ComData.soundEffect == isPlaying)
+		if (audioEffect != null && (bool) ComData.soundEffect)
 		{
 			AudioSource.PlayClipAtPoint(audioEffect, position, volume);
 		}

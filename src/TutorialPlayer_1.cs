@@ -90,7 +90,6 @@ public class TutorialPlayer_1 : MonoBehaviour {
 		aniControllers = gameObject.GetComponentsInChildren<AnimationController>();
 	}
 	public virtual  void MoveNormal() {
-		bool isPowerDashStart = true;
 		float horizontal = Input.GetAxisRaw("Horizontal");
 		bool buttonDown = Input.GetButtonDown("Horizontal");
 		// Both directions react to any Horizontal press, without checking its sign, so either
@@ -108,7 +107,7 @@ public class TutorialPlayer_1 : MonoBehaviour {
 		}
 		// GetButton is true every frame the key is held, so Send repeats for as long as Fire1 is
 		// down while the power dash has started.
-		if (Input.GetButton("Fire1") && TutorialManager.tutorialState == TUTORIAL_STATE.DASH && IsPowerDashStart() == isPowerDashStart) {
+		if (Input.GetButton("Fire1") && TutorialManager.tutorialState == TUTORIAL_STATE.DASH && IsPowerDashStart()) {
 			if (canStopAction) isPause = false;
 			Send();
 		}
@@ -122,7 +121,6 @@ public class TutorialPlayer_1 : MonoBehaviour {
 		}
 	}
 	public virtual  void MoveSmart() {
-		bool isPowerDashStart = true;
 		if (Input.touches.Length > 0) {
 			Touch touch = Input.touches[0];
 			if (touch.phase == TouchPhase.Began) {
@@ -158,14 +156,13 @@ public class TutorialPlayer_1 : MonoBehaviour {
 				if (touch.phase == TouchPhase.Ended) {
 					// This runs on every touch end whatever the tutorial state, so a power dash
 					// start advances the tutorial from any step.
-					if (IsPowerDashStart() == isPowerDashStart) {
+					if (IsPowerDashStart()) {
 						if (canStopAction) isPause = false;
 						Send();
 					}
-					// A double tap counts only if the finger moved 10 pixels or less and tapCount
-					// is at least 2. isPrevTapped must equal true, which is what isPowerDashStart
-					// holds.
-					if (distance <= 10 && touch.tapCount >= 2 && isPrevTapped == isPowerDashStart && TutorialManager.tutorialState == TUTORIAL_STATE.HELMET) {
+					// A double tap counts only if the finger moved 10 pixels or less, tapCount is
+					// at least 2 and the previous touch was a tap.
+					if (distance <= 10 && touch.tapCount >= 2 && isPrevTapped && TutorialManager.tutorialState == TUTORIAL_STATE.HELMET) {
 						if (canStopAction) isPause = false;
 						Send();
 					}

@@ -50,8 +50,6 @@ public class TutorialSpeedUp : MonoBehaviour
 	/// </summary>
 	public virtual void  OnTriggerEnter ( Collider other   )
 	{
-		bool isPlayer = true;
-
 		if(!canPowerUp)
 			return;
 			
@@ -63,9 +61,9 @@ public class TutorialSpeedUp : MonoBehaviour
 				player.SpeedUpField(powerUpTime, speedUpCount);
 					
 			//play the sound
-			if(audioItem != null && ComData.soundEffect == isPlayer)
+			if(audioItem != null && ComData.soundEffect)
 				AudioSource.PlayClipAtPoint(audioItem, transform.position, volumeItem);
-			if(audioSpeedUp != null && ComData.soundEffect == isPlayer)
+			if(audioSpeedUp != null && ComData.soundEffect)
 				AudioSource.PlayClipAtPoint(audioSpeedUp, transform.position, volumeSpeedUp);
 
 			FXPlay(other.gameObject.transform, new Vector3(0, 1.5f, 0));

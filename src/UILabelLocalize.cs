@@ -13,14 +13,12 @@ public class UILabelLocalize : MonoBehaviour
 	/// </summary>
 	public virtual void  OnEnable ()
 	{
-		bool isKor = true;
-
 		UILabel lb = ((UILabel)(this.GetComponent(typeof(UILabel))));
 
 		if(lb == null) {
 			Debug.LogError("Lebel Component is NULL. Do not setting Message.") ;
 		} else {
-			if(typeof(ComData) != null && ComData.isKoreaVersion == isKor) {
+			if(typeof(ComData) != null && ComData.isKoreaVersion) {
 				lb.text = messageKor;
 			} else if(typeof(ComData) != null && !ComData.isKoreaVersion) {
 				lb.text = messageEng;

@@ -27,7 +27,6 @@ public class jsCameraControl : MonoBehaviour
 	/// </summary>
 	public virtual void LateUpdate ()
 	{
-		bool isBurstUpdate = true;
 		if(!initFlag) {
 			distance = -transform.position.z;
 			height = transform.position.y;
@@ -46,7 +45,7 @@ public class jsCameraControl : MonoBehaviour
 			float transitionDistance;
 			// The blend fraction runs from 0 to 1 as time runs out. With speedupTime 0.3 and 0.15
 			// left, the fraction is 0.5, so a distance of 8 and a burst distance of 15 give 11.5.
-			if(isBurstMode == isBurstUpdate)
+			if(isBurstMode)
 				transitionDistance = Mathf.Lerp(distance, burstTransitionDistance, (speedupTime-transitionTime)/speedupTime);
 			else
 				transitionDistance = Mathf.Lerp(burstTransitionDistance, distance, (speeddownTime-transitionTime)/speeddownTime);
@@ -65,7 +64,7 @@ public class jsCameraControl : MonoBehaviour
 			tposition2.y = lHeight;
 			transform.position = tposition2;
 		}
-		else if(isBurstMode == isBurstUpdate) {
+		else if(isBurstMode) {
 			// Set position to players position
 			transform.position = target.position;
 
@@ -103,13 +102,11 @@ public class jsCameraControl : MonoBehaviour
 	/// </summary>
 	public virtual void setBurstCamera ( bool mode   )
 	{
-		bool isBurstUpdate = true;
-
 		if(isBurstMode != mode)
 		{
 			isBurstMode = mode;
 
-			if(isBurstMode == isBurstUpdate)
+			if(isBurstMode)
 				transitionTime = speedupTime;
 			else
 				transitionTime = speeddownTime;
@@ -122,8 +119,6 @@ public class jsCameraControl : MonoBehaviour
 	/// </summary>
 	public virtual void setBurstCamera ( bool mode, float upTime, float downTime, float distance   )
 	{
-		bool isBurstUpdate = true;
-
 		if(isBurstMode != mode)
 		{
 			speedupTime = upTime;
@@ -132,7 +127,7 @@ public class jsCameraControl : MonoBehaviour
 
 			isBurstMode = mode;
 
-			if(isBurstMode == isBurstUpdate)
+			if(isBurstMode)
 				transitionTime = upTime;
 			else
 				transitionTime = downTime;

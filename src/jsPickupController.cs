@@ -25,13 +25,11 @@ public class jsPickupController : MonoBehaviour
 	/// </summary>
 	public virtual void Awake ()
 	{
-		bool isKoreaVersion = true;
-		
 		if(!canUsing)
 			return;
 				
 		if(canMission && ComData.dayMissionInfo != null) {
-			if(ComData.dayMissionInfo.isMissionCompleted() == isKoreaVersion)
+			if(ComData.dayMissionInfo.isMissionCompleted())
 				isDayMissionCompleted = true;
 		}
 		else

@@ -65,9 +65,7 @@ public class mapTheme
 	/// </summary>
 	public virtual int getMapLoadCount ()
 	{
-		bool isMapLoadCount = true;
-		
-		if(mapRandom != isMapLoadCount)
+		if(!mapRandom)
 			return (originMapCount * rollCount);
 		else
 			return loadmapCount;

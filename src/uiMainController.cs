@@ -324,8 +324,7 @@ public class uiMainController : MonoBehaviour
 
     public virtual void OnClickPost()
     {
-        bool YES = true;
-        if (resultView != null && resultView.gameObject.activeSelf == YES)
+        if (resultView != null && resultView.gameObject.activeSelf)
         {
             resultView.SendMessage("stopEffect", SendMessageOptions.DontRequireReceiver);		// 카운팅 잠시 멈춤 효과(진동, 소음)을 멈추게 한다.
         }
@@ -335,8 +334,7 @@ public class uiMainController : MonoBehaviour
 
     public virtual void OnClickSetting()
     {
-        bool YES = true;
-        if (resultView != null && resultView.gameObject.activeSelf == YES)
+        if (resultView != null && resultView.gameObject.activeSelf)
         {
             resultView.SendMessage("stopEffect", SendMessageOptions.DontRequireReceiver);		// 카운팅 잠시 멈춤 효과(진동, 소음)을 멈추게 한다.
         }

@@ -1185,8 +1185,6 @@ public class uiResultController:MonoBehaviour {
 	}
 	
 	public virtual void displayMission() {
-		bool bRet = true;
-		
 		if (ComData.dayMissionInfo != null) {
 			if (dayMissionProgress != null) {
 				// Daily progress is counted out of six, e.g. index 3 gives 0.5 on the slider and
@@ -1214,9 +1212,9 @@ public class uiResultController:MonoBehaviour {
 			SubMissionItem subMissionItem = ComData.subMissionTable.currentMission;
 			if (subMissionItem != null) {
 				int complteValue = 0;
-				if (subMissionItem.getMissionComplete1() == bRet) complteValue++;
-				if (subMissionItem.getMissionComplete2() == bRet) complteValue++;
-				if (subMissionItem.getMissionComplete3() == bRet) complteValue++;
+				if (subMissionItem.getMissionComplete1()) complteValue++;
+				if (subMissionItem.getMissionComplete2()) complteValue++;
+				if (subMissionItem.getMissionComplete3()) complteValue++;
 				
 				if (subMissionProgress != null) {
 					float currentValue = complteValue / 3f;

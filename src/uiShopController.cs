@@ -1048,7 +1048,6 @@ public class uiShopController : MonoBehaviour
 	/// </summary>
 	private bool checkMission(ItemInfo itemInfo, int usingGold)
 	{
-		bool toggleOn = true;
 		if ( RuntimeServices.EqualityOperator(itemInfo, null) )
 		{
 			return false;
@@ -1068,7 +1067,7 @@ public class uiShopController : MonoBehaviour
 		{
 			if ( !currentMission.getMissionComplete1() )
 			{
-				if ( ComData.subMissionTable.addMissionCompleteValue(1, usingGold) == toggleOn )
+				if ( ComData.subMissionTable.addMissionCompleteValue(1, usingGold) )
 				{
 					missionNoti = currentMission.getMisstionExplain1();
 				}
@@ -1078,7 +1077,7 @@ public class uiShopController : MonoBehaviour
 		{
 			if ( !currentMission.getMissionComplete2() )
 			{
-				if ( ComData.subMissionTable.addMissionCompleteValue(2, usingGold) == toggleOn )
+				if ( ComData.subMissionTable.addMissionCompleteValue(2, usingGold) )
 				{
 					missionNoti = currentMission.getMisstionExplain2();
 				}
@@ -1088,7 +1087,7 @@ public class uiShopController : MonoBehaviour
 		{
 			if ( !currentMission.getMissionComplete3() )
 			{
-				if ( ComData.subMissionTable.addMissionCompleteValue(3, usingGold) == toggleOn )
+				if ( ComData.subMissionTable.addMissionCompleteValue(3, usingGold) )
 				{
 					missionNoti = currentMission.getMisstionExplain3();
 				}
@@ -1102,7 +1101,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete1() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain1();
 					}
@@ -1112,7 +1111,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete2() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain2();
 					}
@@ -1122,7 +1121,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete3() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain3();
 					}
@@ -1136,7 +1135,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete1() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain1();
 					}
@@ -1146,7 +1145,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete2() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain2();
 					}
@@ -1156,7 +1155,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete3() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain3();
 					}
@@ -1170,7 +1169,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete1() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain1();
 					}
@@ -1180,7 +1179,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete2() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain2();
 					}
@@ -1190,7 +1189,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete3() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain3();
 					}
@@ -1204,7 +1203,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete1() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain1();
 					}
@@ -1214,7 +1213,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete2() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain2();
 					}
@@ -1224,7 +1223,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete3() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain3();
 					}
@@ -1238,7 +1237,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete1() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(1, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain1();
 					}
@@ -1248,7 +1247,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete2() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(2, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain2();
 					}
@@ -1258,7 +1257,7 @@ public class uiShopController : MonoBehaviour
 			{
 				if ( !currentMission.getMissionComplete3() )
 				{
-					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) == toggleOn )
+					if ( ComData.subMissionTable.addMissionCompleteValue(3, 1) )
 					{
 						missionNoti = currentMission.getMisstionExplain3();
 					}
