@@ -151,12 +151,12 @@ public class TutorialPlayer : MonoBehaviour
     {
 		// Touch threshold scales with screen width against a 720-pixel reference, rounded to one
 		// decimal: a 1080-wide screen gives ratio 1.5, so the 20-pixel default becomes 30 pixels.
-		float a = ((float) Screen.width / this.defaultScreenSize);
+		float ratio = Screen.width / this.defaultScreenSize;
 		// Formatting with "f1" and parsing back rounds the ratio to one decimal; float.Parse uses
 		// the current culture, so a locale with a comma separator must parse its own formatted
 		// output the same way.
-		float b = float.Parse(a.ToString("f1"));
-		this.touchMoveDistance = ((int) ((float) this.touchDefaultMoveDistance * b));
+		float roundedRatio = float.Parse(ratio.ToString("f1"));
+		this.touchMoveDistance = (int) (this.touchDefaultMoveDistance * roundedRatio);
 		if (object.ReferenceEquals(ComData.selectedCharacter, null) || object.ReferenceEquals(ComData.selectedMoto, null))
 		{
 			this.SetDefaultAnimation();
@@ -292,7 +292,7 @@ public class TutorialPlayer : MonoBehaviour
     public virtual void MoveSmart()
     {
 		bool jumpSetNow = false;
-		if (((Array)Input.touches).Length > 0)
+		if (Input.touches.Length > 0)
 		{
 			Touch touch = Input.touches[0];
 			if (touch.phase == TouchPhase.Began)
@@ -305,19 +305,19 @@ public class TutorialPlayer : MonoBehaviour
 			else if ((touch.phase == TouchPhase.Moved) || (touch.phase == TouchPhase.Ended))
 			{
 				Vector2 position = touch.position;
-				float kp_distance = (this.touchStart - position).magnitude;
+				float distance = (this.touchStart - position).magnitude;
 				// A touch counts as a swipe only after passing touchMoveDistance, and isMoving
 				// lets one touch trigger at most one move.
-				if (!this.isMoving && !(kp_distance <= (float) this.touchMoveDistance))
+				if (!this.isMoving && !(distance <= this.touchMoveDistance))
 				{
 				    // The dominant axis decides: equal travel on both axes counts as vertical.
 				    if (!(Mathf.Abs(position.x - this.touchStart.x) > Mathf.Abs(position.y - this.touchStart.y)))
 				    {
 				        // Screen y grows upward, so start above end is a downward swipe (slide)
 				        // and the reverse a jump.
-				        bool flag = this.touchStart.y > position.y;
-				        bool flag2 = this.touchStart.y < position.y;
-				        if (flag && (!this.isDown && !this.jump && (!this.isSliding && TutorialManager.tutorialState == TUTORIAL_STATE.SLIDING)))
+				        bool swipeDown = this.touchStart.y > position.y;
+				        bool swipeUp = this.touchStart.y < position.y;
+				        if (swipeDown && (!this.isDown && !this.jump && (!this.isSliding && TutorialManager.tutorialState == TUTORIAL_STATE.SLIDING)))
 				        {
 							this.isDown = true;
 							this.isMoving = true;
@@ -328,7 +328,7 @@ public class TutorialPlayer : MonoBehaviour
 							
 							this.Send();
 				        }
-				        else if (flag2 && (!this.isJumping && !this.jump && TutorialManager.tutorialState == TUTORIAL_STATE.JUMP))
+				        else if (swipeUp && (!this.isJumping && !this.jump && TutorialManager.tutorialState == TUTORIAL_STATE.JUMP))
 				        {
 							this.jump = true;
 							jumpSetNow = true;
@@ -347,9 +347,9 @@ public class TutorialPlayer : MonoBehaviour
 				    }
 					else
 					{
-						bool flag3 = this.touchStart.x > position.x;
-						bool flag4 = this.touchStart.x < position.x;
-						if (flag3 && (!this.isMovingLeft && TutorialManager.tutorialState == TUTORIAL_STATE.LEFT))
+						bool swipeLeft = this.touchStart.x > position.x;
+						bool swipeRight = this.touchStart.x < position.x;
+						if (swipeLeft && (!this.isMovingLeft && TutorialManager.tutorialState == TUTORIAL_STATE.LEFT))
 						{
 							this.dirX--;
 							this.isMovingLeft = true;
@@ -368,7 +368,7 @@ public class TutorialPlayer : MonoBehaviour
 							
 							this.Send();
 						}
-						else if (flag4 && (!this.isMovingRight && TutorialManager.tutorialState == TUTORIAL_STATE.RIGHT))
+						else if (swipeRight && (!this.isMovingRight && TutorialManager.tutorialState == TUTORIAL_STATE.RIGHT))
 						{
 							this.dirX++;
 							this.isMovingRight = true;
@@ -413,9 +413,9 @@ public class TutorialPlayer : MonoBehaviour
 					this.timeSliding = 0;
 					// Helmet needs a double tap: the previous short touch set isPrevTapped, and
 					// this one must have tapCount of at least 2 and travel no more than 10 pixels.
-					if (kp_distance <= 10)
+					if (distance <= 10)
 					{
-						if ((float) touch.tapCount >= 2 && this.isPrevTapped && TutorialManager.tutorialState == TUTORIAL_STATE.HELMET)
+						if (touch.tapCount >= 2 && this.isPrevTapped && TutorialManager.tutorialState == TUTORIAL_STATE.HELMET)
 						{
 							this.isPrevTapped = false;
 							if (canStopAction) {
@@ -485,7 +485,7 @@ public class TutorialPlayer : MonoBehaviour
 		{
 			this.dirX = 2;
 		}
-		float single = this.trackValueX[this.dirX];
+		float targetX = this.trackValueX[this.dirX];
 		// Jump and slide start only when the ground raycast hits or while touching a truck roof,
 		// which the raycast may not detect.
 		if (this.IsGrounded() || this.isTruckUp)
@@ -496,16 +496,14 @@ public class TutorialPlayer : MonoBehaviour
 		if (!this.isPause)
 		{
 		    
-			this.MoveSide(single);
+			this.MoveSide(targetX);
 		}
 		// Clamps x to the outer lanes so MoveTowards overshoot or physics pushes never leave the
 		// track.
-		float single1 = Mathf.Clamp(this.transform.position.x, this.trackValueX[0], this.trackValueX[2]);
-		Vector3 vector3 = this.transform.position;
-		float single2 = single1;
-		vector3.x = single2;
-		Vector3 vector31 = vector3;
-		this.transform.position = vector31;
+		float clampedX = Mathf.Clamp(this.transform.position.x, this.trackValueX[0], this.trackValueX[2]);
+		Vector3 position = this.transform.position;
+		position.x = clampedX;
+		this.transform.position = position;
 		if (this.isTutorialFailed)
 		{
 			this.MoveRetryPosition();
@@ -728,25 +726,25 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual bool IsMoveCombo(float moveToX)
     {
-		float single = Mathf.Abs(this.transform.position.x - moveToX);
-		bool flag = true;
-		if (!(single > this.trackValueX[2]))
+		float distance = Mathf.Abs(this.transform.position.x - moveToX);
+		bool isCombo = true;
+		if (!(distance > this.trackValueX[2]))
 		{
-			flag = false;
+			isCombo = false;
 		}
-		else if (this.IsApproximately(single, this.trackValueX[2], 0.05f))
+		else if (this.IsApproximately(distance, this.trackValueX[2], 0.05f))
 		{
-			flag = false;
+			isCombo = false;
 		}
-		return flag;
+		return isCombo;
     }
 
     public virtual void MoveForward()
     {
 		if (this.canMoveForward)
 		{
-			Vector3 vector3 = Vector3.forward * this.speedForward * Time.deltaTime;
-			this.transform.Translate(vector3, Space.World);
+			Vector3 movement = Vector3.forward * this.speedForward * Time.deltaTime;
+			this.transform.Translate(movement, Space.World);
 		}
     }
 
@@ -756,8 +754,8 @@ public class TutorialPlayer : MonoBehaviour
 		{
 			if (!this.IsApproximately(this.transform.position.x, target, 0.05f))
 			{
-				float single = Mathf.MoveTowards(this.transform.position.x, target, this.speedSide * Time.deltaTime);
-				this.transform.position = new Vector3(single, this.transform.position.y, this.transform.position.z);
+				float newX = Mathf.MoveTowards(this.transform.position.x, target, this.speedSide * Time.deltaTime);
+				this.transform.position = new Vector3(newX, this.transform.position.y, this.transform.position.z);
 			}
 		}
     }
@@ -777,8 +775,8 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual bool IsPowerDashStart()
     {
-		PowerDashControl component = (PowerDashControl) this.gameObject.GetComponent(typeof (PowerDashControl));
-		return component && component.IsPowerDashStart();
+		PowerDashControl powerDash = (PowerDashControl) this.gameObject.GetComponent(typeof (PowerDashControl));
+		return powerDash && powerDash.IsPowerDashStart();
     }
 
     public virtual void Jump()
@@ -920,46 +918,46 @@ public class TutorialPlayer : MonoBehaviour
 		}
     }
 
-    public virtual void DisplayDestroyScore(GameObject kp_object)
+    public virtual void DisplayDestroyScore(GameObject hitObject)
     {
-		EnemyMoveAndRotate enemyMoveScript = (EnemyMoveAndRotate) kp_object.GetComponent(typeof (EnemyMoveAndRotate));
+		EnemyMoveAndRotate enemyMoveScript = (EnemyMoveAndRotate) hitObject.GetComponent(typeof (EnemyMoveAndRotate));
 		if (enemyMoveScript != null)
 		{
-			this.DisplayDestroyScore(kp_object.transform.position, enemyMoveScript.destroyScore);
+			this.DisplayDestroyScore(hitObject.transform.position, enemyMoveScript.destroyScore);
 		}
     }
 
     public virtual void DisplayDestroyScore(Vector3 targetPosition, int destroyScore)
     {
-		Camera component = Camera.main;
-		if (component == null || this.dashCountUI == null)
+		Camera mainCamera = Camera.main;
+		if (mainCamera == null || this.dashCountUI == null)
 		{
 			return;
 		}
-		Vector3 vector3 = component.WorldToScreenPoint(targetPosition);
+		Vector3 screenPosition = mainCamera.WorldToScreenPoint(targetPosition);
 		// Maps screen pixels to a UI root 1280 high, centred on the origin: on a 720-high screen
 		// the ratio is about 1.78, and the centre pixel maps to 0,0.
-		float uISizeRatio = (float) 1280 / (float) component.pixelHeight;
-		Vector3 vector31 = new Vector3((float) component.pixelWidth * uISizeRatio, (float) 1280, 0f);
-		Vector3 vector32 = new Vector3(vector3.x * uISizeRatio, vector3.y * uISizeRatio, 0f);
-		Vector3 vector33 = new Vector3(vector32.x - vector31.x / 2f, vector32.y - (float) 640, 0f);
+		float uISizeRatio = 1280 / mainCamera.pixelHeight;
+		Vector3 uiScreenSize = new Vector3(mainCamera.pixelWidth * uISizeRatio, 1280, 0f);
+		Vector3 uiPosition = new Vector3(screenPosition.x * uISizeRatio, screenPosition.y * uISizeRatio, 0f);
+		Vector3 centredPosition = new Vector3(uiPosition.x - uiScreenSize.x / 2f, uiPosition.y - 640, 0f);
 		if (this.dashCountUI != null)
 		{
-			Transform i = this.dashCountUI.transform.parent;
-			if (i != null)
+			Transform parent = this.dashCountUI.transform.parent;
+			if (parent != null)
 			{
-				GameObject mDestroyRestLabel = NGUITools.AddChild(i.gameObject, this.dashCountUI);
+				GameObject mDestroyRestLabel = NGUITools.AddChild(parent.gameObject, this.dashCountUI);
 				if (mDestroyRestLabel != null)
 				{
 					// The popup sits 50 UI units above the hit point and copies the template's
 					// scale.
-					mDestroyRestLabel.transform.localPosition = vector33 + new Vector3(0f, 50f, 0f);
+					mDestroyRestLabel.transform.localPosition = centredPosition + new Vector3(0f, 50f, 0f);
 					mDestroyRestLabel.transform.localScale = this.dashCountUI.transform.localScale;
 					mDestroyRestLabel.SetActive(true);
-					UILabel kp_label = (UILabel) mDestroyRestLabel.GetComponent(typeof (UILabel));
-					if (kp_label != null)
+					UILabel label = (UILabel) mDestroyRestLabel.GetComponent(typeof (UILabel));
+					if (label != null)
 					{
-						kp_label.text = "+" + destroyScore;
+						label.text = "+" + destroyScore;
 					}
 				}
 			}
@@ -982,9 +980,8 @@ public class TutorialPlayer : MonoBehaviour
     public virtual void HelmetPowerUpDone()
     {
 		HelmetUse.isUndeadMode = false;
-		float single = 3f;
 		this.guiProgress.DeleteItemProgress(8, true);
-		this.guiProgress.ReuseItemProgress(9, single);
+		this.guiProgress.ReuseItemProgress(9, 3f);
 		this.isHelmetMode = false;
     }
 
@@ -1041,10 +1038,10 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual void SetCameraMode(bool isEnter)
     {
-		jsCameraControl component = (jsCameraControl) Camera.main.GetComponent(typeof (jsCameraControl));
-		if (component != null)
+		jsCameraControl cameraControl = (jsCameraControl) Camera.main.GetComponent(typeof (jsCameraControl));
+		if (cameraControl != null)
 		{
-			component.setBurstCamera(isEnter);
+			cameraControl.setBurstCamera(isEnter);
 		}
     }
 
@@ -1080,7 +1077,7 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual void AudioPlayEffect(AudioClip audioEffect, Vector3 position, float volume)
     {
-		if (audioEffect != null && (bool) ComData.soundEffect)
+		if (audioEffect != null && ComData.soundEffect)
 		{
 			AudioSource.PlayClipAtPoint(audioEffect, position, volume);
 		}
@@ -1101,7 +1098,7 @@ public class TutorialPlayer : MonoBehaviour
 		if (this.fxSliding != null && this.createdSlidingFX == null)
 		{
 			this.createdSlidingFX = (Transform) UnityEngine.Object.Instantiate(this.fxSliding, position, Quaternion.identity);
-			if ((bool) this.createdSlidingFX)
+			if (this.createdSlidingFX)
 			{
 				this.createdSlidingFX.parent = this.transform;
 				this.createdSlidingFX.localPosition = position;
@@ -1111,7 +1108,7 @@ public class TutorialPlayer : MonoBehaviour
 
     public virtual void DestroySlidingFX()
     {
-		if ((bool) this.createdSlidingFX)
+		if (this.createdSlidingFX)
 		{
 			UnityEngine.Object.Destroy(this.createdSlidingFX.gameObject);
 			this.createdSlidingFX = null;
@@ -1122,12 +1119,12 @@ public class TutorialPlayer : MonoBehaviour
     {
 		if (fx_name != null)
 		{
-			Transform kp_transform = (Transform) UnityEngine.Object.Instantiate(fx_name, position, Quaternion.identity);
-			if (kp_transform != null)
+			Transform fx = (Transform) UnityEngine.Object.Instantiate(fx_name, position, Quaternion.identity);
+			if (fx != null)
 			{
-				kp_transform.parent = this.transform;
-				kp_transform.localPosition = position;
-				kp_transform.gameObject.AddComponent(typeof (ObjectDestroy));
+				fx.parent = this.transform;
+				fx.localPosition = position;
+				fx.gameObject.AddComponent(typeof (ObjectDestroy));
 			}
 		}
     }
@@ -1136,12 +1133,12 @@ public class TutorialPlayer : MonoBehaviour
     {
 		if (fx_name != null)
 		{
-			Transform kp_transform = (Transform) UnityEngine.Object.Instantiate(fx_name, position, Quaternion.Euler(90f, 0f, 0f));
-			if (kp_transform != null)
+			Transform fx = (Transform) UnityEngine.Object.Instantiate(fx_name, position, Quaternion.Euler(90f, 0f, 0f));
+			if (fx != null)
 			{
-				kp_transform.parent = this.transform;
-				kp_transform.localPosition = position;
-				kp_transform.gameObject.AddComponent(typeof (ObjectDestroy));
+				fx.parent = this.transform;
+				fx.localPosition = position;
+				fx.gameObject.AddComponent(typeof (ObjectDestroy));
 			}
 		}
     }
@@ -1170,11 +1167,11 @@ public class TutorialPlayer : MonoBehaviour
 		// Rewind runs while Time.timeScale is 0, so elapsed time comes from realtimeSinceStartup,
 		// not Time.deltaTime, which is zero while paused.
 		float f_interpolationTime = Time.realtimeSinceStartup - this.transitionTime;
-		float single = this.lastPosition.z;
-		float single1 = single - this.tutorialTransitionDistance;
+		float lastZ = this.lastPosition.z;
+		float targetZ = lastZ - this.tutorialTransitionDistance;
 		// Rewind ends once the rider is within 0.5 of the point tutorialTransitionDistance behind
 		// the failure spot: failing at z 130 with distance 30 stops near z 100, then time resumes.
-		if (this.transform.position.z - single1 < 0.5f)
+		if (this.transform.position.z - targetZ < 0.5f)
 		{
 			this.isTutorialFailed = false;
 			Time.timeScale = 1f;
@@ -1184,13 +1181,10 @@ public class TutorialPlayer : MonoBehaviour
 			// The ratio goes past 1 after speeddownTime seconds; Mathf.Lerp clamps it, so z
 			// settles exactly on the target and the 0.5 check then ends the rewind.
 			float speeddownRateTime = f_interpolationTime / this.speeddownTime;
-			float new_z = Mathf.Lerp(single, single1, speeddownRateTime);
-			float single2 = new_z;
+			float new_z = Mathf.Lerp(lastZ, targetZ, speeddownRateTime);
 			Vector3 position = this.transform.position;
-			float new_z1 = single2;
-			position.z = new_z1;
-			Vector3 vector3 = position;
-			this.transform.position = vector3;
+			position.z = new_z;
+			this.transform.position = position;
 		}
     }
 
@@ -1204,25 +1198,25 @@ public class TutorialPlayer : MonoBehaviour
 		{
 			return;
 		}
-		GameObject kp_object = GameObject.FindWithTag("MOTO");
-		if (kp_object != null)
+		GameObject moto = GameObject.FindWithTag("MOTO");
+		if (moto != null)
 		{
 			// Removes the MOTO-tagged bike in the scene before spawning the chosen one, so only
 			// one bike is under the player.
-			UnityEngine.Object.Destroy(kp_object);
+			UnityEngine.Object.Destroy(moto);
 		}
-		kp_object = (GameObject) UnityEngine.Object.Instantiate(Resources.Load(DataParser.ToResourcesPath(ComData.selectedMoto.motoObjectPath), typeof (GameObject)), Vector3.zero, Quaternion.Euler(0f, 90f, 0f));
-		if (kp_object != null)
+		moto = (GameObject) UnityEngine.Object.Instantiate(Resources.Load(DataParser.ToResourcesPath(ComData.selectedMoto.motoObjectPath), typeof (GameObject)), Vector3.zero, Quaternion.Euler(0f, 90f, 0f));
+		if (moto != null)
 		{
-			kp_object.transform.parent = this.transform;
-			Transform kp_transform = kp_object.transform.Find("center");
+			moto.transform.parent = this.transform;
+			Transform center = moto.transform.Find("center");
 			GameObject charObject = (GameObject) UnityEngine.Object.Instantiate(Resources.Load(DataParser.ToResourcesPath(ComData.selectedCharacter.charGameObjectPath), typeof (GameObject)), Vector3.zero, Quaternion.identity);
 			if (charObject != null)
 			{
-				charObject.transform.parent = kp_object.transform;
+				charObject.transform.parent = moto.transform;
 				// The rider goes at the bike's "center" child; a bike prefab without that child
 				// fails here.
-				charObject.transform.localPosition = kp_transform.localPosition;
+				charObject.transform.localPosition = center.localPosition;
 				this.SetCharacterAnimation(charObject, ComData.selectedMoto.motoType);
 			}
 		}
@@ -1241,14 +1235,13 @@ public class TutorialPlayer : MonoBehaviour
 		{
 			return;
 		}
-		object[] kp_aniclips = Resources.LoadAll(DataParser.ToResourcesPath(aniPath), typeof (AnimationClip));
-		if (kp_aniclips != null)
+		object[] aniClips = Resources.LoadAll(DataParser.ToResourcesPath(aniPath), typeof (AnimationClip));
+		if (aniClips != null)
 		{
 		    int i = 0;
-		    object[] aniclip = kp_aniclips;
-		    for (int i1 = ((Array) aniclip).Length; i < i1; i++)
+		    for (int count = aniClips.Length; i < count; i++)
 		    {
-		        this.SetAnimationClip(charObject.animation, aniclip[i] as AnimationClip);
+		        this.SetAnimationClip(charObject.animation, aniClips[i] as AnimationClip);
 		    }
 		}
     }
@@ -1280,8 +1273,8 @@ public class TutorialPlayer : MonoBehaviour
 		if (!object.ReferenceEquals(componentsInChildren, null))
 		{
 		    int i = 0;
-		    int l_componentsInChildren = ((Array) componentsInChildren).Length;
-		    while (i < l_componentsInChildren)
+		    int count = componentsInChildren.Length;
+		    while (i < count)
 			{
 				componentsInChildren[i].PlayAnimation(aniType);
 		        i++;
