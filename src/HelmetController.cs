@@ -329,7 +329,7 @@ public class HelmetController : MonoBehaviour {
 		Invoke("DoHelmetMove", 0.01f);
 		// Show progress
 		try {
-			guiProgress.SetItemProgress(8, _time, count);
+			guiProgress.SetItemProgress((int)TIMER_TYPE.HELMET, _time, count);
 		}
 		catch (Exception) {
 		}
@@ -368,8 +368,8 @@ public class HelmetController : MonoBehaviour {
 		
 		// Show progress
 		try {
-			guiProgress.DeleteItemProgress(8, true);
-			guiProgress.ReuseItemProgress(9, _time);
+			guiProgress.DeleteItemProgress((int)TIMER_TYPE.HELMET, true);
+			guiProgress.ReuseItemProgress((int)TIMER_TYPE.HELMET_REUSE, _time);
 		}
 		catch (Exception) {
 			// Nothing
@@ -387,10 +387,10 @@ public class HelmetController : MonoBehaviour {
 		
 		// Show progress
 		try {
-			guiProgress.DeleteItemProgress(9, false);
+			guiProgress.DeleteItemProgress((int)TIMER_TYPE.HELMET_REUSE, false);
 			var _count = GameManager.GetItemCount(ItemSkillType.HELMET);
 			// The item slot is shown again only if items are left.
-			if (_count > 0) guiProgress.DisplayItemProgress(8, _count);
+			if (_count > 0) guiProgress.DisplayItemProgress((int)TIMER_TYPE.HELMET, _count);
 		}
 		catch (Exception) {
 			// Nothing

@@ -454,7 +454,7 @@ public class MoveController : MonoBehaviour
 	  float totalTime = powerTime + (powerTime * (charTimeParam + motoTimeParam));
 	  
 	  // 아이템 UI 진행바에 추가
-	  GameManager.guiProgress.SetItemProgress(6, totalTime, 0);
+	  GameManager.guiProgress.SetItemProgress((int)TIMER_TYPE.WING, totalTime, 0);
    }
    
    // 스킬 효과 종료
@@ -464,7 +464,7 @@ public class MoveController : MonoBehaviour
    	  currentJumpHeight = jumpHeight;
    	  
    	  // 아이템 UI 진행바에서 삭제
-   	  GameManager.guiProgress.DeleteItemProgress(6, false);
+   	  GameManager.guiProgress.DeleteItemProgress((int)TIMER_TYPE.WING, false);
    }
    
    // 현재 스피드

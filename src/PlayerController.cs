@@ -791,7 +791,7 @@ public class PlayerController : MonoBehaviour
 		isShieldModeStart = false;
 		isShieldMode = false;
 		DestroyShieldFX();
-		GameManager.guiProgress.DeleteItemProgress(11, false);
+		GameManager.guiProgress.DeleteItemProgress((int)TIMER_TYPE.SHIELD, false);
 
         SendMessage("AlertOff", ALERT_TYPE.SHIELD, SendMessageOptions.DontRequireReceiver);
 	    isShieldAlertOn = false;
@@ -830,7 +830,7 @@ public class PlayerController : MonoBehaviour
 	public virtual void MagnetDone(GameObject obj)
 	{
 		isMagnetPowerUp = false;
-		GameManager.guiProgress.DeleteItemProgress(1, false);
+		GameManager.guiProgress.DeleteItemProgress((int)TIMER_TYPE.MAGNET, false);
 	}
 	
 	public virtual void UndeadModeDone()

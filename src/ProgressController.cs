@@ -475,7 +475,7 @@ public class ProgressController : MonoBehaviour
 				Destroy(timerObject);
 				
 				//check if helmet
-				if(itemTimerInfoList[i].itemID == 8) 
+				if(itemTimerInfoList[i].itemID == (int)TIMER_TYPE.HELMET) 
 				{
 					itemTimerInfoList[i].canReuse = true;
 					reuse = true;

@@ -969,7 +969,7 @@ public class TutorialPlayer : MonoBehaviour
 		if (!this.isHelmetMode)
 		{
 			this.isHelmetMode = true;
-			this.guiProgress.SetItemProgress(8, powerupTime, count);
+			this.guiProgress.SetItemProgress((int)TIMER_TYPE.HELMET, powerupTime, count);
 		}
 		else if (this.helmetTimer != null)
 		{
@@ -980,8 +980,8 @@ public class TutorialPlayer : MonoBehaviour
     public virtual void HelmetPowerUpDone()
     {
 		HelmetUse.isUndeadMode = false;
-		this.guiProgress.DeleteItemProgress(8, true);
-		this.guiProgress.ReuseItemProgress(9, 3f);
+		this.guiProgress.DeleteItemProgress((int)TIMER_TYPE.HELMET, true);
+		this.guiProgress.ReuseItemProgress((int)TIMER_TYPE.HELMET_REUSE, 3f);
 		this.isHelmetMode = false;
     }
 

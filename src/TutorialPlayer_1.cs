@@ -369,14 +369,14 @@ public class TutorialPlayer_1 : MonoBehaviour {
 		// one exists. The progress bar is not added again.
 		if (!isHelmetMode) {
 			isHelmetMode = true;
-			guiProgress.SetItemProgress(8, powerupTime, count);
+			guiProgress.SetItemProgress((int)TIMER_TYPE.HELMET, powerupTime, count);
 		} else if (helmetTimer != null) helmetTimer.setStartTime(powerupTime);
 	}
 	public virtual  void HelmetPowerUpDone() {
 		HelmetUse.isUndeadMode = false;
 		float timerStartPercent = 3f;
-		guiProgress.DeleteItemProgress(8, true);
-		guiProgress.ReuseItemProgress(9, timerStartPercent);
+		guiProgress.DeleteItemProgress((int)TIMER_TYPE.HELMET, true);
+		guiProgress.ReuseItemProgress((int)TIMER_TYPE.HELMET_REUSE, timerStartPercent);
 		isHelmetMode = false;
 	}
 	public virtual  void SpeedUpField(float powerupTime, float speedUpCount) {
