@@ -231,11 +231,11 @@ public class PlayerController2 : MonoBehaviour
 			isPrevLeftMoving = false;
 			
 			
-			AnimationController[] m1 = null;
-			m1 = gameObject.GetComponentsInChildren<AnimationController>();
+			AnimationController[] animators = null;
+			animators = gameObject.GetComponentsInChildren<AnimationController>();
 			
-			foreach(AnimationController ua in m1) {
-				ua.rewindAnimation (ANI_STATE.MOVE_RIGHT);
+			foreach(AnimationController animator in animators) {
+				animator.rewindAnimation (ANI_STATE.MOVE_RIGHT);
 			}
 			
 			
@@ -256,11 +256,11 @@ public class PlayerController2 : MonoBehaviour
 			isPrevLeftMoving = true;
 			
 			
-			AnimationController[] m1 = null;
-			m1 = gameObject.GetComponentsInChildren<AnimationController>();
+			AnimationController[] animators = null;
+			animators = gameObject.GetComponentsInChildren<AnimationController>();
 			
-			foreach(AnimationController ub in m1) {
-				ub.rewindAnimation (ANI_STATE.MOVE_LEFT);
+			foreach(AnimationController animator in animators) {
+				animator.rewindAnimation (ANI_STATE.MOVE_LEFT);
 			}
 			
 			
@@ -334,11 +334,11 @@ public class PlayerController2 : MonoBehaviour
 							isPrevLeftMoving = true;
 							
 							
-							AnimationController[] m1 = null;
-							m1 = gameObject.GetComponentsInChildren<AnimationController>();
+							AnimationController[] animators = null;
+							animators = gameObject.GetComponentsInChildren<AnimationController>();
 							
-							foreach(AnimationController ua in m1) {
-								ua.rewindAnimation (ANI_STATE.MOVE_LEFT);
+							foreach(AnimationController animator in animators) {
+								animator.rewindAnimation (ANI_STATE.MOVE_LEFT);
 							}
 							
 							
@@ -357,10 +357,10 @@ public class PlayerController2 : MonoBehaviour
 							isPrevLeftMoving = false;
 							
 							
-							AnimationController[] m1 = gameObject.GetComponentsInChildren<AnimationController>();
+							AnimationController[] animators = gameObject.GetComponentsInChildren<AnimationController>();
 							
-							foreach(AnimationController ub in m1) {
-								ub.rewindAnimation (ANI_STATE.MOVE_RIGHT);
+							foreach(AnimationController animator in animators) {
+								animator.rewindAnimation (ANI_STATE.MOVE_RIGHT);
 							}
 							
 							
@@ -949,11 +949,11 @@ public class PlayerController2 : MonoBehaviour
 				SendMessageToMission("MissionRunWithoutJump");
 				
 				
-				AnimationController[] m1 = null;
-				m1 = gameObject.GetComponentsInChildren<AnimationController>();
+				AnimationController[] animators = null;
+				animators = gameObject.GetComponentsInChildren<AnimationController>();
 				
-				foreach(AnimationController ua in m1) {
-					ua.rewindAnimation (ANI_STATE.JUMP);
+				foreach(AnimationController animator in animators) {
+					animator.rewindAnimation (ANI_STATE.JUMP);
 				}
 				 
 				

@@ -115,12 +115,12 @@ public class themeController : MonoBehaviour
 		Transform[] childs = obj.GetComponentsInChildren<Transform>();
 		float targetSize = 0;
 
-		foreach (Transform ua in childs){
-		   	if (ua.CompareTag("ROAD"))
+		foreach (Transform child in childs){
+		   	if (child.CompareTag("ROAD"))
 		   	{
-				if(ua.renderer)
+				if(child.renderer)
 				{
-					targetSize += ua.renderer.bounds.size.z;
+					targetSize += child.renderer.bounds.size.z;
 				}
 			}
 		}
@@ -474,11 +474,11 @@ public class themeController : MonoBehaviour
 		//start position 투사체 임시 설정
 		Transform[] trans = GetMapTransform(selectedTheme, newIndex);
 
-		foreach (Transform ua in trans)
+		foreach (Transform child in trans)
 	    {
-	        if(ua.CompareTag("BLOCK_CONE"))
+	        if(child.CompareTag("BLOCK_CONE"))
 	        {
-	            EnemyMoveAndRotate tmove = ua.GetComponent<EnemyMoveAndRotate>();
+	            EnemyMoveAndRotate tmove = child.GetComponent<EnemyMoveAndRotate>();
 	            if(tmove != null) {
 	                tmove.SetStartPosition();
 	            }
@@ -503,11 +503,11 @@ public class themeController : MonoBehaviour
 				childs = loadedItem.GetComponentsInChildren<Transform>();
 				if(childs != null)
 				{
-				    foreach (Transform ua in childs)
+				    foreach (Transform child in childs)
 				    {
-						if(ua.name == "PickupSpawnPoints")
+						if(child.name == "PickupSpawnPoints")
 						{
-							obj = ua.gameObject;
+							obj = child.gameObject;
 							break;
 						}
 					}
