@@ -108,8 +108,8 @@ public class MotoInfo
 	/// </summary>
 	public virtual void InitMotoInfo()
 	{
-		int num = Enum.GetValues(typeof(UpgradeType)).Length;
-		for (var i = 0; i < num; i = i + 1)
+		int upgradeTypeCount = Enum.GetValues(typeof(UpgradeType)).Length;
+		for (var i = 0; i < upgradeTypeCount; i = i + 1)
 		{
 			LoadUpgradeLevel((UpgradeType)i);
 		}
@@ -192,10 +192,10 @@ public class MotoInfo
 
 	public virtual float getUpgradeValue(UpgradeType type)
 	{
-		float num;
+		float upgradeValue;
 		if (RuntimeServices.EqualityOperator(ComData.upgradeTable, null))
 		{
-			num = 0;
+			upgradeValue = 0;
 		}
 		else
 		{
@@ -203,17 +203,17 @@ public class MotoInfo
 			UpgradeInfo.UpgradeInfoItem upgradeInfoItem = ComData.upgradeTable.getUpgradeInfoItem(type, upgradeLevel[(int)type]);
 			if (RuntimeServices.EqualityOperator(upgradeInfoItem, null))
 			{
-				num = 0;
+				upgradeValue = 0;
 			}
 			else
 			{
 				float motoUpgradeValue = upgradeInfoItem.motoUpgradeValue;
 				// The table value is scaled down by ten, so a stored motoUpgradeValue of 15
 				// returns 1.5. A missing table or a missing row returns 0.
-				num = motoUpgradeValue / 10f;
+				upgradeValue = motoUpgradeValue / 10f;
 			}
 		}
-		return num;
+		return upgradeValue;
 	}
 
 	/// <summary>
@@ -371,8 +371,8 @@ public class MotoInfo
 	public virtual bool LoadChallengeComplete()
 	{
 		// Any stored value other than zero counts as complete, and a missing key reads as 0.
-		int num = CryptPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "Chall"), 0);
-		if (num != 0)
+		int saved = CryptPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "Chall"), 0);
+		if (saved != 0)
 		{
 			challengeComplete = true;
 		}
@@ -385,13 +385,13 @@ public class MotoInfo
 
 	public virtual void SaveChallengeComplete(bool val)
 	{
-		int num = 0;
+		int saveValue = 0;
 		if (val)
 		{
-			num = 1;
+			saveValue = 1;
 		}
 		// Stored as 1 or 0 under "Moto" + id + "Chall".
-		CryptPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "Chall"), num);
+		CryptPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "Chall"), saveValue);
 		challengeComplete = val;
 	}
 

@@ -225,10 +225,10 @@ public class PickupDayMissionController : MonoBehaviour
 		{
 			Vector3 position = gameObject.transform.position;
 			Vector3 position2 = createdDayChar.transform.position;
-			float num = Vector3.Distance(position, position2);
+			float distance = Vector3.Distance(position, position2);
 			// True only when the character is more than 30 units away and still ahead of the
 			// player on z.
-			if (num > 30f && position2.z > position.z)
+			if (distance > 30f && position2.z > position.z)
 			{
 				result = true;
 			}
@@ -238,7 +238,7 @@ public class PickupDayMissionController : MonoBehaviour
 
 	public virtual int GetDayMissionCharacterIndex(int index)
 	{
-		int num = 0;
+		int fontType = 0;
 		if (ComData.dayMissionInfo != null)
 		{
 			if (ComData.dayMissionInfo.todayMissionItem != null)
@@ -246,22 +246,22 @@ public class PickupDayMissionController : MonoBehaviour
 				switch (index)
 				{
 				case 0 :
-					num = ComData.dayMissionInfo.todayMissionItem.fontType1;
+					fontType = ComData.dayMissionInfo.todayMissionItem.fontType1;
 					break;
 				case 1 :
-					num = ComData.dayMissionInfo.todayMissionItem.fontType2;
+					fontType = ComData.dayMissionInfo.todayMissionItem.fontType2;
 					break;
 				case 2 :
-					num = ComData.dayMissionInfo.todayMissionItem.fontType3;
+					fontType = ComData.dayMissionInfo.todayMissionItem.fontType3;
 					break;
 				case 3 :
-					num = ComData.dayMissionInfo.todayMissionItem.fontType4;
+					fontType = ComData.dayMissionInfo.todayMissionItem.fontType4;
 					break;
 				case 4 :
-					num = ComData.dayMissionInfo.todayMissionItem.fontType5;
+					fontType = ComData.dayMissionInfo.todayMissionItem.fontType5;
 					break;
 				case 5 :
-					num = ComData.dayMissionInfo.todayMissionItem.fontType6;
+					fontType = ComData.dayMissionInfo.todayMissionItem.fontType6;
 					break;
 				default :
 					break;
@@ -270,7 +270,7 @@ public class PickupDayMissionController : MonoBehaviour
 		}
 		// The fontType fields are 1-based and prefab indices are 0-based. For example, fontType3 =
 		// 4 at index 2 gives prefab 3. With no data, or an index outside 0..5, this returns -1.
-		return num - 1;
+		return fontType - 1;
 	}
 
 	public virtual void CreateDayMission(int index)
@@ -285,16 +285,16 @@ public class PickupDayMissionController : MonoBehaviour
 		{
 			return;
 		}
-		int num = default(int);
+		int completeIndex = default(int);
 		if (ComData.dayMissionInfo != null)
 		{
-			num = ComData.dayMissionInfo.getMissionCompleteIndex();
+			completeIndex = ComData.dayMissionInfo.getMissionCompleteIndex();
 		}
 		// The mission index only moves forward. A repeated or older complete-index leaves the
 		// current character in place.
-		if (dayMissionIndex != num && dayMissionIndex < num)
+		if (dayMissionIndex != completeIndex && dayMissionIndex < completeIndex)
 		{
-			dayMissionIndex = num;
+			dayMissionIndex = completeIndex;
 			// Once a character has been swapped in, isChangeDayChar blocks any further swap.
 			if (createdDayChar != null && !isChangeDayChar)
 			{
