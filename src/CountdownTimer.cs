@@ -76,7 +76,7 @@ public class CountdownTimer
 				// Clamped so that the zero check below is hit exactly once.
 				timeLeft = Mathf.Max( 0, timeLeft ) ;
 				if ((bool)displayText) 
-						displayText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(strText, outReadableTime( timeLeft )) ;
+						displayText.text = strText + outReadableTime( timeLeft ) ;
 				if ( timeLeft == 0 )
 				{
 					isTimerActive = false ;

@@ -296,27 +296,27 @@ public class MotoInfo
 			// The key is "Moto" + id + "UPG_" + a three-letter suffix per type, so bike 4 with
 			// SCORE uses "Moto4UPG_SCO". Load and Save build the keys the same way and must stay
 			// in step.
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "SCO");
+			text = "Moto" + motoID + "UPG_" + "SCO";
 		}
 		else if (type == UpgradeType.GOLD)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "GOL");
+			text = "Moto" + motoID + "UPG_" + "GOL";
 		}
 		else if (type == UpgradeType.MAGNET)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "MAG");
+			text = "Moto" + motoID + "UPG_" + "MAG";
 		}
 		else if (type == UpgradeType.WING)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "WIN");
+			text = "Moto" + motoID + "UPG_" + "WIN";
 		}
 		else if (type == UpgradeType.HELMET)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "HEL");
+			text = "Moto" + motoID + "UPG_" + "HEL";
 		}
 		else if (type == UpgradeType.BURSTMODE)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "BUR");
+			text = "Moto" + motoID + "UPG_" + "BUR";
 		}
 		int result;
 		// A type that has no key leaves the array untouched and returns 0.
@@ -337,27 +337,27 @@ public class MotoInfo
 		string text = null;
 		if (type == UpgradeType.SCORE)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "SCO");
+			text = "Moto" + motoID + "UPG_" + "SCO";
 		}
 		else if (type == UpgradeType.GOLD)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "GOL");
+			text = "Moto" + motoID + "UPG_" + "GOL";
 		}
 		else if (type == UpgradeType.MAGNET)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "MAG");
+			text = "Moto" + motoID + "UPG_" + "MAG";
 		}
 		else if (type == UpgradeType.WING)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "WIN");
+			text = "Moto" + motoID + "UPG_" + "WIN";
 		}
 		else if (type == UpgradeType.HELMET)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "HEL");
+			text = "Moto" + motoID + "UPG_" + "HEL";
 		}
 		else if (type == UpgradeType.BURSTMODE)
 		{
-			text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "UPG_"), "BUR");
+			text = "Moto" + motoID + "UPG_" + "BUR";
 		}
 		// A type that has no key is ignored, and nothing is saved.
 		if (text == null)
@@ -371,7 +371,7 @@ public class MotoInfo
 	public virtual bool LoadChallengeComplete()
 	{
 		// Any stored value other than zero counts as complete, and a missing key reads as 0.
-		int saved = CryptPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "Chall"), 0);
+		int saved = CryptPrefs.GetInt("Moto" + motoID + "Chall", 0);
 		if (saved != 0)
 		{
 			challengeComplete = true;
@@ -391,7 +391,7 @@ public class MotoInfo
 			saveValue = 1;
 		}
 		// Stored as 1 or 0 under "Moto" + id + "Chall".
-		CryptPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Moto", motoID), "Chall"), saveValue);
+		CryptPrefs.SetInt("Moto" + motoID + "Chall", saveValue);
 		challengeComplete = val;
 	}
 
@@ -433,110 +433,110 @@ public class MotoInfo
 		{
 			if (type == MotoBuyType.MAX_DISTANCE)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("최고 주행 거리 ", val), "m 달성");
+				result = "최고 주행 거리 " + val + "m 달성";
 			}
 			else if (type == MotoBuyType.MAX_SCORE)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("최고 주행 점수 ", val), "점 달성");
+				result = "최고 주행 점수 " + val + "점 달성";
 			}
 			else if (type == MotoBuyType.MAX_GOLD)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("최고 골드 획득 수량 ", val), "골드 달성");
+				result = "최고 골드 획득 수량 " + val + "골드 달성";
 			}
 			else if (type == MotoBuyType.MAX_DESTROY)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("최고 파괴 장애물 수량 ", val), " 달성");
+				result = "최고 파괴 장애물 수량 " + val + " 달성";
 			}
 			else if (type == MotoBuyType.SUB_MISSION)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("보너스 미션 완료 단계 ", val), " 달성");
+				result = "보너스 미션 완료 단계 " + val + " 달성";
 			}
 			else if (type == MotoBuyType.FREND_INVITE)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("친구", val), "명 초대");
+				result = "친구" + val + "명 초대";
 			}
 			else if (type == MotoBuyType.SCOOTER_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("스쿠터 오토바이 ", val), "대 소지");
+				result = "스쿠터 오토바이 " + val + "대 소지";
 			}
 			else if (type == MotoBuyType.UNDERBONE_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("언더본 오토바이 ", val), "대 소지");
+				result = "언더본 오토바이 " + val + "대 소지";
 			}
 			else if (type == MotoBuyType.OFFROAD_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("오프로드 오토바이 ", val), "대 소지");
+				result = "오프로드 오토바이 " + val + "대 소지";
 			}
 			else if (type == MotoBuyType.REPLICA_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("레플리카 오토바이 ", val), "대 소지");
+				result = "레플리카 오토바이 " + val + "대 소지";
 			}
 			else if (type == MotoBuyType.CRUISER_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("크루져 오토바이 ", val), "대 소지");
+				result = "크루져 오토바이 " + val + "대 소지";
 			}
 			else if (type == MotoBuyType.CHAR_ITEM)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("캐릭터 전용 아이템 ", val), "개 획득");
+				result = "캐릭터 전용 아이템 " + val + "개 획득";
 			}
 			else if (type == MotoBuyType.CHAR_LEVEL)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("캐릭터 ", val), "레벨 달성");
+				result = "캐릭터 " + val + "레벨 달성";
 			}
 		}
 		else
 		{
 			if (type == MotoBuyType.MAX_DISTANCE)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Best Race distance ", val), "m Complete");
+				result = "Best Race distance " + val + "m Complete";
 			}
 			else if (type == MotoBuyType.MAX_SCORE)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Best Race scores ", val), " Complete");
+				result = "Best Race scores " + val + " Complete";
 			}
 			else if (type == MotoBuyType.MAX_GOLD)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Most obtained gold ", val), " Gold Complete");
+				result = "Most obtained gold " + val + " Gold Complete";
 			}
 			else if (type == MotoBuyType.MAX_DESTROY)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Total destruction count ", val), " Complete");
+				result = "Total destruction count " + val + " Complete";
 			}
 			else if (type == MotoBuyType.SUB_MISSION)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bonus mission completion stage ", val), " Complete");
+				result = "Bonus mission completion stage " + val + " Complete";
 			}
 			else if (type == MotoBuyType.FREND_INVITE)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Friend ", val), " Invitation");
+				result = "Friend " + val + " Invitation";
 			}
 			else if (type == MotoBuyType.SCOOTER_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Scooter ", val), " Possession");
+				result = "Scooter " + val + " Possession";
 			}
 			else if (type == MotoBuyType.UNDERBONE_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Underborn ", val), " Possession");
+				result = "Underborn " + val + " Possession";
 			}
 			else if (type == MotoBuyType.OFFROAD_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("OffRoad ", val), " Possession");
+				result = "OffRoad " + val + " Possession";
 			}
 			else if (type == MotoBuyType.REPLICA_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Replica ", val), " Possession");
+				result = "Replica " + val + " Possession";
 			}
 			else if (type == MotoBuyType.CRUISER_COUNT)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Cruiser ", val), " Possession");
+				result = "Cruiser " + val + " Possession";
 			}
 			else if (type == MotoBuyType.CHAR_ITEM)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Character items ", val), " Count");
+				result = "Character items " + val + " Count";
 			}
 			else if (type == MotoBuyType.CHAR_LEVEL)
 			{
-				result = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Character ", val), "LV complete");
+				result = "Character " + val + "LV complete";
 			}
 		}
 		return result;

@@ -292,37 +292,37 @@ public class SubMissionItem
 	{
 		// The key is "Lv" + level + "SubMisComplete1", so level 3 reads "Lv3SubMisComplete1". A
 		// missing key reads as 0.
-		completeValue1 = CryptPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lv", missionLevel), "SubMisComplete1"), 0);
+		completeValue1 = CryptPrefs.GetInt("Lv" + missionLevel + "SubMisComplete1", 0);
 		return completeValue1;
 	}
 
 	public virtual void SaveCompleteValue1(int val)
 	{
-		CryptPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lv", missionLevel), "SubMisComplete1"), val);
+		CryptPrefs.SetInt("Lv" + missionLevel + "SubMisComplete1", val);
 		completeValue1 = val;
 	}
 
 	public virtual int LoadCompleteValue2()
 	{
-		completeValue2 = CryptPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lv", missionLevel), "SubMisComplete2"), 0);
+		completeValue2 = CryptPrefs.GetInt("Lv" + missionLevel + "SubMisComplete2", 0);
 		return completeValue2;
 	}
 
 	public virtual void SaveCompleteValue2(int val)
 	{
-		CryptPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lv", missionLevel), "SubMisComplete2"), val);
+		CryptPrefs.SetInt("Lv" + missionLevel + "SubMisComplete2", val);
 		completeValue2 = val;
 	}
 
 	public virtual int LoadCompleteValue3()
 	{
-		completeValue3 = CryptPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lv", missionLevel), "SubMisComplete3"), 0);
+		completeValue3 = CryptPrefs.GetInt("Lv" + missionLevel + "SubMisComplete3", 0);
 		return completeValue3;
 	}
 
 	public virtual void SaveCompleteValue3(int val)
 	{
-		CryptPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lv", missionLevel), "SubMisComplete3"), val);
+		CryptPrefs.SetInt("Lv" + missionLevel + "SubMisComplete3", val);
 		completeValue3 = val;
 	}
 }
