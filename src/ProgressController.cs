@@ -427,7 +427,7 @@ public class ProgressController : MonoBehaviour
 	/// </summary>
 	public virtual void DeleteFromList(int locationID, Vector3 position)
 	{
-		if(locationID<0) return;
+		if(locationID<0 || locationID>=itemTimerInfoList.Count) return;
 		
 		itemTimerInfoList.RemoveAt(locationID);
 		itemCount -= 1;
@@ -486,10 +486,7 @@ public class ProgressController : MonoBehaviour
 		}
 				
 		// If no entry matches, i equals Count here and nothing is removed.
-		if(!reuse)
-		{
-			if(i < itemTimerInfoList.Count) DeleteFromList(i, position);
-		}
+		if(!reuse) DeleteFromList(i, position);
 		else
 		{
 			// helmet reuse timer
