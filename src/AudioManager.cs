@@ -107,7 +107,7 @@ public class AudioManager : MonoBehaviour
                 break;}
             // Siren ignores position; it plays on this object's own non-looping source so it can
             // be faded and stopped later.
-            case( SOUND_EFFECT.SIREN ): { if (sirenAudioSource) PlaySiren();
+            case( SOUND_EFFECT.SIREN ): { PlaySiren();
                 break;}
             case( SOUND_EFFECT.RELAY ): { PlayAudio(m_AudioRelay, position, m_VolumeRelay);
                 break;}
@@ -124,7 +124,7 @@ public class AudioManager : MonoBehaviour
     public virtual void PlaySiren()
     {
         sirenTime = 0;
-        if(ComData.soundEffect) {
+        if(ComData.soundEffect && sirenAudioSource) {
             // Cancels a fade in progress so a retriggered siren returns to full volume.
             StopCoroutine("CheckSiren");
             sirenAudioSource.Play();
