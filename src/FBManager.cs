@@ -25,8 +25,7 @@ public class FBManager
 		if(RuntimeServices.EqualityOperator(friendsData, null))
 			return;
 		
-		// With more than one entry the player is taken to be the last entry with a score above 0;
-		// otherwise the isMe flag is used.
+		// Either way the player is the entry flagged isMe.
 		if(friendsData.Count > 1)
 			InitFacebookData();
 		else
@@ -129,7 +128,7 @@ public class FBManager
 			if(RuntimeServices.EqualityOperator(obj, null))
 				continue;
 			
-			if(obj.score > 0)
+			if(obj.isMe)
 			{
 				fbData = obj;
 				break;

@@ -102,6 +102,19 @@ public class RunTests : GameTest
 		Assert.Empty(game.Errors);
 	}
 
+	[Fact]
+	public void TheFacebookPanelShowsThePlayersRankThenTheFriendAheadOnceTheRunPassesTheirBest()
+	{
+		FB.AddFriend("me", "Me", 300);
+		FB.AddFriend("f1", "Ann", 100);
+		FB.AddFriend("f2", "Bob", 1000);
+		OpenLobby();
+		Run("send Panel_Main OnFacebookLogin", "send Panel_Main OnMainStartButtonClick", "wait 0.1");
+		Assert.Equal(new[] { "Me", "2", "300" }, new[] { game.Label("fb_FriendName"), game.Label("fb_Ranking"), game.Label("fb_Score") });
+		Run("wait 5");
+		Assert.Equal(new[] { "Bob", "1", "1000" }, new[] { game.Label("fb_FriendName"), game.Label("fb_Ranking"), game.Label("fb_Score") });
+	}
+
 	/// <summary>The road pieces laid out (the others wait, hidden, to be laid again).</summary>
 	static int Roads()
 	{
