@@ -937,7 +937,7 @@ public class uiMainController : MonoBehaviour
         // When a gold mission has just been completed, the mission level has already moved on. The
         // completed item is therefore read at currentMissionLevel - 1, and only when the level is
         // above 1. The race then resumes from MissionCompleteInStartGame when the popup closes.
-        if( ctr.usingGoldMissionCheck( usingGold ) == YES && ComData.subMissionTable != null && ComData.subMissionTable.currentMissionLevel > 1)
+        if( ComData.subMissionTable != null && ctr.usingGoldMissionCheck( usingGold ) == YES && ComData.subMissionTable.currentMissionLevel > 1)
         {
 			SubMissionItem	subMissionItem	= ComData.subMissionTable.getSubMissonItem( ComData.subMissionTable.currentMissionLevel - 1 );
 
